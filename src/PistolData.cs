@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "New Pistol", menuName = "Scriptables/PistolData", order = 4)]
+public class PistolData : WeaponData
+{
+	
+}

@@ -1,0 +1,80 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class ScopeAction03: ScopeActionBase
+{
+    public Image fade;
+    public Image scope;
+    public Image alphaBack;
+
+    private void Init()
+    {
+        fade.color = new Color(0.0f, 0.0f, 0.0f, 0.0f);
+        scope.rectTransform.anchoredPosition = new Vector2(200.0f, -200.0f);
+        fade.gameObject.SetActive(false);
+        scope.gameObject.SetActive(false);
+        alphaBack.gameObject.SetActive(false);
+    }
+
+    public override void Open()
+    {
+        base.Open();
+        Init();
+        StartCoroutine(RunOpen());
+    }
+
+    private IEnumerator RunOpen()
+    {
+        IsRunning = true;
+
+        fade.gameObject.SetActive(true);
+
+        fade.DOFade(1.0f, 0.5f);
+
+        yield return new WaitForSeconds(0.5f);
+
+        alphaBack.gameObject.SetActive(true);
+
+        scope.gameObject.SetActive(true);
+
+        scope.rectTransform.DOAnchorPosX(0.0f, 1.0f);
+        scope.rectTransform.DOAnchorPosY(0.0f, 1.5f).SetEase(Ease.OutBack);
+        fade.DOFade(0.0f, 1.5f);
+
+        yield return new WaitForSeconds(0.5f);
+
+        IsRunning = false;
+    }
+
+    public override void Close()
+    {
+        StartCoroutine(RunClose());
+    }
+
+    private IEnumerator RunClose()
+    {
+        IsRunning = true;
+
+        fade.DOFade(1.0f, 0.5f);
+        scope.rectTransform.DOAnchorPosX(-200.0f, 1.0f);
+        scope.rectTransform.DOAnchorPosY(-200.0f, 1.0f);
+
+        yield return new WaitForSeconds(0.5f);
+
+        alphaBack.gameObject.SetActive(false);
+        scope.gameObject.SetActive(false);
+
+        fade.DOFade(0.0f, 0.5f);
+
+        yield return new WaitForSeconds(0.5f);
+
+        fade.gameObject.SetActive(false);
+
+        IsRunning = false;
+
+        base.Close();
+    }
+}
