@@ -56,11 +56,11 @@ public class EsiRewardVideoWorkflow : Workflow
     }
 
     /// <summary>
-    /// The reward defaults to false, so every exit except a rewarded close reports NotRewrded.
+    /// The reward defaults to false, so every exit except a rewarded close reports Finished.
     /// </summary>
     private void ExitEsiRewardVideoWorkflow(bool reward = false)
     {
-        var r = reward ? AdTypeService.RewardReaction.RewardReaction_Rewarded : AdTypeService.RewardReaction.RewardReaction_NotRewrded;
+        var r = reward ? AdTypeService.RewardReaction.RewardReaction_Rewarded : AdTypeService.RewardReaction.RewardReaction_Finished;
         if (call != null)
         {
             call(r);

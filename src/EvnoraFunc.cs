@@ -21,7 +21,7 @@ public class EvnoraFunc
     /// of quotes.
     /// </summary>
     private static string SPLIT_RE = @",(?=(?:[^""]*""[^""]*"")*(?![^""]*""))";
-    private static string LINE_SPLIT_RE = @"\\r\\n|\\n\\r|\\n|\\r";
+    private static string LINE_SPLIT_RE = @"\r\n|\n\r|\n|\r";
     private static char[] TRIM_CHARS = { '\"' };
 
     /// <summary>

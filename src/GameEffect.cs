@@ -266,7 +266,7 @@ public class GameEffect : MonoBehaviour
 
     }
 
-    public void PlayCFXR_ExplosionEffect(Transform t, float radius, Vector3 offset)
+    public void PlayCFXR_ExplosionEffect(Transform t, float radius = 0f, Vector3 offset = default(Vector3))
     {
         GameObject effect = Instantiate(cfxrExplosionEffectPrefab);
         if (effect)

@@ -477,7 +477,7 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public void ExplosionDamage(StaticObject self, Vector3 pos, float radius, int damage, bool npc)
+    public void ExplosionDamage(StaticObject self, Vector3 pos, float radius, int damage, bool npc = false)
     {
         for (int i = 0; i < actors.Count; i++)
         {

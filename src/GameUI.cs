@@ -349,7 +349,7 @@ public class GameUI : MonoBehaviour
         switch(reaction)
         {
             // Only a completed reward swaps the weapon; other ad results change nothing.
-            case AdTypeService.RewardReaction.Reward :                                
+            case AdTypeService.RewardReaction.RewardReaction_Rewarded :                                
                 WeaponManager.Instance.ChangeBonusWeapon();
                 minigunButton.gameObject.SetActive(false);
                 inventoryButton.gameObject.SetActive(false);

@@ -16,7 +16,7 @@ public class TargetIndicatorRadial : TargetIndicator {
 
     protected override void LateUpdate() {
         // Outside sniper mode this uses the rectangle logic but keeps the arrow hidden.
-        if(GameManager.Instance.gameController.DSniperMode==GameController.SniperState.None) {
+        if(GameManager.Instance.gameController.DSniperMode==GameController.SniperMode.SNIPER_MODE_NONE) {
             base.LateUpdate();
             mainImage.enabled = false;
             return;

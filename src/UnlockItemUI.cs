@@ -121,7 +121,7 @@ public class UnlockItemUI : MonoBehaviour
 
     private void OnRewardHandle(AdTypeService.RewardReaction reaction)
     {
-        if(reaction == AdTypeService.RewardReaction.SUCCESS)
+        if(reaction == AdTypeService.RewardReaction.RewardReaction_Rewarded)
         {
             // SaveUnlockItemData has already advanced currentKey, so the claimed item is the one
             // before it.

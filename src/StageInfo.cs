@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class StageInfo : MonoBehaviour
+{
+    public Text text;
+
+    public void Setup(int rank)
+    {
+        text.text = string.Format("STAGE {0}", rank);
+    }
+}

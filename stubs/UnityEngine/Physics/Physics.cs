@@ -1,0 +1,149 @@
+// Stand-in for UnityEngine.Physics queries, RaycastHit and LayerMask (not Unity's code): rays and
+// sphere sweeps over the enabled colliders of active objects; the default mask leaves out layer 2.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
+
+    public struct RaycastHit
+    {
+        internal Collider m_Collider;
+
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Collider collider => m_Collider;
+        public Rigidbody rigidbody => m_Collider != null ? m_Collider.attachedRigidbody : null;
+        public Transform transform => rigidbody != null ? rigidbody.transform : m_Collider != null ? m_Collider.transform : null;
+    }
+
+    public struct LayerMask
+    {
+        static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        static readonly string[] names = new string[32];
+
+        int m_Mask;
+
+        public int value { get { return m_Mask; } set { m_Mask = value; } }
+
+        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
+
+        // Host: names a user layer (8..31) as the project's tag manager would.
+        public static void SetLayerName(int layer, string name) { names[layer] = name; }
+
+        public static string LayerToName(int layer)
+        {
+            if (layer < 0 || layer > 31) return "";
+            if (names[layer] != null) return names[layer];
+            return layer < builtIn.Length ? builtIn[layer] : "";
+        }
+
+        public static int NameToLayer(string layerName)
+        {
+            for (int i = 0; i < 32; i++)
+            {
+                if (!string.IsNullOrEmpty(layerName) && LayerToName(i) == layerName) return i;
+            }
+            return -1;
+        }
+
+        public static int GetMask(params string[] layerNames)
+        {
+            int mask = 0;
+            foreach (string layerName in layerNames)
+            {
+                int layer = NameToLayer(layerName);
+                if (layer != -1) mask |= 1 << layer;
+            }
+            return mask;
+        }
+    }
+
+    public static class Physics
+    {
+        public const int IgnoreRaycastLayer = 1 << 2;
+        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
+        public const int AllLayers = ~0;
+
+        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+        public static bool queriesHitTriggers = true;
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            return Raycast(new Ray(origin, direction), out RaycastHit _, maxDistance, layerMask, queryTriggerInteraction);
+        }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
+        }
+
+        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            return Raycast(ray, out RaycastHit _, maxDistance, layerMask, queryTriggerInteraction);
+        }
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            hitInfo = default(RaycastHit);
+            bool found = false;
+            foreach (RaycastHit hit in Cast(ray, 0f, maxDistance, layerMask, queryTriggerInteraction))
+            {
+                if (!found || hit.distance < hitInfo.distance) hitInfo = hit;
+                found = true;
+            }
+            return found;
+        }
+
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            return Cast(ray, 0f, maxDistance, layerMask, queryTriggerInteraction).ToArray();
+        }
+
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            return Cast(new Ray(origin, direction), 0f, maxDistance, layerMask, queryTriggerInteraction).ToArray();
+        }
+
+        // A sphere sweep, approximated by a ray against every collider grown by the radius.
+        public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            return Cast(ray, Mathf.Max(0f, radius), maxDistance, layerMask, queryTriggerInteraction).ToArray();
+        }
+
+        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+        {
+            return SphereCastAll(new Ray(origin, direction), radius, maxDistance, layerMask, queryTriggerInteraction);
+        }
+
+        internal static IEnumerable<Collider> ActiveColliders()
+        {
+            foreach (Object obj in Object.FindAll(typeof(Collider), false))
+            {
+                Collider c = (Collider)obj;
+                if (c.enabled) yield return c;
+            }
+        }
+
+        // Hits in scene order (Unity gives no order for the All queries).
+        static List<RaycastHit> Cast(Ray ray, float radius, float maxDistance, int layerMask, QueryTriggerInteraction query)
+        {
+            List<RaycastHit> hits = new List<RaycastHit>();
+            if (ray.direction.sqrMagnitude < 1e-12f) return hits;
+            bool triggers = query == QueryTriggerInteraction.Collide || (query == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
+            foreach (Collider c in ActiveColliders())
+            {
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !triggers)) continue;
+                if (!c.Cast(ray, radius, out float distance, out Vector3 normal) || distance > maxDistance) continue;
+                RaycastHit hit = new RaycastHit { distance = distance, normal = normal, m_Collider = c };
+                // A sweep that starts overlapping reports distance 0 and point zero, as Unity's does.
+                if (radius > 0f && distance == 0f) hit.point = Vector3.zero;
+                else hit.point = ray.GetPoint(distance) - normal * radius;
+                hits.Add(hit);
+            }
+            return hits;
+        }
+    }
+}
