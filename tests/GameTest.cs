@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,11 +16,40 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Engine.Reset();
+        // As in a new process: the services start again.
+        ServiceManager.isInitialized = false;
+        foreach (Type service in typeof(ServiceManager).Assembly.GetTypes())
+        {
+            service.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
+        }
         dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
         Engine.Output = output.Add;
         UnityEngine.Random.InitState(1);
+    }
+
+    // Starts the example host and plays until the stage scene has loaded.
+    protected void Launch()
+    {
+        Host.Start();
+        Engine.Run(2f);
+    }
+
+    protected void Play(params string[] commands)
+    {
+        foreach (string command in commands) Host.Execute(command);
+    }
+
+    protected bool Printed(string start)
+    {
+        return output.Exists(line => line.StartsWith(start));
+    }
+
+    protected static T Find<T>(string name) where T : Component
+    {
+        GameObject go = GameObject.Find(name);
+        return go ? go.GetComponent<T>() : null;
     }
 
     public void Dispose()

@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using HedgehogTeam.EasyTouch;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The engine's part: loads the first scene, runs frames of 1/30 s and turns typed commands into
+// touches and clicks; `screen` prints what the screen would show.
+public static class Host
+{
+    const int SwipeFrames = 5;
+
+    public static void Start()
+    {
+        string seed = Environment.GetEnvironmentVariable("GAME_SEED");
+        UnityEngine.Random.InitState(string.IsNullOrEmpty(seed) ? 0 : int.Parse(seed));
+        string screen = Environment.GetEnvironmentVariable("GAME_SCREEN");
+        if (!string.IsNullOrEmpty(screen))
+        {
+            int[] size = Numbers(screen.Split('x')).Select(f => (int)f).ToArray();
+            Screen.SetResolution(size[0], size[1], true);
+        }
+        string safeArea = Environment.GetEnvironmentVariable("GAME_SAFE_AREA");
+        if (!string.IsNullOrEmpty(safeArea))
+        {
+            float[] r = Numbers(safeArea.Split(','));
+            Screen.SetSafeArea(new Rect(r[0], r[1], r[2], r[3]));
+        }
+        Scenes.Register();
+        Engine.LoadSceneNow(Scenes.First);
+    }
+
+    static float[] Numbers(string[] parts)
+    {
+        return parts.Select(p => float.Parse(p.Trim(), CultureInfo.InvariantCulture)).ToArray();
+    }
+
+    // Runs one command line; false when the run should end.
+    public static bool Execute(string line)
+    {
+        int hash = line.IndexOf('#');
+        if (hash >= 0) line = line.Substring(0, hash);
+        line = line.Trim();
+        if (line.Length == 0) return true;
+        Engine.Print("> " + line);
+        string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        float[] args = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0f).ToArray();
+        switch (words[0])
+        {
+            case "wait": Engine.Run(args[0]); break;
+            case "tap": Tap(words[1]); break;
+            case "hold": Hold(words[1], args[1]); break;
+            case "swipe": Swipe(new Vector2(args[0], args[1])); break;
+            case "pinch": Pinch(args[0]); break;
+            case "touch": Touch(new Vector2(args[0], args[1]), args[2]); break;
+            case "screen": PrintScreen(); break;
+            case "gizmos": PrintGizmos(); break;
+            case "quit": return false;
+            default: Engine.Print("unknown command: " + words[0]); break;
+        }
+        return true;
+    }
+
+    static GameObject FindUI(string name)
+    {
+        foreach (RectTransform rt in UnityEngine.Object.FindObjectsOfType<RectTransform>())
+        {
+            if (rt.name == name && rt.gameObject.activeInHierarchy) return rt.gameObject;
+        }
+        Engine.Print("no active UI object named " + name);
+        return null;
+    }
+
+    static void Tap(string name)
+    {
+        GameObject go = FindUI(name);
+        if (!go) return;
+        Button button = go.GetComponent<Button>();
+        Toggle toggle = go.GetComponent<Toggle>();
+        ETCButton etc = go.GetComponent<ETCButton>();
+        if (button) button.onClick.Invoke();
+        else if (toggle) toggle.isOn = !toggle.isOn;
+        else if (etc)
+        {
+            etc.Press();
+            Engine.Step();
+            etc.Release();
+        }
+        else Engine.Print(name + " is not a button");
+        Engine.Step();
+    }
+
+    static void Hold(string name, float seconds)
+    {
+        GameObject go = FindUI(name);
+        ETCButton etc = go ? go.GetComponent<ETCButton>() : null;
+        if (!etc)
+        {
+            if (go) Engine.Print(name + " is not a held button");
+            return;
+        }
+        etc.Press();
+        Engine.Run(seconds);
+        etc.Release();
+        Engine.Step();
+    }
+
+    static Vector2 Centre => new Vector2(Screen.width / 2f, Screen.height / 2f);
+
+    static void Swipe(Vector2 delta)
+    {
+        EasyTouch.FingerDown(0, Centre);
+        Engine.Step();
+        for (int i = 1; i <= SwipeFrames; i++)
+        {
+            EasyTouch.FingerMove(0, Centre + delta * i / SwipeFrames);
+            Engine.Step();
+        }
+        EasyTouch.FingerUp(0);
+        Engine.Step();
+    }
+
+    static void Pinch(float distance)
+    {
+        Vector2 gap = new Vector2(100f, 0f);
+        EasyTouch.FingerDown(0, Centre - gap);
+        EasyTouch.FingerDown(1, Centre + gap);
+        Engine.Step();
+        for (int i = 1; i <= SwipeFrames; i++)
+        {
+            Vector2 spread = new Vector2(distance / 2f * i / SwipeFrames, 0f);
+            EasyTouch.FingerMove(0, Centre - gap - spread);
+            EasyTouch.FingerMove(1, Centre + gap + spread);
+            Engine.Step();
+        }
+        EasyTouch.FingerUp(0);
+        EasyTouch.FingerUp(1);
+        Engine.Step();
+    }
+
+    static void Touch(Vector2 position, float seconds)
+    {
+        EasyTouch.FingerDown(0, position);
+        Engine.Run(seconds);
+        EasyTouch.FingerUp(0);
+        Engine.Step();
+    }
+
+    static bool Visible(Transform t)
+    {
+        for (; t != null; t = t.parent)
+        {
+            if (t.localScale.x == 0f || t.localScale.y == 0f) return false;
+            CanvasGroup group = t.GetComponent<CanvasGroup>();
+            if (group && group.alpha <= 0f) return false;
+        }
+        return true;
+    }
+
+    static string Describe(GameObject go)
+    {
+        List<string> parts = new List<string>();
+        Text text = go.GetComponent<Text>();
+        Slider slider = go.GetComponent<Slider>();
+        Image image = go.GetComponent<Image>();
+        if (text && text.enabled) parts.Add("\"" + text.text.Replace("\n", " ") + "\"");
+        if (slider) parts.Add("slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
+        if (image && image.enabled && image.fillAmount < 1f) parts.Add("fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+        if (go.GetComponent<Button>() || go.GetComponent<ETCButton>()) parts.Add("[button]");
+        Toggle toggle = go.GetComponent<Toggle>();
+        if (toggle) parts.Add(toggle.isOn ? "[on]" : "[off]");
+        bool shown = parts.Count > 0 || (image && image.enabled);
+        return shown ? go.name + (parts.Count > 0 ? " " + string.Join(" ", parts) : "") : null;
+    }
+
+    static void PrintScreen()
+    {
+        Engine.Print("screen " + Screen.width + "x" + Screen.height);
+        foreach (Canvas canvas in UnityEngine.Object.FindObjectsOfType<Canvas>())
+        {
+            if (canvas.transform.parent && canvas.transform.parent.GetComponentInParent<Canvas>()) continue;
+            foreach (RectTransform rt in canvas.GetComponentsInChildren<RectTransform>())
+            {
+                if (!Visible(rt)) continue;
+                string line = Describe(rt.gameObject);
+                if (line != null) Engine.Print("  ui " + line);
+            }
+        }
+        GameManager game = GameManager.Instance;
+        if (game)
+        {
+            foreach (Actor actor in game.actors.Where(a => a))
+            {
+                Engine.Print("  actor " + actor.name + " health " + actor.health + (actor.IsLive ? " alive" : " dead") + (actor.gameObject.activeInHierarchy ? "" : " hidden") + " at " + actor.transform.position);
+            }
+            foreach (StaticObject obj in game.staticObjs.Where(o => o))
+            {
+                Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + " at " + obj.transform.position);
+            }
+            if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position);
+            if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)
+            {
+                Engine.Print("  weapon " + WeaponManager.Instance.WeaponData.name);
+            }
+        }
+        Camera cam = Camera.main;
+        if (cam)
+        {
+            Engine.Print("  camera at " + cam.transform.position + " aim " + cam.transform.forward + " fov " + cam.fieldOfView.ToString("0.0", CultureInfo.InvariantCulture));
+        }
+        foreach (BulletProjectile bullet in UnityEngine.Object.FindObjectsOfType<BulletProjectile>())
+        {
+            Engine.Print("  bullet at " + bullet.transform.position);
+        }
+        foreach (ProjectileBase projectile in UnityEngine.Object.FindObjectsOfType<ProjectileBase>())
+        {
+            Engine.Print("  projectile " + projectile.name + " at " + projectile.transform.position);
+        }
+    }
+
+    static void PrintGizmos()
+    {
+        Gizmos.Drawn.Clear();
+        foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Select(mb => mb.gameObject).Distinct())
+        {
+            go.SendMessage("OnDrawGizmos", SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnDrawGizmosSelected", SendMessageOptions.DontRequireReceiver);
+        }
+        foreach (string line in Gizmos.Drawn) Engine.Print("  gizmo " + line);
+    }
+}
