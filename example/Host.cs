@@ -168,10 +168,12 @@ public static class Host
         if (text && text.enabled) parts.Add("\"" + text.text.Replace("\n", " ") + "\"");
         if (slider) parts.Add("slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
         if (image && image.enabled && image.fillAmount < 1f) parts.Add("fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
-        if (go.GetComponent<Button>() || go.GetComponent<ETCButton>()) parts.Add("[button]");
+        if (image && image.enabled && image.color.a > 0f && image.color.a < 1f) parts.Add("alpha " + image.color.a.ToString("0.00", CultureInfo.InvariantCulture));
+        ETCButton etc = go.GetComponent<ETCButton>();
+        if (go.GetComponent<Button>() || (etc && etc.visible)) parts.Add("[button]");
         Toggle toggle = go.GetComponent<Toggle>();
         if (toggle) parts.Add(toggle.isOn ? "[on]" : "[off]");
-        bool shown = parts.Count > 0 || (image && image.enabled);
+        bool shown = parts.Count > 0 || (image && image.enabled && image.color.a > 0f);
         return shown ? go.name + (parts.Count > 0 ? " " + string.Join(" ", parts) : "") : null;
     }
 

@@ -53,7 +53,7 @@ public static class StageWorldBuilder
         controller.cameraDistance = new Vector3(30f, 60f, Back.magnitude * 5.6f);
         controller.maxTransDistance = 16f;
         controller.rotateAngleVertical = new Vector3(-30f, 45f, Mathf.Atan2(Back.y, -Back.z) * Mathf.Rad2Deg);
-        controller.fovRange = new Vector3(40f, 70f, 60f);
+        controller.fovRange = new Vector3(40f, 60f, 60f);
         controller.fovSpare = 10f;
         // GameAiming turns yaw within the "vertical" limits and pitch within the "horizontal" ones.
         controller.aimingAngleVerticalMin = controller.aimingAngleVerticalMax = 40f;
