@@ -50,7 +50,7 @@ public static class Host
         switch (words[0])
         {
             case "wait": Engine.Run(args[0]); break;
-            case "tap": Tap(words[1]); break;
+            case "tap": Tap(string.Join(" ", words.Skip(1))); break;
             case "hold": Hold(words[1], args[1]); break;
             case "swipe": Swipe(new Vector2(args[0], args[1])); break;
             case "pinch": Pinch(args[0]); break;
@@ -199,10 +199,12 @@ public static class Host
             {
                 Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + " at " + obj.transform.position);
             }
-            if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position);
+            if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position + Look(game.UserActor));
             if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)
             {
-                Engine.Print("  weapon " + WeaponManager.Instance.WeaponData.name);
+                AttackWeaponSpot spot = game.UserActor ? game.UserActor.GetComponentInChildren<AttackWeaponSpot>() : null;
+                MeshRenderer model = spot ? spot.GetComponentInChildren<MeshRenderer>() : null;
+                Engine.Print("  weapon " + WeaponManager.Instance.WeaponData.name + (model && !model.enabled ? " hidden" : ""));
             }
         }
         Camera cam = Camera.main;
@@ -218,6 +220,21 @@ public static class Host
         {
             Engine.Print("  projectile " + projectile.name + " at " + projectile.transform.position);
         }
+    }
+
+    // The avatar's skin mesh, its materials' colours and the animator state it plays.
+    static string Look(GameObject avatar)
+    {
+        string look = "";
+        SkinnedMeshRenderer skin = avatar.GetComponentInChildren<SkinnedMeshRenderer>();
+        if (skin && skin.sharedMesh)
+        {
+            look += " mesh " + skin.sharedMesh.name + " colours " + string.Join(" ", skin.sharedMaterials.Where(m => m).Select(m => m.color));
+        }
+        Animator animator = avatar.GetComponent<Animator>();
+        RuntimeAnimatorController controller = animator ? animator.runtimeAnimatorController : null;
+        string state = controller ? controller.states.Select(s => s.name).FirstOrDefault(n => animator.GetCurrentAnimatorStateInfo(0).IsName(n)) : null;
+        return state != null ? look + " state " + state : look;
     }
 
     static void PrintGizmos()

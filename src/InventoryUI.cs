@@ -3,7 +3,8 @@ using UnityEngine;
 using lorveVel;
 
 /// <summary>
-/// Inventory of skins, dances and weapons, one tab each, shown a page of InvenItems at a time.
+/// Inventory of skins, dances and weapons: one tab at a time, its items as InvenItems; the
+/// Previous/Next buttons page through the tabs.
 /// </summary>
 public class InventoryUI : MonoBehaviour
 {
@@ -16,12 +17,8 @@ public class InventoryUI : MonoBehaviour
 
     public GameObject invenItemPrefab;
     public Transform content;
-    public int itemCountPerPage = 6;
-    public GameObject previousButton;
-    public GameObject nextButton;
 
     TabType tab = TabType.Skin;
-    int page = 0;
     List<ItemData> datas = new List<ItemData>();
     List<InvenItem> items = new List<InvenItem>();
     InvenItem adItem = null;
@@ -41,6 +38,7 @@ public class InventoryUI : MonoBehaviour
     {
         GameSound.Instance.PlaySoundButtonSuccess();
         gameObject.SetActive(false);
+        GameManager.Instance.BasePlayerIdleAnimation();
         GameManager.Instance.CloseInventory();
     }
 
@@ -72,7 +70,6 @@ public class InventoryUI : MonoBehaviour
         }
 
         tab = t;
-        page = 0;
 
         switch (tab)
         {
@@ -90,7 +87,7 @@ public class InventoryUI : MonoBehaviour
         UpdatePage();
     }
 
-    // Page
+    // Page: Next goes skins, dances, weapons and round again; Previous the other way.
     public void OnClickPrevious()
     {
         MovePage(ButtonTypes.Previous);
@@ -103,52 +100,38 @@ public class InventoryUI : MonoBehaviour
 
     void MovePage(ButtonTypes type)
     {
-        int lastPage = Mathf.Max(0, (datas.Count - 1) / itemCountPerPage);
-
-        if (type == ButtonTypes.Previous && page > 0)
-        {
-            page--;
-        }
-        else if (type == ButtonTypes.Next && page < lastPage)
-        {
-            page++;
-        }
-        else
-        {
-            return;
-        }
+        int count = System.Enum.GetValues(typeof(TabType)).Length;
+        int step = type == ButtonTypes.Next ? 1 : count - 1;
 
         GameSound.Instance.PlaySoundButtonSuccess();
-        UpdatePage();
+        ChangeTab((TabType)(((int)tab + step) % count));
     }
 
     /// <summary>
-    /// Makes a fresh InvenItem for every item of the page, so no slot keeps the look of another.
+    /// Makes a fresh InvenItem for every item of the tab, so no slot keeps the look of another;
+    /// each is named after its item.
     /// </summary>
     void UpdatePage()
     {
         EvnoraFunc.DestroyChildren(content);
         items.Clear();
 
-        int start = page * itemCountPerPage;
-        for (int i = start; i < datas.Count && i < start + itemCountPerPage; i++)
+        for (int i = 0; i < datas.Count; i++)
         {
             ItemData data = datas[i];
             GameObject obj = Instantiate(invenItemPrefab, content);
+            obj.name = data.name;
             obj.SetActive(true);
 
             InvenItem item = obj.GetComponent<InvenItem>();
             item.Open(LocalFile.Instance.HaveItem(data.name), LocalFile.Instance.UseItem(data.name), data, OnClickItem);
             items.Add(item);
         }
-
-        previousButton.SetActive(page > 0);
-        nextButton.SetActive(start + itemCountPerPage < datas.Count);
     }
 
     /// <summary>
-    /// Owned: selected. AD-locked: offered for a rewarded ad. Otherwise bought for its price, when
-    /// it is not locked and the gold is enough.
+    /// Owned: selected. Locked by the unlock table: refused. AD-locked: offered for a rewarded ad.
+    /// Otherwise bought for its price when the gold is enough.
     /// </summary>
     void OnClickItem(InvenItem item)
     {
@@ -161,6 +144,12 @@ public class InventoryUI : MonoBehaviour
             return;
         }
 
+        if (data.Islock())
+        {
+            GameSound.Instance.PlaySoundButtonFailed();
+            return;
+        }
+
         if (data.IsADlock())
         {
             GameSound.Instance.PlaySoundButtonSuccess();
@@ -170,7 +159,7 @@ public class InventoryUI : MonoBehaviour
         }
 
         int gold = LocalFile.Instance.GameOptionData.gold;
-        if (data.Islock() || gold < data.price)
+        if (gold < data.price)
         {
             GameSound.Instance.PlaySoundBuyFailed();
             return;
@@ -178,22 +167,30 @@ public class InventoryUI : MonoBehaviour
 
         GameSound.Instance.PlaySoundButtonSuccess();
         GameManager.Instance.UI.SetCoins(gold - data.price);
+        Add(data);
+        Select(item);
+    }
+
+    void OnRewardHandle(AdTypeService.RewardReaction reaction)
+    {
+        if (reaction == AdTypeService.RewardReaction.RewardReaction_Rewarded && adItem != null)
+        {
+            GameSound.Instance.PlaySoundReward();
+            adItem.ADUnlock();
+            Add(adItem.data);
+            LocalFile.Instance.InventorySaveDataSave();
+        }
+        adItem = null;
+    }
+
+    void Add(ItemData data)
+    {
         switch (tab)
         {
             case TabType.Skin: LocalFile.Instance.AddSkin(data.name); break;
             case TabType.Dance: LocalFile.Instance.AddDance(data.name); break;
             case TabType.Weapon: LocalFile.Instance.AddWeapon(data.name); break;
         }
-        Select(item);
-    }
-
-    void OnRewardHandle(AdTypeService.RewardReaction reaction)
-    {
-        if (reaction == AdTypeService.RewardReaction.RewardReaction_Rewarded)
-        {
-            if (adItem != null) adItem.ADUnlock();
-        }
-        adItem = null;
     }
 
     void Select(InvenItem item)

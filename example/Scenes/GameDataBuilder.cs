@@ -12,9 +12,11 @@ public static class GameDataBuilder
         Material suit = Build.Material("Suit", Color.white);
         SkinData white = Skin("FBI White", 0, null, new Color(1f, 0.85f, 0.75f), skin, suit);
         SkinData black = Skin("FBI Black", 200, Build.Sprite("FBI Black Unlock"), new Color(0.45f, 0.3f, 0.2f), skin, Build.Material("Suit Black", Color.black));
+        SkinData blue = Skin("FBI Blue", 100, null, new Color(0.8f, 0.65f, 0.5f), skin, Build.Material("Suit Blue", Color.blue));
 
         DanceData applause = Dance("Applause", 0, null);
         DanceData hipHop = Dance("Hip Hop Dancing", 300, Build.Sprite("Hip Hop Dancing Unlock"));
+        DanceData salsa = Dance("Salsa Dancing", 100, null);
 
         List<WeaponData> weapons = new List<WeaponData>
         {
@@ -72,8 +74,8 @@ public static class GameDataBuilder
 
         return Build.Asset<GameData>("GameData", data =>
         {
-            data.SkinDatas.AddRange(new[] { white, black });
-            data.DanceDatas.AddRange(new[] { applause, hipHop });
+            data.SkinDatas.AddRange(new[] { white, black, blue });
+            data.DanceDatas.AddRange(new[] { applause, hipHop, salsa });
             data.WeaponDatas.AddRange(weapons);
         });
     }

@@ -229,7 +229,7 @@ public static class StageUIBuilder
         return hit;
     }
 
-    // InventoryUI: tabs, a page of InvenItems, page buttons and close.
+    // InventoryUI: tabs, the InvenItems of one tab, Previous/Next through the tabs, and Close.
     static InventoryUI Inventory(Transform parent)
     {
         InventoryUI inventory = Build.UI<InventoryUI>("InventoryPanel", parent, new Vector2(0f, -150f), new Vector2(680f, 800f));
@@ -239,10 +239,9 @@ public static class StageUIBuilder
         Build.Button("Dances", t, inventory.OnClickDance, new Vector2(0f, 350f));
         Build.Button("Weapons", t, inventory.OnClickWeapon, new Vector2(220f, 350f));
         inventory.content = Build.UI("Content", t, default(Vector2), new Vector2(640f, 560f)).transform;
-        inventory.previousButton = Build.Button("PreviousPage", t, inventory.OnClickPrevious, new Vector2(-280f, -340f)).gameObject;
-        inventory.nextButton = Build.Button("NextPage", t, inventory.OnClickNext, new Vector2(280f, -340f)).gameObject;
-        Build.Button("CloseInventory", t, inventory.OnClickClose, new Vector2(0f, -340f));
-        inventory.itemCountPerPage = 6;
+        Build.Button("Previous", t, inventory.OnClickPrevious, new Vector2(-280f, -340f));
+        Build.Button("Next", t, inventory.OnClickNext, new Vector2(280f, -340f));
+        Build.Button("Close", t, inventory.OnClickClose, new Vector2(0f, -340f));
 
         InvenItem item = Build.Button("InvenItem", Build.Prefabs, null).gameObject.AddComponent<InvenItem>();
         UnityEventTools.AddPersistentListener(item.GetComponent<Button>().onClick, item.OnClick);

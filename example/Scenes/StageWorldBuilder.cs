@@ -95,7 +95,7 @@ public static class StageWorldBuilder
     {
         GameObject avatar = Build.Prefab("Player");
         avatar.AddComponent<Animator>().runtimeAnimatorController = Build.Controller("Player", new string[0],
-            "Idle", "Aim Rifle Turn:0.5", "Reload:1.5", "Quick180Turn:0.8", "Applause:3", "Hip Hop Dancing:4");
+            "Idle", "Aim Rifle Turn:0.5", "Reload:1.5", "Quick180Turn:0.8", "Applause:3", "Hip Hop Dancing:4", "Salsa Dancing:4");
         avatar.AddComponent<BodyIKControl>().ikActive = true;
         Build.Obj<ParticleSystem>("Aura", avatar.transform);
         Build.Obj<SkinnedMeshRenderer>("mesh", avatar.transform);

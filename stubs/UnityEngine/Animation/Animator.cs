@@ -96,5 +96,18 @@ namespace UnityEngine
 
         public void SetLookAtWeight(float weight) { lookAtWeight = Mathf.Clamp01(weight); }
         public void SetLookAtPosition(Vector3 lookAtPosition) { this.lookAtPosition = lookAtPosition; }
+
+        // The state last started on the layer (none: a state of no name).
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo { name = playing.TryGetValue(layerIndex, out PlayingState current) ? current.state.name : null };
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string name;
+
+        public bool IsName(string name) { return this.name == name; }
     }
 }
