@@ -276,8 +276,8 @@ public static class StageUIBuilder
         unlock.fill.gameObject.AddComponent<UIEffect>();
         unlock.percentText = Build.Text("UnlockPercent", unlock.transform, "0%");
         unlock.getButton = Build.Button("GetItem", unlock.transform, unlock.OnClickGet, new Vector2(0f, -200f)).gameObject;
-        unlock.fxAura = Build.UI<UIParticleSystem>("FxAura", unlock.transform).gameObject;
-        unlock.fxStar = Build.UI<UIParticleSystem>("FxStar", unlock.transform).gameObject;
+        unlock.fxAura = Build.Image("FxAura", unlock.transform).gameObject.AddComponent<UIParticleSystem>().gameObject;
+        unlock.fxStar = Build.Image("FxStar", unlock.transform).gameObject.AddComponent<UIParticleSystem>().gameObject;
         result.unlockItemUI = unlock;
         Hidden(unlock.gameObject);
 
