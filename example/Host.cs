@@ -168,6 +168,7 @@ public static class Host
         if (text && text.enabled) parts.Add("\"" + text.text.Replace("\n", " ") + "\"");
         if (slider) parts.Add("slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
         if (image && image.enabled && image.fillAmount < 1f) parts.Add("fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+        if (image && image.enabled && image.sprite) parts.Add("sprite " + image.sprite.name);
         if (go.GetComponent<Button>() || go.GetComponent<ETCButton>()) parts.Add("[button]");
         Toggle toggle = go.GetComponent<Toggle>();
         if (toggle) parts.Add(toggle.isOn ? "[on]" : "[off]");
@@ -203,6 +204,12 @@ public static class Host
             if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)
             {
                 Engine.Print("  weapon " + WeaponManager.Instance.WeaponData.name);
+            }
+        }        else
+        {
+            foreach (MeshRenderer r in UnityEngine.Object.FindObjectsOfType<MeshRenderer>().Where(r => r.sharedMaterial))
+            {
+                Engine.Print("  object " + r.name + " layer " + r.gameObject.layer + " at " + r.transform.position + " color " + r.sharedMaterial.color);
             }
         }
         Camera cam = Camera.main;

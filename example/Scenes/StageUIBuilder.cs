@@ -99,6 +99,7 @@ public static class StageUIBuilder
         GetCoins coins = Build.UI<GetCoins>("Coins", Build.Prefabs, default(Vector2), new Vector2(60f, 60f));
         coins.gameObject.AddComponent<Image>();
         ui.getCoinsPrefab = coins.gameObject;
+        StageScreenBuilder.Create(ui, canvas, hud);
     }
 
     static GameObject Hidden(GameObject go)
@@ -209,7 +210,6 @@ public static class StageUIBuilder
     static GameObject Indicator()
     {
         TargetIndicatorRadial indicator = Build.UI<TargetIndicatorRadial>("Indicator", Build.Prefabs, default(Vector2), new Vector2(64f, 64f));
-        indicator.gameObject.AddComponent<Image>();
         Build.Image("Pointer", indicator.transform, default(Vector2), new Vector2(64f, 64f));
         return indicator.gameObject;
     }

@@ -276,14 +276,14 @@ namespace HedgehogTeam.EasyTouch
             }
         }
 
-        // The first 3D object hit from the cameras given with AddCamera (the main camera when none was given).
+        // The first 3D object hit from the main camera (EasyTouch adds it first), then the cameras given with AddCamera.
         static void Pick(FingerState f)
         {
             f.pickedObject = null;
             f.pickedCamera = null;
             if (!enableAutoSelect) return;
             List<Camera> list = new List<Camera>(cameras);
-            if (list.Count == 0 && Camera.main != null) list.Add(Camera.main);
+            if (Camera.main != null && !list.Contains(Camera.main)) list.Insert(0, Camera.main);
             foreach (Camera cam in list)
             {
                 if (cam == null || !cam.isActiveAndEnabled) continue;
