@@ -106,7 +106,10 @@ public class ScreenTests : GameTest
         Play("tap Camera2", "touch 360 640 0.1");
         Assert.Equal(Color.red, CubeAt(100f, 0f));
         Assert.NotEqual(Color.red, CubeAt(-2f, 3f));
-        Play("tap Camera2", "touch 360 640 0.1", "tap Camera3", "touch 360 800 0.1");
+        Play("tap Camera2", "touch 138 973 0.1", "touch 360 640 0.1");
+        Assert.NotEqual(Color.red, CubeAt(100f, 0f));
+        Assert.Equal(Color.red, CubeAt(-2f, 3f));
+        Play("tap Camera3", "touch 360 800 0.1");
         Assert.Equal(Color.red, CubeAt(200f, 1.45f));
 
         Play("touch 360 307 0.1");
