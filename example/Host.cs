@@ -169,6 +169,7 @@ public static class Host
         if (slider) parts.Add("slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
         if (image && image.enabled && image.fillAmount < 1f) parts.Add("fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
         if (image && image.enabled && image.color.a > 0f && image.color.a < 1f) parts.Add("alpha " + image.color.a.ToString("0.00", CultureInfo.InvariantCulture));
+        if (image && image.enabled && image.sprite) parts.Add("sprite " + image.sprite.name);
         ETCButton etc = go.GetComponent<ETCButton>();
         if (go.GetComponent<Button>() || (etc && etc.visible)) parts.Add("[button]");
         Toggle toggle = go.GetComponent<Toggle>();
@@ -207,6 +208,13 @@ public static class Host
                 AttackWeaponSpot spot = game.UserActor ? game.UserActor.GetComponentInChildren<AttackWeaponSpot>() : null;
                 MeshRenderer model = spot ? spot.GetComponentInChildren<MeshRenderer>() : null;
                 Engine.Print("  weapon " + WeaponManager.Instance.WeaponData.name + (model && !model.enabled ? " hidden" : ""));
+            }
+        }
+        else
+        {
+            foreach (MeshRenderer r in UnityEngine.Object.FindObjectsOfType<MeshRenderer>().Where(r => r.sharedMaterial))
+            {
+                Engine.Print("  object " + r.name + " layer " + r.gameObject.layer + " at " + r.transform.position + " color " + r.sharedMaterial.color);
             }
         }
         Camera cam = Camera.main;
