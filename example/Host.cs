@@ -199,7 +199,7 @@ public static class Host
             {
                 Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + " at " + obj.transform.position);
             }
-            if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position);
+            if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position + State(game.UserActor.GetComponent<Animator>()));
             if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)
             {
                 Engine.Print("  weapon " + WeaponManager.Instance.WeaponData.name);
@@ -208,7 +208,8 @@ public static class Host
         Camera cam = Camera.main;
         if (cam)
         {
-            Engine.Print("  camera at " + cam.transform.position + " aim " + cam.transform.forward + " fov " + cam.fieldOfView.ToString("0.0", CultureInfo.InvariantCulture));
+            string filters = string.Join(" ", cam.GetComponents<MonoBehaviour>().Where(f => f.enabled && f.GetType().Name.StartsWith("CameraFilterPack_")).Select(f => f.GetType().Name.Substring(17)));
+            Engine.Print("  camera at " + cam.transform.position + " aim " + cam.transform.forward + " fov " + cam.fieldOfView.ToString("0.0", CultureInfo.InvariantCulture) + (filters.Length > 0 ? " filters " + filters : ""));
         }
         foreach (BulletProjectile bullet in UnityEngine.Object.FindObjectsOfType<BulletProjectile>())
         {
@@ -218,6 +219,14 @@ public static class Host
         {
             Engine.Print("  projectile " + projectile.name + " at " + projectile.transform.position);
         }
+    }
+
+    // The animator's state on layer 0, as " state NAME".
+    static string State(Animator animator)
+    {
+        if (!animator || !animator.runtimeAnimatorController) return "";
+        RuntimeAnimatorController.State state = animator.runtimeAnimatorController.states.Find(s => animator.GetCurrentAnimatorStateInfo(0).IsName(s.name));
+        return state != null ? " state " + state.name : "";
     }
 
     static void PrintGizmos()

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator (not Unity's code): no bones move; states of the controller are
+// Stand-in for UnityEngine.Animator and AnimatorStateInfo (not Unity's code): no bones move; states of the controller are
 // started and remembered per layer (name, start time, normalised time), parameters are kept.
 using System;
 using System.Collections.Generic;
@@ -94,7 +94,22 @@ namespace UnityEngine
             if (bone != null) bone.localRotation = rotation;
         }
 
+        // The state playing on the layer (none: a default info that matches no name).
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo(playing.TryGetValue(layerIndex, out PlayingState current) ? current.state.name : null);
+        }
+
         public void SetLookAtWeight(float weight) { lookAtWeight = Mathf.Clamp01(weight); }
         public void SetLookAtPosition(Vector3 lookAtPosition) { this.lookAtPosition = lookAtPosition; }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        readonly string name;
+
+        internal AnimatorStateInfo(string name) { this.name = name; }
+
+        public bool IsName(string name) { return name != null && this.name == name; }
     }
 }

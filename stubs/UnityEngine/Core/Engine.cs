@@ -93,9 +93,10 @@ namespace UnityEngine
             BeforeUpdate?.Invoke();
             RunStarts();
             Broadcast("Update");
+            // DOTween advances in an Update of its own, so coroutines resume after it, as in Unity.
+            AfterUpdate?.Invoke();
             MonoBehaviour.RunInvokes();
             StepCoroutines(false);
-            AfterUpdate?.Invoke();
             Broadcast("LateUpdate");
             AfterLateUpdate?.Invoke();
             StepCoroutines(true);
