@@ -260,16 +260,16 @@ public static class StageUIBuilder
         return inventory;
     }
 
-    // ResultUI with its success and fail marks, gold, unlock gauge, Next and Replay.
+    // ResultUI: the success panel with the gold and Next, the fail panel with Replay, the unlock gauge.
     static ResultUI Result(Transform parent)
     {
         ResultUI result = Build.UI<ResultUI>("Result", parent, default(Vector2), Full);
         Transform t = result.transform;
         result.success = Build.Image("Success", t, new Vector2(0f, 400f)).gameObject;
         result.failed = Build.Image("Failed", t, new Vector2(0f, 400f)).gameObject;
-        result.goldText = Build.Text("ResultGold", t, "0", new Vector2(0f, 260f));
-        Build.Button("Next", t, result.OnClickNext, new Vector2(150f, -400f));
-        Build.Button("Replay", t, result.OnClickReplay, new Vector2(-150f, -400f));
+        result.goldText = Build.Text("ResultGold", result.success.transform, "0", new Vector2(0f, -140f));
+        Build.Button("Next", result.success.transform, result.OnClickNext, new Vector2(0f, -800f));
+        Build.Button("Replay", result.failed.transform, result.OnClickReplay, new Vector2(0f, -800f));
 
         UnlockItemUI unlock = Build.UI<UnlockItemUI>("UnlockItem", t, default(Vector2), new Vector2(300f, 300f));
         unlock.back = Build.Image("UnlockBack", unlock.transform);

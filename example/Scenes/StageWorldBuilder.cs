@@ -45,6 +45,8 @@ public static class StageWorldBuilder
         {
             Build.Obj<Stage>(name, stages).gameObject.SetActive(false);
         }
+        // The air stage is played against the clock.
+        stages.Find("00003").GetComponent<Stage>().playTime = 60f;
     }
 
     static GameController Controller()
@@ -148,6 +150,9 @@ public static class StageWorldBuilder
 
         Barrel("Barrel01", t, new Vector3(-6.5f, 0f, 7.5f), 1f);
         Barrel("Barrel02", t, new Vector3(-3.5f, 0f, 6f), 0f);
+        // By the VIP's path: its blast hurts him too.
+        Barrel("Barrel03", t, new Vector3(0f, 0f, 18.5f), 0f);
+        t.Find("Barrel03").GetComponent<ExplosiveObject>().damageNPC = true;
     }
 
     static void Ground(string name, Transform parent, string mesh, Vector3 position, Vector3 scale)
