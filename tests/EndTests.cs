@@ -18,32 +18,40 @@ public class EndTests : GameTest
         return EvnoraFunc.BinaryDeserialize<T>(Application.persistentDataPath + "/" + file);
     }
 
-    // The stage played until every enemy but Enemy01 is down, as a blast would leave them.
-    void PlayToLastEnemy()
+    void StepUntil(System.Func<bool> done)
     {
-        Launch();
-        Play("tap TouchToPlay", "wait 1");
-        Actor("Enemy02").OnTriggerDamage(999);
-        Actor("Enemy03").OnTriggerDamage(999);
+        for (int i = 0; i < 600 && !done(); i++) Engine.Step();
     }
 
     [Fact]
     public void LastKillPlaysTheFinalShotTheLastDanceAndPaysTheGold()
     {
-        PlayToLastEnemy();
+        Launch();
+        Play("tap TouchToPlay", "wait 1");
+        Actor("Enemy03").OnTriggerDamage(999);
+        // Enemy02 steps into the line of fire behind Enemy01: the shots go through both.
+        Actor("Enemy02").transform.position = new Vector3(0f, 0f, 3f);
         Camera camera = Camera.main;
         Play("tap Aim");
-        while (!Printed("sound: LastShot")) Engine.Step();
-        float startDistance = Vector3.Distance(camera.transform.position, Actor("Enemy01").transform.position);
+        StepUntil(() => Printed("sound: LastShot"));
+        float startDistance = Vector3.Distance(camera.transform.position, Actor("Enemy02").transform.position);
 
-        Play("wait 0.5");
+        Play("wait 0.2");
         Assert.True(camera.GetComponent<CameraFilterPack_Drawing_Manga_FlashWhite>().enabled);
         Assert.True(camera.GetComponent<CameraFilterPack_Blur_Radial_Fast>().enabled);
-        Assert.True(Vector3.Distance(camera.transform.position, Actor("Enemy01").transform.position) < startDistance - 5f);
+        ParticleCollisionInstance projectile = Object.FindObjectOfType<ParticleCollisionInstance>();
+        // Passing Enemy01 slows the flight down.
+        StepUntil(() => projectile.scaleTime < 1f);
+        Assert.Equal(0.01f, projectile.scaleTime);
+        Vector3 slowed = camera.transform.position;
+        Play("wait 0.5");
+        Assert.True(Vector3.Distance(camera.transform.position, slowed) < 0.5f);
 
-        Play("wait 1.5");
-        Assert.False(camera.GetComponent<CameraFilterPack_Drawing_Manga_FlashWhite>().enabled);
+        StepUntil(() => !DirectManager.Instance.IsLastDirect);
         Assert.True(Printed("java: getInstance finishLevel 1"));
+        Assert.True(Vector3.Distance(camera.transform.position, Actor("Enemy02").transform.position) < startDistance / 2f);
+        Assert.False(camera.GetComponent<CameraFilterPack_Drawing_Manga_FlashWhite>().enabled);
+        Assert.False(camera.GetComponent<CameraFilterPack_Blur_Radial_Fast>().enabled);
 
         Play("wait 3");
         Animator avatar = GameManager.Instance.UserActor.GetComponent<Animator>();
@@ -120,7 +128,10 @@ public class EndTests : GameTest
     [Fact]
     public void VipDeadInTheBlastThatKillsTheLastEnemyIsALoss()
     {
-        PlayToLastEnemy();
+        Launch();
+        Play("tap TouchToPlay", "wait 1");
+        Actor("Enemy02").OnTriggerDamage(999);
+        Actor("Enemy03").OnTriggerDamage(999);
         Actor enemy = Actor("Enemy01");
         Actor vip = Actor("VIP");
         vip.transform.position = enemy.transform.position + new Vector3(1f, 0f, 0f);
@@ -134,7 +145,7 @@ public class EndTests : GameTest
     }
 
     [Fact]
-    public void OnlyTheFirstEndCountsAndTheTimerEndsTheTimedStage()
+    public void HealthAtZeroLosesAndALaterWinIsIgnored()
     {
         Launch();
         Play("tap TouchToPlay", "wait 1");
@@ -144,12 +155,36 @@ public class EndTests : GameTest
         Assert.True(GameManager.Instance.UI.resultUI.failed.activeInHierarchy);
         Assert.Single(output, line => line.Contains("failLevel"));
         Assert.DoesNotContain(output, line => line.Contains("finishLevel"));
+    }
 
+    [Fact]
+    public void LosingTheLastHPBoxLoses()
+    {
+        Launch();
+        Play("tap TouchToPlay", "wait 1");
+        HPBox[] boxes = { new GameObject("Box1").AddComponent<HPBox>(), new GameObject("Box2").AddComponent<HPBox>() };
+        GameManager.Instance.currentStage.hpBoxs.AddRange(boxes);
+
+        boxes[0].HPBoxDestory(Vector3.zero);
+        Play("wait 1");
+        Assert.False(GameManager.Instance.IsGameFinished);
+
+        boxes[1].HPBoxDestory(Vector3.zero);
+        Play("wait 1");
+        Assert.True(GameManager.Instance.UI.resultUI.failed.activeInHierarchy);
+    }
+
+    [Fact]
+    public void TheTimedStageIsLostWhenItsTimeRunsOut()
+    {
+        Launch();
         LocalFile.Instance.UpdateSceneStage(3);
         Engine.Reset();
-        output.Clear();
         Launch();
-        Play("tap TouchToPlay", "wait 59");
+        Play("tap TouchToPlay");
+        // The enemies hold still: only the clock can end the stage.
+        GameManager.Instance.Paused = true;
+        Play("wait 59");
         Assert.DoesNotContain("sound: StageFailed", output);
         Play("wait 2");
         Assert.True(GameManager.Instance.UI.resultUI.failed.activeInHierarchy);

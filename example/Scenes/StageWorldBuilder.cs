@@ -34,7 +34,10 @@ public static class StageWorldBuilder
         ParticleCollisionInstance finalBullet = Build.Prefab<ParticleCollisionInstance>("Final Bullet");
         finalBullet.effectsOnCollision = new[] { Build.Effect("Final Impact") };
         direct.projectilePrefab = finalBullet.gameObject;
-        Build.Obj<LastDanceManager>("LastDanceManager");
+        direct.cameraMoveTime = 1.5f;
+        LastDanceManager dance = Build.Obj<LastDanceManager>("LastDanceManager");
+        dance.cameraMoveTime = 1f;
+        dance.cameraRotateTime = 1f;
 
         humanoid = Build.Controller("Humanoid", new[] { "animSpeed", "HitDir", "isWalking", "isRunning", "isSprinting" },
             "Idle", "Walking", "Hit Blend Tree:1.5", "Attack=ZombieAttack:1.2", "Scream=ZombieScream:1.5", "throw=ZombieAttack",
