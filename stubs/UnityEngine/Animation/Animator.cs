@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Animator and AnimatorStateInfo (not Unity's code): no bones move; states of the controller are
-// started and remembered per layer (name, start time, normalised time), parameters are kept.
+// Stand-in for UnityEngine.Animator and AnimatorStateInfo (not Unity's code): no bones move;
+// states of the controller are started and remembered per layer (name, start time, normalised
+// time), parameters are kept.
 using System;
 using System.Collections.Generic;
 
