@@ -220,7 +220,8 @@ public static class Host
         Camera cam = Camera.main;
         if (cam)
         {
-            Engine.Print("  camera at " + cam.transform.position + " aim " + cam.transform.forward + " fov " + cam.fieldOfView.ToString("0.0", CultureInfo.InvariantCulture));
+            string filters = string.Join(" ", cam.GetComponents<MonoBehaviour>().Where(f => f.enabled && f.GetType().Name.StartsWith("CameraFilterPack_")).Select(f => f.GetType().Name.Substring(17)));
+            Engine.Print("  camera at " + cam.transform.position + " aim " + cam.transform.forward + " fov " + cam.fieldOfView.ToString("0.0", CultureInfo.InvariantCulture) + (filters.Length > 0 ? " filters " + filters : ""));
         }
         foreach (BulletProjectile bullet in UnityEngine.Object.FindObjectsOfType<BulletProjectile>())
         {

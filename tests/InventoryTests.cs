@@ -87,7 +87,8 @@ public class InventoryTests : GameTest
         Play("wait 10");
         Assert.Equal(50, Local.UnlockItemSaveData.currentValue);
         Assert.Equal("50%", Game.UI.resultUI.unlockItemUI.percentText.text);
-        Play("tap Replay", "wait 2", "tap TouchToPlay");
+        Game.Replay();
+        Play("wait 2", "tap TouchToPlay");
         Game.GameFinished(true, 0);
         Play("wait 10");
     }
