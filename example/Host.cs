@@ -197,7 +197,8 @@ public static class Host
             }
             foreach (StaticObject obj in game.staticObjs.Where(o => o))
             {
-                Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + " at " + obj.transform.position);
+                TextMesh label = obj.GetComponentInChildren<TextMesh>();
+                Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + " at " + obj.transform.position + (label ? " reads \"" + label.text + "\"" : ""));
             }
             if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position);
             if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)

@@ -9,5 +9,6 @@ public static class Scenes
     {
         Engine.RegisterScene(First, StartSceneBuilder.Build);
         Engine.RegisterScene("Stages", StageSceneBuilder.Build);
+        Engine.RegisterScene("RouletteStage", RouletteSceneBuilder.Build);
     }
 }

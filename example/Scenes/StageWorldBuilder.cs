@@ -10,12 +10,13 @@ public static class StageWorldBuilder
 {
     // The controller's pivot, which the camera always faces: the chest of stage 1's first enemy.
     // Each camera spot of a stage lies on one line through it, so the zoomed view looks there.
-    static readonly Vector3 Pivot = new Vector3(0f, 1.2f, 0f);
-    static readonly Vector3 Back = new Vector3(0f, 1f, -7f);
+    public static readonly Vector3 Pivot = new Vector3(0f, 1.2f, 0f);
+    public static readonly Vector3 Back = new Vector3(0f, 1f, -7f);
 
     static RuntimeAnimatorController humanoid;
 
-    public static void Create(GameManager manager)
+    // A scene of its own (the roulette's) hands in the builder of its `Stages`.
+    public static void Create(GameManager manager, System.Action<Transform> ownStages = null)
     {
         Camera camera = Build.Obj<Camera>("Main Camera", null, Pivot + Back * 5.6f);
         camera.tag = "MainCamera";
@@ -40,6 +41,11 @@ public static class StageWorldBuilder
             "Idle", "Walking", "Hit Blend Tree:1.5", "Attack=ZombieAttack:1.2", "Scream=ZombieScream:1.5", "throw=ZombieAttack",
             "StartClimbingLadder:1.2", "RunningClimbing", "ClimbingEnd:2", "StandingToCrouched:0.5", "CrouchToStanding:0.5");
         Transform stages = Build.Obj("Stages").transform;
+        if (ownStages != null)
+        {
+            ownStages(stages);
+            return;
+        }
         Stage1(stages);
         foreach (string name in new[] { "00002", "00003", "00005" })
         {
@@ -104,7 +110,7 @@ public static class StageWorldBuilder
         return avatar;
     }
 
-    static Transform Spot(string name, Transform parent, Vector3 position, float pitch = 0f, float yaw = 0f)
+    public static Transform Spot(string name, Transform parent, Vector3 position, float pitch = 0f, float yaw = 0f)
     {
         Transform t = Build.Obj(name, parent, position).transform;
         t.localRotation = Quaternion.Euler(pitch, yaw, 0f);
@@ -150,7 +156,7 @@ public static class StageWorldBuilder
         Barrel("Barrel02", t, new Vector3(-3.5f, 0f, 6f), 0f);
     }
 
-    static void Ground(string name, Transform parent, string mesh, Vector3 position, Vector3 scale)
+    public static void Ground(string name, Transform parent, string mesh, Vector3 position, Vector3 scale)
     {
         GameObject go = Build.Model(name, parent, mesh, Build.Material(name, Color.gray), position, scale);
         go.AddComponent<MeshCollider>().sharedMesh = go.GetComponent<MeshFilter>().sharedMesh;
