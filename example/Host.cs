@@ -200,10 +200,16 @@ public static class Host
                 TextMesh label = obj.GetComponentInChildren<TextMesh>();
                 Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + " at " + obj.transform.position + (label ? " reads \"" + label.text + "\"" : ""));
             }
-            if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position);
+            if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position + (game.UserActor.GetComponentsInChildren<Renderer>().Any(r => r.enabled) ? "" : " hidden"));
             if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)
             {
                 Engine.Print("  weapon " + WeaponManager.Instance.WeaponData.name);
+                MinigunWeapon minigun = WeaponManager.Instance.Minigun;
+                if (minigun)
+                {
+                    Hovl_Laser laser = minigun.GetComponentInChildren<Hovl_Laser>();
+                    Engine.Print("  minigun at " + minigun.transform.localPosition + " before the camera, barrel at " + minigun.barrelObject.transform.localEulerAngles.z.ToString("0", CultureInfo.InvariantCulture) + " deg" + (laser ? laser.disabling ? ", laser going" : ", laser on" : ""));
+                }
             }
         }
         Camera cam = Camera.main;
@@ -218,6 +224,11 @@ public static class Host
         foreach (ProjectileBase projectile in UnityEngine.Object.FindObjectsOfType<ProjectileBase>())
         {
             Engine.Print("  projectile " + projectile.name + " at " + projectile.transform.position);
+        }
+        foreach (LauncherProjectile rocket in UnityEngine.Object.FindObjectsOfType<LauncherProjectile>())
+        {
+            ParticleSystem.Particle[] particles = new ParticleSystem.Particle[1];
+            if (rocket.GetComponent<ParticleSystem>().GetParticles(particles) > 0) Engine.Print("  rocket at " + particles[0].position + " to " + rocket.HitPos);
         }
     }
 

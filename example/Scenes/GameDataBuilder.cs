@@ -67,6 +67,7 @@ public static class GameDataBuilder
                 w.scopeIndex = 4;
                 w.zoomFovList = new[] { new Vector2(40f, 0.2f) };
                 w.bulletProjectile = Build.Prefab<Hovl_Laser>("Minigun Laser").gameObject;
+                w.positionFPS = new Vector3(0.35f, -0.4f, 0.9f);
             }),
         };
 

@@ -47,6 +47,8 @@ public static class StageWorldBuilder
             return;
         }
         Stage1(stages);
+        // Stage 1's bonus weapon: the minigun button in its intro.
+        stages.Find("00001").GetComponent<Stage>().weaponDataB = manager.gameData.GetWeapon("Minigun");
         foreach (string name in new[] { "00002", "00003", "00005" })
         {
             Build.Obj<Stage>(name, stages).gameObject.SetActive(false);

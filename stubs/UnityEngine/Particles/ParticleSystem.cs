@@ -1,7 +1,11 @@
-// Stand-in for UnityEngine.ParticleSystem (not Unity's code): no particles are simulated; a played
-// system is alive for its main module's duration of game time (until Stop when it loops). Modules
-// are structs that write through to their system, as in Unity.
+// Stand-in for UnityEngine.ParticleSystem (not Unity's code): a played system is alive for its main
+// module's duration of game time (until Stop when it loops); with playOnAwake it plays when its
+// object first becomes active. Only with collision on is a particle simulated: each Play sends one
+// along the system's forward at its start speed, and the first collider it crosses gets
+// OnParticleCollision(that collider's object) sent to the system's object. Modules are structs
+// that write through to their system, as in Unity.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -25,6 +29,27 @@ namespace UnityEngine
         internal Settings settings = new Settings();
         [NonSerialized] bool playing;
         [NonSerialized] float playTime;
+        [NonSerialized] bool awoken;
+        [NonSerialized] readonly List<Particle> flying = new List<Particle>();
+
+        static readonly List<ParticleSystem> systems = new List<ParticleSystem>();
+
+        static ParticleSystem()
+        {
+            Engine.AfterFixedUpdate += Simulate;
+            Engine.Resetting += systems.Clear;
+        }
+
+        public ParticleSystem() { systems.Add(this); }
+
+        public int particleCount => flying.Count;
+
+        public int GetParticles(Particle[] particles)
+        {
+            int n = Math.Min(particles.Length, flying.Count);
+            flying.CopyTo(0, particles, 0, n);
+            return n;
+        }
 
         public MainModule main => new MainModule(this);
         public EmissionModule emission => new EmissionModule(this);
@@ -39,9 +64,41 @@ namespace UnityEngine
         {
             foreach (ParticleSystem ps in Systems(withChildren))
             {
+                ps.awoken = true;
                 if (ps.isPlaying) continue;
                 ps.playing = true;
                 ps.playTime = Time.time;
+                if (ps.settings.collisionEnabled && ps.settings.emissionEnabled)
+                {
+                    ps.flying.Add(new Particle { position = ps.transform.position, velocity = ps.transform.forward * ps.settings.startSpeed, remainingLifetime = ps.settings.startLifetime });
+                }
+            }
+        }
+
+        // Each physics step: systems that have just become active play on awake, particles in
+        // flight move, and one that crosses a collider (triggers aside) ends there.
+        static void Simulate()
+        {
+            systems.RemoveAll(ps => !ps);
+            foreach (ParticleSystem ps in systems.ToArray())
+            {
+                if (!ps.awoken && ps.settings.playOnAwake && ps.gameObject.activeInHierarchy) ps.Play(false);
+                for (int i = 0; i < ps.flying.Count; i++)
+                {
+                    Particle p = ps.flying[i];
+                    Vector3 step = p.velocity * Time.fixedDeltaTime;
+                    p.remainingLifetime -= Time.fixedDeltaTime;
+                    if (Physics.Raycast(new Ray(p.position, p.velocity), out RaycastHit hit, step.magnitude, Physics.AllLayers, QueryTriggerInteraction.Ignore))
+                    {
+                        ps.flying.RemoveAt(i--);
+                        ps.gameObject.SendMessage("OnParticleCollision", hit.collider.gameObject, SendMessageOptions.DontRequireReceiver);
+                        if (!ps) break;
+                        continue;
+                    }
+                    p.position += step;
+                    if (p.remainingLifetime <= 0f) ps.flying.RemoveAt(i--);
+                    else ps.flying[i] = p;
+                }
             }
         }
 
@@ -98,6 +155,13 @@ namespace UnityEngine
             internal CollisionModule(ParticleSystem system) { this.system = system; }
 
             public bool enabled { get { return system.settings.collisionEnabled; } set { system.settings.collisionEnabled = value; } }
+        }
+
+        public struct Particle
+        {
+            public Vector3 position { get; set; }
+            public Vector3 velocity { get; set; }
+            public float remainingLifetime { get; set; }
         }
 
         public struct MinMaxCurve
