@@ -200,14 +200,21 @@ public static class Host
             }
             foreach (StaticObject obj in game.staticObjs.Where(o => o))
             {
-                Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + " at " + obj.transform.position);
+                TextMesh label = obj.GetComponentInChildren<TextMesh>();
+                Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + " at " + obj.transform.position + (label ? " reads \"" + label.text + "\"" : ""));
             }
-            if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position + Look(game.UserActor));
+            if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position + Look(game.UserActor) + (game.UserActor.GetComponentsInChildren<Renderer>().Any(r => r.enabled) ? "" : " hidden"));
             if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)
             {
                 AttackWeaponSpot spot = game.UserActor ? game.UserActor.GetComponentInChildren<AttackWeaponSpot>() : null;
                 MeshRenderer model = spot ? spot.GetComponentInChildren<MeshRenderer>() : null;
                 Engine.Print("  weapon " + WeaponManager.Instance.WeaponData.name + (model && !model.enabled ? " hidden" : ""));
+                MinigunWeapon minigun = WeaponManager.Instance.Minigun;
+                if (minigun)
+                {
+                    Hovl_Laser laser = minigun.GetComponentInChildren<Hovl_Laser>();
+                    Engine.Print("  minigun at " + minigun.transform.localPosition + " before the camera, barrel at " + minigun.barrelObject.transform.localEulerAngles.z.ToString("0", CultureInfo.InvariantCulture) + " deg" + (laser ? laser.disabling ? ", laser going" : ", laser on" : ""));
+                }
             }
         }
         else
@@ -230,6 +237,11 @@ public static class Host
         foreach (ProjectileBase projectile in UnityEngine.Object.FindObjectsOfType<ProjectileBase>())
         {
             Engine.Print("  projectile " + projectile.name + " at " + projectile.transform.position);
+        }
+        foreach (LauncherProjectile rocket in UnityEngine.Object.FindObjectsOfType<LauncherProjectile>())
+        {
+            ParticleSystem.Particle[] particles = new ParticleSystem.Particle[1];
+            if (rocket.GetComponent<ParticleSystem>().GetParticles(particles) > 0) Engine.Print("  rocket at " + particles[0].position + " to " + rocket.HitPos);
         }
     }
 
