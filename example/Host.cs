@@ -197,7 +197,9 @@ public static class Host
             }
             foreach (StaticObject obj in game.staticObjs.Where(o => o))
             {
-                Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + " at " + obj.transform.position);
+                // Renderers the object shows on its children (a fuse's blink) follow its line.
+                string shown = string.Concat(obj.GetComponentsInChildren<Renderer>().Where(r => r.enabled && r.gameObject != obj.gameObject).Select(r => " +" + r.name));
+                Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + (obj.gameObject.activeInHierarchy ? "" : " hidden") + " at " + obj.transform.position + shown);
             }
             if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position);
             if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)
@@ -209,6 +211,14 @@ public static class Host
         if (cam)
         {
             Engine.Print("  camera at " + cam.transform.position + " aim " + cam.transform.forward + " fov " + cam.fieldOfView.ToString("0.0", CultureInfo.InvariantCulture));
+            foreach (MonoBehaviour filter in cam.GetComponents<MonoBehaviour>().Where(f => f.enabled && f.GetType().Name.StartsWith("CameraFilterPack_")))
+            {
+                Engine.Print("  filter " + filter.GetType().Name.Substring("CameraFilterPack_".Length));
+            }
+        }
+        foreach (ParticleSystem effect in UnityEngine.Object.FindObjectsOfType<ParticleSystem>().Where(ps => ps.isPlaying))
+        {
+            Engine.Print("  effect " + effect.name + " at " + effect.transform.position);
         }
         foreach (BulletProjectile bullet in UnityEngine.Object.FindObjectsOfType<BulletProjectile>())
         {

@@ -132,7 +132,9 @@ public static class StageWorldBuilder
         Material enemy = Build.Material("Enemy", new Color(0.6f, 0.2f, 0.2f));
         Enemy("Enemy01", t, Vector3.zero, 180f, enemy);
         Enemy("Enemy02", t, new Vector3(-7f, 0f, 10f), 160f, enemy).gameObject.AddComponent<TaskType003>().delayTime = 2f;
-        Enemy("Enemy03", t, new Vector3(8f, 0f, 14f), 200f, enemy);
+        // The far one takes two head shots, so three head hits in a row can leave an enemy standing.
+        Enemy far = Enemy("Enemy03", t, new Vector3(8f, 0f, 14f), 200f, enemy);
+        far.health = far.maxHealth = 200;
 
         NPC vip = Body(Build.Obj<NPC>("VIP", t, new Vector3(-5f, 0f, 20f)), Build.Material("VIP", Color.white));
         vip.health = 50;
