@@ -201,7 +201,9 @@ public static class Host
             foreach (StaticObject obj in game.staticObjs.Where(o => o))
             {
                 TextMesh label = obj.GetComponentInChildren<TextMesh>();
-                Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + " at " + obj.transform.position + (label ? " reads \"" + label.text + "\"" : ""));
+                // Renderers the object shows on its children (a fuse's blink) follow its line.
+                string shown = string.Concat(obj.GetComponentsInChildren<Renderer>().Where(r => r.enabled && r.gameObject != obj.gameObject).Select(r => " +" + r.name));
+                Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + (obj.gameObject.activeInHierarchy ? "" : " hidden") + " at " + obj.transform.position + shown + (label ? " reads \"" + label.text + "\"" : ""));
             }
             if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position + Look(game.UserActor) + (game.UserActor.GetComponentsInChildren<Renderer>().Any(r => r.enabled) ? "" : " hidden"));
             if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)
@@ -229,6 +231,10 @@ public static class Host
         {
             string filters = string.Join(" ", cam.GetComponents<MonoBehaviour>().Where(f => f.enabled && f.GetType().Name.StartsWith("CameraFilterPack_")).Select(f => f.GetType().Name.Substring(17)));
             Engine.Print("  camera at " + cam.transform.position + " aim " + cam.transform.forward + " fov " + cam.fieldOfView.ToString("0.0", CultureInfo.InvariantCulture) + (filters.Length > 0 ? " filters " + filters : ""));
+        }
+        foreach (ParticleSystem effect in UnityEngine.Object.FindObjectsOfType<ParticleSystem>().Where(ps => ps.isPlaying))
+        {
+            Engine.Print("  effect " + effect.name + " at " + effect.transform.position);
         }
         foreach (BulletProjectile bullet in UnityEngine.Object.FindObjectsOfType<BulletProjectile>())
         {

@@ -48,7 +48,7 @@ public class WeaponTests : GameTest
         Play("wait 1");
         Assert.Equal(-50, Actor("Enemy01").health);
         Assert.Equal(-50, Actor("Enemy02").health);
-        Assert.Equal(100, Actor("Enemy03").health);
+        Assert.Equal(Actor("Enemy03").maxHealth, Actor("Enemy03").health);
         Assert.Equal(50, Actor("VIP").health);
         Assert.Equal(-50, drone.health);
         Assert.False(drone.gameObject.activeSelf);

@@ -131,9 +131,14 @@ public static class GameDataBuilder
         });
     }
 
+    // A tracer that plays once and is gone.
     static GameObject Bullet(string name)
     {
-        return Build.Prefab<BulletProjectile>(name).gameObject;
+        GameObject bullet = Build.Effect(name, 0.5f);
+        ParticleSystem.MainModule main = bullet.GetComponent<ParticleSystem>().main;
+        main.stopAction = ParticleSystemStopAction.Destroy;
+        bullet.AddComponent<BulletProjectile>();
+        return bullet;
     }
 
     // The rocket flies as a particle that reports what it hits (LauncherProjectile is added on firing).

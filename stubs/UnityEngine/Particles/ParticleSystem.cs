@@ -2,7 +2,8 @@
 // module's duration of game time (until Stop when it loops); with playOnAwake it plays when its
 // object first becomes active. Only with collision on is a particle simulated: each Play sends one
 // along the system's forward at its start speed, and the first collider it crosses gets
-// OnParticleCollision(that collider's object) sent to the system's object. Modules are structs
+// OnParticleCollision(that collider's object) sent to the system's object. A system whose stop
+// action is Destroy destroys its object once it has stopped. Modules are structs
 // that write through to their system, as in Unity.
 using System;
 using System.Collections.Generic;
@@ -10,6 +11,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum ParticleSystemStopBehavior { StopEmittingAndClear = 0, StopEmitting = 1 }
+    public enum ParticleSystemStopAction { None = 0, Disable = 1, Destroy = 2, Callback = 3 }
 
     public sealed class ParticleSystem : Component
     {
@@ -24,6 +26,7 @@ namespace UnityEngine
             public float simulationSpeed = 1f;
             public bool emissionEnabled = true;
             public bool collisionEnabled;
+            public ParticleSystemStopAction stopAction;
         }
 
         internal Settings settings = new Settings();
@@ -99,6 +102,7 @@ namespace UnityEngine
                     if (p.remainingLifetime <= 0f) ps.flying.RemoveAt(i--);
                     else ps.flying[i] = p;
                 }
+                if (ps && ps.playing && !ps.isPlaying && ps.flying.Count == 0 && ps.settings.stopAction == ParticleSystemStopAction.Destroy) Destroy(ps.gameObject);
             }
         }
 
@@ -139,6 +143,7 @@ namespace UnityEngine
             public MinMaxCurve startLifetime { get { return system.settings.startLifetime; } set { system.settings.startLifetime = value.constant; } }
             public MinMaxCurve startSpeed { get { return system.settings.startSpeed; } set { system.settings.startSpeed = value.constant; } }
             public float simulationSpeed { get { return system.settings.simulationSpeed; } set { system.settings.simulationSpeed = value; } }
+            public ParticleSystemStopAction stopAction { get { return system.settings.stopAction; } set { system.settings.stopAction = value; } }
         }
 
         public struct EmissionModule
