@@ -199,6 +199,8 @@ public static class Host
             {
                 Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + " at " + obj.transform.position);
             }
+            foreach (HPBox box in UnityEngine.Object.FindObjectsOfType<HPBox>()) Engine.Print("  hpbox " + box.name + " health " + box.health + " at " + box.transform.position);
+            foreach (CastleHitObject castle in UnityEngine.Object.FindObjectsOfType<CastleHitObject>()) Engine.Print("  castle " + castle.name + " health " + castle.health + " flag at " + castle.flagpoleObj.position);
             if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position);
             if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)
             {
@@ -217,6 +219,10 @@ public static class Host
         foreach (ProjectileBase projectile in UnityEngine.Object.FindObjectsOfType<ProjectileBase>())
         {
             Engine.Print("  projectile " + projectile.name + " at " + projectile.transform.position);
+        }
+        foreach (Component thrown in UnityEngine.Object.FindObjectsOfType<ThrowSimulation>().Concat<Component>(UnityEngine.Object.FindObjectsOfType<ParticleCollisionInstance>()))
+        {
+            Engine.Print("  projectile " + thrown.name + " at " + thrown.transform.position);
         }
     }
 

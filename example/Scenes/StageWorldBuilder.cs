@@ -43,7 +43,7 @@ public static class StageWorldBuilder
         Stage1(stages);
         foreach (string name in new[] { "00002", "00003", "00005" })
         {
-            Build.Obj<Stage>(name, stages).gameObject.SetActive(false);
+            DefenceAirStagesBuilder.Create(name, stages).gameObject.SetActive(false);
         }
     }
 

@@ -1,0 +1,265 @@
+using UnityEngine;
+
+// Stages 00002 (defence) and 00003 (air) of the stage scene; any other name is an empty Stage.
+// The camera spots lie on the line through the controller's pivot, as stage 1's do.
+public static class DefenceAirStagesBuilder
+{
+    static readonly Vector3 Pivot = new Vector3(0f, 1.2f, 0f);
+    static readonly Vector3 Back = new Vector3(0f, 1f, -7f);
+
+    public static Stage Create(string name, Transform stages)
+    {
+        Stage stage = Build.Obj<Stage>(name, stages);
+        if (name == "00002") Defence(stage);
+        if (name == "00003") Air(stage);
+        return stage;
+    }
+
+    static void Spots(Stage stage)
+    {
+        Transform t = stage.transform;
+        stage.attachCameraTrans = Spot("AttachCamera", t, Pivot + Back * 5.6f);
+        stage.secondCameraTrans = Spot("SecondCamera", t, Pivot + Back * 5f);
+        stage.zoomCameraTrans = Spot("ZoomCamera", t, Pivot + Back * 4.2f);
+        stage.battlefieldTrans = Spot("Battlefield", t, Pivot);
+        stage.startSpot = Spot("StartSpot", t, new Vector3(0.8f, 4.4f, -34f));
+        stage.lastDanceCameraTrans = Spot("LastDanceCamera", t, new Vector3(0.8f, 5.8f, -31f), 10f, 180f);
+        stage.inventoryCameraTrans = Spot("InventoryCamera", t, new Vector3(0.8f, 5.8f, -31.5f), 10f, 180f);
+        Solid("Ground", t, "Plane", Vector3.zero, new Vector3(10f, 1f, 10f));
+        Solid("Rooftop", t, "Cube", new Vector3(0f, 2.2f, -36f), new Vector3(8f, 4.4f, 8f));
+    }
+
+    // Stage 2, defence: two HP boxes on a rampart (top at y 4); three climbers scream, climb the
+    // ladders to the goal at the top and walk to the boxes; two walkers on the rampart go there
+    // too; a thrower on the ground throws rocks at the camera.
+    static void Defence(Stage stage)
+    {
+        Spots(stage);
+        Transform t = stage.transform;
+        stage.playTime = -1f;
+        Solid("Rampart", t, "Cube", new Vector3(0f, 2f, 8f), new Vector3(16f, 4f, 6f));
+        stage.hpBoxs.Add(Box("HPBox01", t, new Vector3(0f, 4.75f, 7f)));
+        stage.hpBoxs.Add(Box("HPBox02", t, new Vector3(0f, 4.75f, 9f)));
+
+        RuntimeAnimatorController zombie = Zombie("Zombie");
+        Material skin = Build.Material("Zombie", new Color(0.3f, 0.5f, 0.3f));
+        float[] ladders = { -4f, 0.5f, 4f };
+        for (int i = 0; i < ladders.Length; i++)
+        {
+            float x = ladders[i];
+            Build.Model("Ladder0" + (i + 1), t, "Cube", Build.Material("Ladder", Color.yellow), new Vector3(x, 2.25f, 3.6f), new Vector3(0.6f, 4.5f, 0.1f));
+            BoxCollider goal = Build.Obj<BoxCollider>("Goal0" + (i + 1), t, new Vector3(x, 4.6f, 3.6f));
+            goal.size = new Vector3(2f, 0.6f, 4f);
+            goal.isTrigger = true;
+            goal.gameObject.AddComponent<GoalObj>();
+            // Facing the camera at the ladder's foot; the climb starts 0.75 ahead, on the ladder.
+            Enemy climber = Enemy("Climber0" + (i + 1), t, new Vector3(x, 0f, 4.35f), 180f, zombie, skin);
+            climber.gameObject.AddComponent<TaskType001>();
+            climber.ImmediatelyStart = false;
+            climber.spawnDelay = 0.5f + i * 1.5f;
+        }
+        for (int i = 0; i < 2; i++)
+        {
+            Enemy walker = Enemy("Walker0" + (i + 1), t, new Vector3(i == 0 ? -7f : 7f, 4f, 10f), i == 0 ? 90f : 270f, zombie, skin);
+            walker.attack = true;
+            walker.spawnDelay = 8f + i * 4f;
+        }
+
+        GameObject rock = Build.Model("Rock", Build.Prefabs, "Sphere", Build.Material("Rock", Color.gray), default(Vector3), Vector3.one * 0.4f);
+        rock.AddComponent<ThrowSimulation>().throwImpact = ThrowSimulation.ThrowImpact.ShakePosition;
+        Enemy thrower = Enemy("Thrower", t, new Vector3(6f, 0f, 1f), 200f, Build.Controller("Thrower", new[] { "animSpeed", "HitDir" }, "Idle", "throw=Shooting Arrow:1.6", "Hit Blend Tree:1.5"), skin);
+        TaskType002 task = thrower.gameObject.AddComponent<TaskType002>();
+        task.throwPrefab = rock;
+        task.throwDelayTime = 3f;
+        thrower.ImmediatelyStart = false;
+        thrower.spawnDelay = 2f;
+    }
+
+    // Stage 3, air: a flyer on two routes firing at the camera, a parachutist, two enemies
+    // battering the castle, one standing close to the camera; a Drone (with gold) and a DroneEx
+    // carry loads over them; 90 seconds to play.
+    static void Air(Stage stage)
+    {
+        Spots(stage);
+        Transform t = stage.transform;
+        stage.playTime = 90f;
+        Material skin = Build.Material("Soldier", new Color(0.4f, 0.4f, 0.6f));
+        RuntimeAnimatorController soldier = Zombie("Soldier");
+
+        GameObject castle = Build.Model("Castle", t, "Cube", Build.Material("Castle", Color.gray), new Vector3(0f, 2f, 10f), new Vector3(4f, 4f, 4f));
+        castle.AddComponent<BoxCollider>();
+        CastleHitObject hit = castle.AddComponent<CastleHitObject>();
+        hit.health = 10;
+        hit.flagpoleObj = Build.Model("Flag", castle.transform, "Cube", Build.Material("Flag", Color.blue), new Vector3(0f, 1.2f, 0f), new Vector3(0.1f, 0.1f, 0.2f)).transform;
+        hit.poleLengthMin = 0.5f;
+        hit.poleLengthMax = 1.2f;
+        stage.castleHitObjects.Add(hit);
+
+        Enemy near = Enemy("Enemy01", t, new Vector3(0f, 0f, -12f), 180f, soldier, skin);
+        foreach (float x in new[] { -1f, 1f })
+        {
+            Enemy batterer = Enemy(x < 0f ? "Enemy02" : "Enemy03", t, new Vector3(x, 0f, 6.5f), 0f, soldier, skin);
+            batterer.standAttack = true;
+            batterer.attackDamage = 1;
+            batterer.attackDelay = 3f;
+        }
+
+        Enemy para = Enemy("Parachutist", t, new Vector3(-6f, 16f, 8f), 180f, soldier, skin);
+        TaskType004 fall = para.gameObject.AddComponent<TaskType004>();
+        fall.speed = 0.3f;
+        fall.gravity = -1f;
+        fall.verticalAngle = fall.horizontalAngle = 10f;
+        fall.verticalSpeed = fall.horizontalSpeed = 1f;
+        fall.parachute = Build.Model("Parachute", para.transform, "Sphere", Build.Material("Parachute", Color.white), new Vector3(0f, 3f, 0f), new Vector3(3f, 1f, 3f));
+        para.ImmediatelyStart = false;
+        para.spawnDelay = 1f;
+
+        Flyer(t, skin);
+
+        Drone drone = Carrier<Drone>("Drone", t, new Vector3(-13f, 2.9f, -12f), 90f, DropObject.DropType.Physics);
+        drone.gold = 30;
+        DroneEx droneEx = Carrier<DroneEx>("DroneEx", t, new Vector3(5f, 5f, 6.5f), 270f, DropObject.DropType.FreefallExplosion);
+        droneEx.targets = new[] { near, t.Find("Enemy02").GetComponent<Enemy>(), t.Find("Enemy03").GetComponent<Enemy>() };
+    }
+
+    static void Flyer(Transform t, Material skin)
+    {
+        RuntimeAnimatorController controller = Build.Controller("Flyer", new[] { "animSpeed" }, "Idle", "Projectile_Attack:1", "Hit Blend Tree:1.5");
+        Event(controller, "Projectile_Attack", 0.5f, "OnFlyProjectileAttack");
+        FlyEnemy flyer = Dress(Build.Obj<FlyEnemy>("Flyer", t, new Vector3(-8f, 7f, 4f)), controller, skin);
+        flyer.speed = 0.2f;
+        flyer.attackDelay = 3f;
+        Build.Obj<GizmoPosition>("Mouth", flyer.transform, new Vector3(0f, 1.7f, 0.3f));
+        ParticleCollisionInstance fireball = Build.Prefab<ParticleCollisionInstance>("Fireball");
+        fireball.effectsOnCollision = new[] { Build.Effect("Fireball Impact") };
+        flyer.projectilePrefab = fireball.gameObject;
+        flyer.routes = new[]
+        {
+            Route("Route1", t, new Vector3(-8f, 7f, 4f), new Vector3(-4f, 9f, 0f), new Vector3(4f, 9f, 0f), new Vector3(8f, 7f, 4f)),
+            Route("Route2", t, new Vector3(8f, 7f, 4f), new Vector3(4f, 5f, 8f), new Vector3(-4f, 5f, 8f), new Vector3(-8f, 7f, 4f)),
+        };
+    }
+
+    static Transform Route(string name, Transform parent, params Vector3[] points)
+    {
+        Transform route = Build.Obj(name, parent).transform;
+        Transform[] controls = new Transform[points.Length];
+        for (int i = 0; i < points.Length; i++) controls[i] = Build.Obj("Point" + i, route, points[i]).transform;
+        Build.Set(route.gameObject.AddComponent<FlyPathRoute>(), "controlPoints", controls);
+        return route;
+    }
+
+    // A drone (tag StaticObject, one shot) carrying its load below it: the load's collider is off
+    // and its body still until the drop.
+    static T Carrier<T>(string name, Transform parent, Vector3 position, float yaw, DropObject.DropType type) where T : StaticObject
+    {
+        GameObject go = Build.Model(name, parent, "Cube", Build.Material("Drone", Color.black), position, new Vector3(1f, 0.3f, 1f));
+        go.transform.localRotation = Quaternion.Euler(0f, yaw, 0f);
+        go.tag = "StaticObject";
+        go.AddComponent<BoxCollider>();
+        T drone = go.AddComponent<T>();
+        drone.health = 1;
+        GameObject load = Build.Model("Load", go.transform, "Sphere", Build.Material("Load", Color.red), new Vector3(0f, -1.5f, 0f), new Vector3(0.4f, 1.3f, 0.4f));
+        load.AddComponent<SphereCollider>().enabled = false;
+        Rigidbody body = load.AddComponent<Rigidbody>();
+        body.useGravity = false;
+        body.isKinematic = type != DropObject.DropType.Physics;
+        DropObject drop = load.AddComponent<DropObject>();
+        drop.dropType = type;
+        drop.damage = 999;
+        // The Physics drop meets an enemy's trigger (two counts) and goes.
+        drop.collisionCount = 2;
+        if (type == DropObject.DropType.FreefallExplosion) drop.radius = 3f;
+        float speed = type == DropObject.DropType.Physics ? 2f : 1.5f;
+        Build.Set(drone, "speed", speed);
+        Build.Set(drone, "rotationSpeed", 60f);
+        Build.Set(drone, "dropObj", drop);
+        return drone;
+    }
+
+    // An HP box (tag HPBox) with its box collider and a model the outline follows.
+    static HPBox Box(string name, Transform parent, Vector3 position)
+    {
+        GameObject go = Build.Model(name, parent, "Cube", Build.Material("HPBox", new Color(0.6f, 0.4f, 0.2f)), position, Vector3.one * 1.5f);
+        go.tag = "HPBox";
+        go.AddComponent<BoxCollider>();
+        HPBox box = go.AddComponent<HPBox>();
+        box.health = 20;
+        return box;
+    }
+
+    // The enemies' controller: clips the tasks time, with OnActorAttack in the attack clip.
+    static RuntimeAnimatorController Zombie(string name)
+    {
+        RuntimeAnimatorController controller = Build.Controller(name, new[] { "animSpeed", "HitDir" },
+            "Idle", "Walking", "Hit Blend Tree:1.5", "Attack=ZombieAttack:1.2", "Scream=ZombieScream:1.5",
+            "StartClimbingLadder:1.2", "RunningClimbing", "ClimbingEnd:2", "StandingToCrouched:0.5", "CrouchToStanding:0.5");
+        Event(controller, "ZombieAttack", 0.6f, "OnActorAttack");
+        return controller;
+    }
+
+    static void Event(RuntimeAnimatorController controller, string clip, float time, string function)
+    {
+        System.Array.Find(controller.animationClips, c => c.name == clip).AddEvent(new AnimationEvent { time = time, functionName = function });
+    }
+
+    static Enemy Enemy(string name, Transform parent, Vector3 position, float yaw, RuntimeAnimatorController controller, Material material)
+    {
+        Enemy enemy = Dress(Build.Obj<Enemy>(name, parent, position), controller, material);
+        enemy.transform.localRotation = Quaternion.Euler(0f, yaw, 0f);
+        return enemy;
+    }
+
+    // An enemy as stage 1's, with a kinematic body at the root (its ragdoll, released at death),
+    // parts tagged ActorPart, and the model: the animator and the receiver of its events.
+    static T Dress<T>(T enemy, RuntimeAnimatorController controller, Material material) where T : Enemy
+    {
+        Transform t = enemy.transform;
+        enemy.tag = "Actor";
+        enemy.ImmediatelyStart = true;
+        enemy.hudOffset = new Vector3(0f, 0.4f, 0f);
+        enemy.health = enemy.maxHealth = 100;
+        enemy.point = 10;
+        enemy.attackDamage = 2;
+        enemy.attackDelay = 1f;
+        enemy.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        Animator animator = Build.Obj<Animator>("Model", t);
+        animator.runtimeAnimatorController = controller;
+        animator.gameObject.AddComponent<ActorAnimationEvent>().owner = enemy;
+        SkinnedMeshRenderer mesh = Build.Obj<SkinnedMeshRenderer>("mesh", animator.transform, new Vector3(0f, 0.9f, 0f));
+        mesh.transform.localScale = new Vector3(0.6f, 0.9f, 0.6f);
+        mesh.sharedMesh = new Mesh { name = "Capsule" };
+        mesh.sharedMaterials = new[] { material };
+        CapsuleCollider body = Build.Obj<CapsuleCollider>("body", t);
+        body.center = new Vector3(0f, 0.85f, 0f);
+        body.radius = 0.3f;
+        body.height = 1.5f;
+        body.tag = "ActorPart";
+        body.gameObject.AddComponent<HitPart>().part = HitPart.Parts.Body;
+        SphereCollider head = Build.Obj<SphereCollider>("head", t, new Vector3(0f, 1.7f, 0f));
+        head.radius = 0.15f;
+        head.tag = "ActorPart";
+        head.gameObject.AddComponent<HitPart>().part = HitPart.Parts.Head;
+        Build.Obj("hand_l", t, new Vector3(-0.3f, 1f, 0.2f));
+        Build.Obj("hand_r", t, new Vector3(0.3f, 1f, 0.2f));
+        SphereCollider target = Build.Obj<SphereCollider>("TargetCollider", t, new Vector3(0f, 1f, 0f));
+        target.radius = 0.8f;
+        target.isTrigger = true;
+        target.gameObject.layer = 2;
+        target.gameObject.AddComponent<TargetCollider>();
+        return enemy;
+    }
+
+    static Transform Spot(string name, Transform parent, Vector3 position, float pitch = 0f, float yaw = 0f)
+    {
+        Transform t = Build.Obj(name, parent, position).transform;
+        t.localRotation = Quaternion.Euler(pitch, yaw, 0f);
+        return t;
+    }
+
+    static void Solid(string name, Transform parent, string mesh, Vector3 position, Vector3 scale)
+    {
+        GameObject go = Build.Model(name, parent, mesh, Build.Material(name, Color.gray), position, scale);
+        go.AddComponent<MeshCollider>().sharedMesh = go.GetComponent<MeshFilter>().sharedMesh;
+    }
+}
