@@ -89,7 +89,7 @@ public static class DefenceAirStagesBuilder
         GameObject castle = Build.Model("Castle", t, "Cube", Build.Material("Castle", Color.gray), new Vector3(0f, 2f, 10f), new Vector3(4f, 4f, 4f));
         castle.AddComponent<BoxCollider>();
         CastleHitObject hit = castle.AddComponent<CastleHitObject>();
-        hit.health = 10;
+        hit.health = 20;
         hit.flagpoleObj = Build.Model("Flag", castle.transform, "Cube", Build.Material("Flag", Color.blue), new Vector3(0f, 1.2f, 0f), new Vector3(0.1f, 0.1f, 0.2f)).transform;
         hit.poleLengthMin = 0.5f;
         hit.poleLengthMax = 1.2f;
@@ -167,12 +167,12 @@ public static class DefenceAirStagesBuilder
         DropObject drop = load.AddComponent<DropObject>();
         drop.dropType = type;
         drop.damage = 999;
-        // The Physics drop meets an enemy's trigger (two counts) and goes.
-        drop.collisionCount = 2;
+        // On an enemy: its trigger counts two, a touch of its body one more.
+        drop.collisionCount = 3;
         if (type == DropObject.DropType.FreefallExplosion) drop.radius = 3f;
         float speed = type == DropObject.DropType.Physics ? 2f : 1.5f;
         Build.Set(drone, "speed", speed);
-        Build.Set(drone, "rotationSpeed", 60f);
+        Build.Set(drone, "rotationSpeed", type == DropObject.DropType.Physics ? 60f : 120f);
         Build.Set(drone, "dropObj", drop);
         return drone;
     }

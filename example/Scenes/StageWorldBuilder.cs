@@ -179,6 +179,7 @@ public static class StageWorldBuilder
         actor.ImmediatelyStart = true;
         actor.hudOffset = new Vector3(0f, 0.4f, 0f);
         actor.gameObject.AddComponent<Animator>().runtimeAnimatorController = humanoid;
+        actor.gameObject.AddComponent<Rigidbody>().isKinematic = true;
         SkinnedMeshRenderer mesh = Build.Obj<SkinnedMeshRenderer>("mesh", t, new Vector3(0f, 0.9f, 0f));
         mesh.transform.localScale = new Vector3(0.6f, 0.9f, 0.6f);
         mesh.sharedMesh = new Mesh { name = "Capsule" };

@@ -3,7 +3,8 @@
 // (frozen axes kept). Then each pair of enabled colliders on active objects, on two bodies, one of
 // them a Rigidbody or CharacterController, that starts to overlap gets OnTriggerEnter(Collider) on
 // both sides when either is a trigger, else OnCollisionEnter(Collision). A moving body stops where
-// it collides (no bounce, no push). Spheres overlap exactly, other shapes by their bounds.
+// it collides with a still one (no bounce, no push). Spheres overlap exactly, other shapes by
+// their bounds.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -55,12 +56,9 @@ namespace UnityEngine
                     bool stays = touching.Contains((a, b)) || touching.Contains((b, a));
                     if (!stays) entered.Add((a, b));
                     if (a.isTrigger || b.isTrigger) continue;
-                    foreach (Rigidbody body in new[] { ra, rb })
-                    {
-                        if (body == null || !moved.ContainsKey(body)) continue;
-                        stopped.Add(body);
-                        if (stays) resting.Add(body);
-                    }
+                    // A moving body stops on a static or kinematic one, not on another moving one.
+                    if (ra != null && moved.ContainsKey(ra) && (rb == null || rb.isKinematic)) Stop(ra, stays, stopped, resting);
+                    if (rb != null && moved.ContainsKey(rb) && (ra == null || ra.isKinematic)) Stop(rb, stays, stopped, resting);
                 }
             }
             touching = now;
@@ -77,6 +75,12 @@ namespace UnityEngine
                 body.velocity = Vector3.zero;
                 if (resting.Contains(body)) body.transform.position = moved[body];
             }
+        }
+
+        static void Stop(Rigidbody body, bool stays, HashSet<Rigidbody> stopped, HashSet<Rigidbody> resting)
+        {
+            stopped.Add(body);
+            if (stays) resting.Add(body);
         }
 
         static void Send(Collider self, Collider other, bool trigger)
