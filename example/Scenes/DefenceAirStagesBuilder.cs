@@ -31,7 +31,7 @@ public static class DefenceAirStagesBuilder
 
     // Stage 2, defence: two HP boxes on a rampart (top at y 4); three climbers scream, climb the
     // ladders to the goal at the top and walk to the boxes; two walkers on the rampart go there
-    // too; a thrower on the ground throws rocks at the camera.
+    // too; a thrower on the ground throws rocks at the camera; a sign faces the camera.
     static void Defence(Stage stage)
     {
         Spots(stage);
@@ -65,6 +65,8 @@ public static class DefenceAirStagesBuilder
             walker.spawnDelay = 8f + i * 4f;
         }
 
+        Build.Model("Sign", t, "Quad", Build.Material("Sign", Color.white), new Vector3(-6f, 5.5f, 6f), new Vector3(2f, 1f, 1f)).AddComponent<ObjectBillboard>();
+
         GameObject rock = Build.Model("Rock", Build.Prefabs, "Sphere", Build.Material("Rock", Color.gray), default(Vector3), Vector3.one * 0.4f);
         rock.AddComponent<ThrowSimulation>().throwImpact = ThrowSimulation.ThrowImpact.ShakePosition;
         Enemy thrower = Enemy("Thrower", t, new Vector3(6f, 0f, 1f), 200f, Build.Controller("Thrower", new[] { "animSpeed", "HitDir" }, "Idle", "throw=Shooting Arrow:1.6", "Hit Blend Tree:1.5"), skin);
@@ -76,8 +78,8 @@ public static class DefenceAirStagesBuilder
     }
 
     // Stage 3, air: a flyer on two routes firing at the camera, a parachutist, two enemies
-    // battering the castle, one standing close to the camera; a Drone (with gold) and a DroneEx
-    // carry loads over them; 90 seconds to play.
+    // battering the castle, one standing close to the camera, a runner who screams at the end of
+    // his path; a Drone (with gold) and a DroneEx carry loads over them; 90 seconds to play.
     static void Air(Stage stage)
     {
         Spots(stage);
@@ -115,10 +117,17 @@ public static class DefenceAirStagesBuilder
         para.spawnDelay = 1f;
 
         Flyer(t, skin);
+        Enemy runner = Enemy("Runner", t, new Vector3(-9f, 0f, 0f), 90f, soldier, skin);
+        runner.speed = 1.5f;
+        MovePathAnimation path = runner.gameObject.AddComponent<MovePathAnimation>();
+        path.rotationSpeed = 360f;
+        path.stopDistance = 0.3f;
+        path.animationName = "Scream";
+        path.t = new[] { Spot("RunnerPath1", t, new Vector3(-5f, 0f, 1f)), Spot("RunnerPath2", t, new Vector3(-3f, 0f, 4f)) };
 
-        Drone drone = Carrier<Drone>("Drone", t, new Vector3(-13f, 2.9f, -12f), 90f, DropObject.DropType.Physics);
+        Drone drone = Carrier<Drone>("Drone", t, new Vector3(-13f, 2.9f, -12f), 90f, DropObject.DropType.Physics, 2f, 60f);
         drone.gold = 30;
-        DroneEx droneEx = Carrier<DroneEx>("DroneEx", t, new Vector3(5f, 5f, 6.5f), 270f, DropObject.DropType.FreefallExplosion);
+        DroneEx droneEx = Carrier<DroneEx>("DroneEx", t, new Vector3(5f, 5f, 6.5f), 270f, DropObject.DropType.FreefallExplosion, 1.5f, 120f);
         droneEx.targets = new[] { near, t.Find("Enemy02").GetComponent<Enemy>(), t.Find("Enemy03").GetComponent<Enemy>() };
     }
 
@@ -151,7 +160,7 @@ public static class DefenceAirStagesBuilder
 
     // A drone (tag StaticObject, one shot) carrying its load below it: the load's collider is off
     // and its body still until the drop.
-    static T Carrier<T>(string name, Transform parent, Vector3 position, float yaw, DropObject.DropType type) where T : StaticObject
+    static T Carrier<T>(string name, Transform parent, Vector3 position, float yaw, DropObject.DropType type, float speed, float turn) where T : StaticObject
     {
         GameObject go = Build.Model(name, parent, "Cube", Build.Material("Drone", Color.black), position, new Vector3(1f, 0.3f, 1f));
         go.transform.localRotation = Quaternion.Euler(0f, yaw, 0f);
@@ -170,9 +179,8 @@ public static class DefenceAirStagesBuilder
         // On an enemy: its trigger counts two, a touch of its body one more.
         drop.collisionCount = 3;
         if (type == DropObject.DropType.FreefallExplosion) drop.radius = 3f;
-        float speed = type == DropObject.DropType.Physics ? 2f : 1.5f;
         Build.Set(drone, "speed", speed);
-        Build.Set(drone, "rotationSpeed", type == DropObject.DropType.Physics ? 60f : 120f);
+        Build.Set(drone, "rotationSpeed", turn);
         Build.Set(drone, "dropObj", drop);
         return drone;
     }
