@@ -111,13 +111,14 @@ public class WorldTests : GameTest
         Enemy walker = In<Enemy>("Walker01");
         HPBox box = In<HPBox>("HPBox01");
 
-        DropObject onBox = Drop("OnBox", box.transform.position + Vector3.up * 2f, 1);
+        // A still trigger inside the box: one count would end it.
+        DropObject inBox = Drop("InBox", box.transform.position, 1, true);
         // Beside the head, over the enemy's trigger sphere.
         DropObject once = Drop("Once", walker.transform.position + new Vector3(0.6f, 3f, 0f), 1);
         Play("wait 1.5");
 
         // The box is passed over: no count, no end; an enemy's trigger counts two, past one.
-        Assert.True(onBox.gameObject.activeSelf);
+        Assert.True(inBox.gameObject.activeSelf);
         Assert.Equal(20, box.health);
         Assert.False(walker.IsLive);
         Assert.True(once.gameObject.activeSelf);
@@ -130,12 +131,14 @@ public class WorldTests : GameTest
         Assert.False(twice.gameObject.activeSelf);
     }
 
-    static DropObject Drop(string name, Vector3 position, int count)
+    static DropObject Drop(string name, Vector3 position, int count, bool still = false)
     {
         GameObject go = new GameObject(name);
         go.transform.position = position;
-        go.AddComponent<SphereCollider>().radius = 0.2f;
-        go.AddComponent<Rigidbody>().useGravity = false;
+        SphereCollider sphere = go.AddComponent<SphereCollider>();
+        sphere.radius = 0.2f;
+        sphere.isTrigger = still;
+        go.AddComponent<Rigidbody>().isKinematic = still;
         DropObject drop = go.AddComponent<DropObject>();
         drop.collisionCount = count;
         drop.Drop();
