@@ -205,6 +205,8 @@ public static class Host
                 string shown = string.Concat(obj.GetComponentsInChildren<Renderer>().Where(r => r.enabled && r.gameObject != obj.gameObject).Select(r => " +" + r.name));
                 Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + (obj.gameObject.activeInHierarchy ? "" : " hidden") + " at " + obj.transform.position + shown + (label ? " reads \"" + label.text + "\"" : ""));
             }
+            foreach (HPBox box in UnityEngine.Object.FindObjectsOfType<HPBox>()) Engine.Print("  hpbox " + box.name + " health " + box.health + " at " + box.transform.position);
+            foreach (CastleHitObject castle in UnityEngine.Object.FindObjectsOfType<CastleHitObject>()) Engine.Print("  castle " + castle.name + " health " + castle.health + " flag at " + castle.flagpoleObj.position);
             if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position + Look(game.UserActor) + (game.UserActor.GetComponentsInChildren<Renderer>().Any(r => r.enabled) ? "" : " hidden"));
             if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)
             {
@@ -243,6 +245,10 @@ public static class Host
         foreach (ProjectileBase projectile in UnityEngine.Object.FindObjectsOfType<ProjectileBase>())
         {
             Engine.Print("  projectile " + projectile.name + " at " + projectile.transform.position);
+        }
+        foreach (Component thrown in UnityEngine.Object.FindObjectsOfType<ThrowSimulation>().Concat<Component>(UnityEngine.Object.FindObjectsOfType<ParticleCollisionInstance>()))
+        {
+            Engine.Print("  projectile " + thrown.name + " at " + thrown.transform.position);
         }
         foreach (LauncherProjectile rocket in UnityEngine.Object.FindObjectsOfType<LauncherProjectile>())
         {

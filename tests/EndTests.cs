@@ -184,7 +184,8 @@ public class EndTests : GameTest
         Play("tap TouchToPlay");
         // The enemies hold still: only the clock can end the stage.
         GameManager.Instance.Paused = true;
-        Play("wait 59");
+        float playTime = GameManager.Instance.currentStage.playTime;
+        Engine.Run(playTime - 1f);
         Assert.DoesNotContain("sound: StageFailed", output);
         Play("wait 2");
         Assert.True(GameManager.Instance.UI.resultUI.failed.activeInHierarchy);

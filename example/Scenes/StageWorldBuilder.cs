@@ -54,10 +54,8 @@ public static class StageWorldBuilder
         stages.Find("00001").GetComponent<Stage>().weaponDataB = manager.gameData.GetWeapon("Minigun");
         foreach (string name in new[] { "00002", "00003", "00005" })
         {
-            Build.Obj<Stage>(name, stages).gameObject.SetActive(false);
+            DefenceAirStagesBuilder.Create(name, stages).gameObject.SetActive(false);
         }
-        // The air stage is played against the clock.
-        stages.Find("00003").GetComponent<Stage>().playTime = 60f;
     }
 
     static GameController Controller()
@@ -197,6 +195,7 @@ public static class StageWorldBuilder
         actor.ImmediatelyStart = true;
         actor.hudOffset = new Vector3(0f, 0.4f, 0f);
         actor.gameObject.AddComponent<Animator>().runtimeAnimatorController = humanoid;
+        actor.gameObject.AddComponent<Rigidbody>().isKinematic = true;
         SkinnedMeshRenderer mesh = Build.Obj<SkinnedMeshRenderer>("mesh", t, new Vector3(0f, 0.9f, 0f));
         mesh.transform.localScale = new Vector3(0.6f, 0.9f, 0.6f);
         mesh.sharedMesh = new Mesh { name = "Capsule" };
