@@ -205,6 +205,13 @@ public static class Host
                 string shown = string.Concat(obj.GetComponentsInChildren<Renderer>().Where(r => r.enabled && r.gameObject != obj.gameObject).Select(r => " +" + r.name));
                 Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + (obj.gameObject.activeInHierarchy ? "" : " hidden") + " at " + obj.transform.position + shown + (label ? " reads \"" + label.text + "\"" : ""));
             }
+            // Each enemy's off-screen indicator, where it sits on the screen and whether its arrow shows.
+            foreach (TargetIndicator indicator in UnityEngine.Object.FindObjectsOfType<TargetIndicator>().Where(i => i.syncObject))
+            {
+                Image arrow = indicator.transform.Find("Pointer").GetComponent<Image>();
+                Vector3 at = indicator.transform.position;
+                Engine.Print("  indicator " + indicator.syncObject.name + " at (" + at.x.ToString("0", CultureInfo.InvariantCulture) + ", " + at.y.ToString("0", CultureInfo.InvariantCulture) + ")" + (arrow.enabled ? " arrow" : ""));
+            }
             foreach (HPBox box in UnityEngine.Object.FindObjectsOfType<HPBox>()) Engine.Print("  hpbox " + box.name + " health " + box.health + " at " + box.transform.position);
             foreach (CastleHitObject castle in UnityEngine.Object.FindObjectsOfType<CastleHitObject>()) Engine.Print("  castle " + castle.name + " health " + castle.health + " flag at " + castle.flagpoleObj.position);
             if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position + Look(game.UserActor) + (game.UserActor.GetComponentsInChildren<Renderer>().Any(r => r.enabled) ? "" : " hidden"));
