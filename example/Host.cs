@@ -169,6 +169,14 @@ public static class Host
         if (slider) parts.Add("slider " + slider.value.ToString("0.00", CultureInfo.InvariantCulture));
         if (image && image.enabled && image.fillAmount < 1f) parts.Add("fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
         if (image && image.enabled && image.color.a > 0f && image.color.a < 1f) parts.Add("alpha " + image.color.a.ToString("0.00", CultureInfo.InvariantCulture));
+        if (text && text.enabled && text.color.a < 1f) parts.Add("alpha " + text.color.a.ToString("0.00", CultureInfo.InvariantCulture));
+        TargetIndicator indicator = go.GetComponent<TargetIndicator>();
+        if (indicator && indicator.syncObject) parts.Add("for " + indicator.syncObject.name + " at " + Xy(go.transform.position) + " angle " + go.transform.localEulerAngles.z.ToString("0", CultureInfo.InvariantCulture));
+        if (IsEdgeArrow(image) && image.enabled && image.color.a > 0f) parts.Add("at " + Xy(go.transform.position));
+        RectTransform rect = go.transform as RectTransform;
+        if (rect && go.GetComponent<FitSafeArea>()) parts.Add("anchors " + Xy(rect.anchorMin) + "-" + Xy(rect.anchorMax));
+        CanvasScaler scaler = go.GetComponent<CanvasScaler>();
+        if (scaler && go.GetComponent<FitPadResolution>()) parts.Add("match " + scaler.matchWidthOrHeight.ToString("0.00", CultureInfo.InvariantCulture));
         if (image && image.enabled && image.sprite) parts.Add("sprite " + image.sprite.name);
         ETCButton etc = go.GetComponent<ETCButton>();
         if (go.GetComponent<Button>() || (etc && etc.visible)) parts.Add("[button]");
@@ -178,9 +186,22 @@ public static class Host
         return shown ? go.name + (parts.Count > 0 ? " " + string.Join(" ", parts) : "") : null;
     }
 
+    static string Xy(Vector2 v)
+    {
+        return "(" + v.x.ToString("0.###", CultureInfo.InvariantCulture) + ", " + v.y.ToString("0.###", CultureInfo.InvariantCulture) + ")";
+    }
+
+    static bool IsEdgeArrow(Image image)
+    {
+        GameController c = GameManager.Instance ? GameManager.Instance.gameController : null;
+        return image && c && (image == c.imageLeft || image == c.imageRight || image == c.imageUp || image == c.imageDown);
+    }
+
     static void PrintScreen()
     {
         Engine.Print("screen " + Screen.width + "x" + Screen.height);
+        if (ServiceManager.GetDeviceHieght() != Screen.height) Engine.Print("  device height " + ServiceManager.GetDeviceHieght());
+        if (Screen.safeArea != new Rect(0f, 0f, Screen.width, Screen.height)) Engine.Print("  safe area " + Screen.safeArea);
         foreach (Canvas canvas in UnityEngine.Object.FindObjectsOfType<Canvas>())
         {
             if (canvas.transform.parent && canvas.transform.parent.GetComponentInParent<Canvas>()) continue;
