@@ -176,7 +176,7 @@ public static class Host
         RectTransform rect = go.transform as RectTransform;
         if (rect && go.GetComponent<FitSafeArea>()) parts.Add("anchors " + Xy(rect.anchorMin) + "-" + Xy(rect.anchorMax));
         CanvasScaler scaler = go.GetComponent<CanvasScaler>();
-        if (scaler && go.GetComponent<FitPadResolution>()) parts.Add("match " + scaler.matchWidthOrHeight.ToString("0.00", CultureInfo.InvariantCulture));
+        if (scaler && scaler.matchWidthOrHeight > 0f && go.GetComponent<FitPadResolution>()) parts.Add("match " + scaler.matchWidthOrHeight.ToString("0.00", CultureInfo.InvariantCulture));
         if (image && image.enabled && image.sprite) parts.Add("sprite " + image.sprite.name);
         ETCButton etc = go.GetComponent<ETCButton>();
         if (go.GetComponent<Button>() || (etc && etc.visible)) parts.Add("[button]");
