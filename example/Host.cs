@@ -234,6 +234,10 @@ public static class Host
             string filters = string.Join(" ", cam.GetComponents<MonoBehaviour>().Where(f => f.enabled && f.GetType().Name.StartsWith("CameraFilterPack_")).Select(f => f.GetType().Name.Substring(17)));
             Engine.Print("  camera at " + cam.transform.position + " aim " + cam.transform.forward + " fov " + cam.fieldOfView.ToString("0.0", CultureInfo.InvariantCulture) + (filters.Length > 0 ? " filters " + filters : ""));
         }
+        foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.loop))
+        {
+            Engine.Print("  sound " + source.clip.name + " looping");
+        }
         foreach (ParticleSystem effect in UnityEngine.Object.FindObjectsOfType<ParticleSystem>().Where(ps => ps.isPlaying))
         {
             Engine.Print("  effect " + effect.name + " at " + effect.transform.position);
