@@ -196,7 +196,10 @@ public static class Host
         {
             foreach (Actor actor in game.actors.Where(a => a))
             {
-                Engine.Print("  actor " + actor.name + " health " + actor.health + (actor.IsLive ? " alive" : " dead") + (actor.gameObject.activeInHierarchy ? "" : " hidden") + " at " + actor.transform.position);
+                // The model's material shows the dead material a killed enemy takes.
+                SkinnedMeshRenderer skin = actor.GetComponentInChildren<SkinnedMeshRenderer>(true);
+                string material = skin && skin.sharedMaterial ? " material " + skin.sharedMaterial.name : "";
+                Engine.Print("  actor " + actor.name + " health " + actor.health + (actor.IsLive ? " alive" : " dead") + (actor.gameObject.activeInHierarchy ? "" : " hidden") + material + " at " + actor.transform.position);
             }
             foreach (StaticObject obj in game.staticObjs.Where(o => o))
             {
