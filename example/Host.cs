@@ -199,7 +199,9 @@ public static class Host
                 // The model's material shows the dead material a killed enemy takes.
                 SkinnedMeshRenderer skin = actor.GetComponentInChildren<SkinnedMeshRenderer>(true);
                 string material = skin && skin.sharedMaterial ? " material " + skin.sharedMaterial.name : "";
-                Engine.Print("  actor " + actor.name + " health " + actor.health + (actor.IsLive ? " alive" : " dead") + (actor.gameObject.activeInHierarchy ? "" : " hidden") + material + " at " + actor.transform.position);
+                // Models it carries besides its own (a parachute) follow, as on an object's line.
+                string carried = string.Concat(actor.GetComponentsInChildren<MeshRenderer>().Where(r => r.enabled && r.gameObject != actor.gameObject).Select(r => " +" + r.name));
+                Engine.Print("  actor " + actor.name + " health " + actor.health + (actor.IsLive ? " alive" : " dead") + (actor.gameObject.activeInHierarchy ? "" : " hidden") + material + carried + " at " + actor.transform.position);
             }
             foreach (StaticObject obj in game.staticObjs.Where(o => o))
             {
