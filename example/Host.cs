@@ -201,7 +201,9 @@ public static class Host
                 string material = skin && skin.sharedMaterial ? " material " + skin.sharedMaterial.name : "";
                 // Models it carries besides its own (a parachute) follow, as on an object's line.
                 string carried = string.Concat(actor.GetComponentsInChildren<MeshRenderer>().Where(r => r.enabled && r.gameObject != actor.gameObject).Select(r => " +" + r.name));
-                Engine.Print("  actor " + actor.name + " health " + actor.health + (actor.IsLive ? " alive" : " dead") + (actor.gameObject.activeInHierarchy ? "" : " hidden") + material + carried + " at " + actor.transform.position);
+                Animator animator = actor.GetComponentInChildren<Animator>(true);
+                string state = animator && animator.runtimeAnimatorController ? animator.runtimeAnimatorController.states.Select(st => st.name).FirstOrDefault(n => animator.GetCurrentAnimatorStateInfo(0).IsName(n)) : null;
+                Engine.Print("  actor " + actor.name + " health " + actor.health + (actor.IsLive ? " alive" : " dead") + (actor.gameObject.activeInHierarchy ? "" : " hidden") + material + carried + (state != null ? " state " + state : "") + " at " + actor.transform.position);
             }
             foreach (StaticObject obj in game.staticObjs.Where(o => o))
             {
@@ -210,7 +212,7 @@ public static class Host
                 string shown = string.Concat(obj.GetComponentsInChildren<Renderer>().Where(r => r.enabled && r.gameObject != obj.gameObject).Select(r => " +" + r.name));
                 Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + (obj.gameObject.activeInHierarchy ? "" : " hidden") + " at " + obj.transform.position + shown + (label ? " reads \"" + label.text + "\"" : ""));
             }
-            foreach (HPBox box in UnityEngine.Object.FindObjectsOfType<HPBox>()) Engine.Print("  hpbox " + box.name + " health " + box.health + " at " + box.transform.position);
+            foreach (HPBox box in UnityEngine.Object.FindObjectsOfType<HPBox>()) Engine.Print("  hpbox " + box.name + " health " + box.health + (box.GetComponent<EPOOutline.Outlinable>() is EPOOutline.Outlinable outline && outline.enabled ? " outlined" : "") + " at " + box.transform.position);
             foreach (CastleHitObject castle in UnityEngine.Object.FindObjectsOfType<CastleHitObject>()) Engine.Print("  castle " + castle.name + " health " + castle.health + " flag at " + castle.flagpoleObj.position);
             if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position + Look(game.UserActor) + (game.UserActor.GetComponentsInChildren<Renderer>().Any(r => r.enabled) ? "" : " hidden"));
             if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)

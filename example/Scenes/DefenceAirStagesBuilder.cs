@@ -1,6 +1,7 @@
 using UnityEngine;
 
-// Stages 00002 (defence) and 00003 (air) of the stage scene; any other name is an empty Stage.
+// Stages 00002 (defence), 00003 (air) and 00005 (boss) of the stage scene; any other name is an
+// empty Stage.
 // The camera spots lie on the line through the controller's pivot, as stage 1's do.
 public static class DefenceAirStagesBuilder
 {
@@ -12,7 +13,19 @@ public static class DefenceAirStagesBuilder
         Stage stage = Build.Obj<Stage>(name, stages);
         if (name == "00002") Defence(stage);
         if (name == "00003") Air(stage);
+        if (name == "00005") BossStage(stage);
         return stage;
+    }
+
+    // Stage 5, the table's last row: the Boss (300 health) stands where the zoomed view first
+    // looks, so the gauge's shots hit him.
+    static void BossStage(Stage stage)
+    {
+        Spots(stage);
+        Boss boss = Dress(Build.Obj<Boss>("Boss", stage.transform, Vector3.zero), Zombie("Boss"), Build.Material("Boss", new Color(0.5f, 0.2f, 0.2f)));
+        boss.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+        boss.health = boss.maxHealth = 300;
+        boss.point = 50;
     }
 
     static void Spots(Stage stage)
