@@ -18,7 +18,7 @@ public static class DefenceAirStagesBuilder
     }
 
     // Stage 5, the table's last row: the Boss (300 health) stands where the zoomed view first
-    // looks, so the gauge's shots hit him.
+    // looks, so `Fire` without a swipe hits him.
     static void BossStage(Stage stage)
     {
         Spots(stage);
