@@ -5,9 +5,6 @@ using UnityEngine;
 // The camera spots lie on the line through the controller's pivot, as stage 1's do.
 public static class DefenceAirStagesBuilder
 {
-    static readonly Vector3 Pivot = new Vector3(0f, 1.2f, 0f);
-    static readonly Vector3 Back = new Vector3(0f, 1f, -7f);
-
     public static Stage Create(string name, Transform stages)
     {
         Stage stage = Build.Obj<Stage>(name, stages);
@@ -21,25 +18,11 @@ public static class DefenceAirStagesBuilder
     // looks, so `Fire` without a swipe hits him.
     static void BossStage(Stage stage)
     {
-        Spots(stage);
+        StageWorldBuilder.Rooftop(stage);
         Boss boss = Dress(Build.Obj<Boss>("Boss", stage.transform, Vector3.zero), Zombie("Boss"), Build.Material("Boss", new Color(0.5f, 0.2f, 0.2f)));
         boss.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
         boss.health = boss.maxHealth = 300;
         boss.point = 50;
-    }
-
-    static void Spots(Stage stage)
-    {
-        Transform t = stage.transform;
-        stage.attachCameraTrans = Spot("AttachCamera", t, Pivot + Back * 5.6f);
-        stage.secondCameraTrans = Spot("SecondCamera", t, Pivot + Back * 5f);
-        stage.zoomCameraTrans = Spot("ZoomCamera", t, Pivot + Back * 4.2f);
-        stage.battlefieldTrans = Spot("Battlefield", t, Pivot);
-        stage.startSpot = Spot("StartSpot", t, new Vector3(0.8f, 4.4f, -34f));
-        stage.lastDanceCameraTrans = Spot("LastDanceCamera", t, new Vector3(0.8f, 5.8f, -31f), 10f, 180f);
-        stage.inventoryCameraTrans = Spot("InventoryCamera", t, new Vector3(0.8f, 5.8f, -31.5f), 10f, 180f);
-        Solid("Ground", t, "Plane", Vector3.zero, new Vector3(10f, 1f, 10f));
-        Solid("Rooftop", t, "Cube", new Vector3(0f, 2.2f, -36f), new Vector3(8f, 4.4f, 8f));
     }
 
     // Stage 2, defence: two HP boxes on a rampart (top at y 4); three climbers scream, climb the
@@ -47,10 +30,10 @@ public static class DefenceAirStagesBuilder
     // too; a thrower on the ground throws rocks at the camera; a sign faces the camera.
     static void Defence(Stage stage)
     {
-        Spots(stage);
+        StageWorldBuilder.Rooftop(stage);
         Transform t = stage.transform;
         stage.playTime = -1f;
-        Solid("Rampart", t, "Cube", new Vector3(0f, 2f, 8f), new Vector3(16f, 4f, 6f));
+        StageWorldBuilder.Ground("Rampart", t, "Cube", new Vector3(0f, 2f, 8f), new Vector3(16f, 4f, 6f));
         stage.hpBoxs.Add(Box("HPBox01", t, new Vector3(0f, 4.75f, 7f)));
         stage.hpBoxs.Add(Box("HPBox02", t, new Vector3(0f, 4.75f, 9f)));
 
@@ -95,7 +78,7 @@ public static class DefenceAirStagesBuilder
     // his path; a Drone (with gold) and a DroneEx carry loads over them; 90 seconds to play.
     static void Air(Stage stage)
     {
-        Spots(stage);
+        StageWorldBuilder.Rooftop(stage);
         Transform t = stage.transform;
         stage.playTime = 90f;
         Material skin = Build.Material("Soldier", new Color(0.4f, 0.4f, 0.6f));
@@ -136,7 +119,7 @@ public static class DefenceAirStagesBuilder
         path.rotationSpeed = 360f;
         path.stopDistance = 0.3f;
         path.animationName = "Scream";
-        path.t = new[] { Spot("RunnerPath1", t, new Vector3(-5f, 0f, 1f)), Spot("RunnerPath2", t, new Vector3(-3f, 0f, 4f)) };
+        path.t = new[] { StageWorldBuilder.Spot("RunnerPath1", t, new Vector3(-5f, 0f, 1f)), StageWorldBuilder.Spot("RunnerPath2", t, new Vector3(-3f, 0f, 4f)) };
 
         Drone drone = Carrier<Drone>("Drone", t, new Vector3(-13f, 2.9f, -12f), 90f, DropObject.DropType.Physics, 2f, 60f);
         drone.gold = 30;
@@ -231,56 +214,15 @@ public static class DefenceAirStagesBuilder
         return enemy;
     }
 
-    // An enemy as stage 1's, with a kinematic body at the root (its ragdoll, released at death),
-    // parts tagged ActorPart, and the model: the animator and the receiver of its events.
+    // An enemy as stage 1's, with its model on a child: the animator and the receiver of its events.
     static T Dress<T>(T enemy, RuntimeAnimatorController controller, Material material) where T : Enemy
     {
-        Transform t = enemy.transform;
-        enemy.tag = "Actor";
-        enemy.ImmediatelyStart = true;
-        enemy.hudOffset = new Vector3(0f, 0.4f, 0f);
-        enemy.health = enemy.maxHealth = 100;
-        enemy.point = 10;
-        enemy.attackDamage = 2;
-        enemy.attackDelay = 1f;
-        enemy.gameObject.AddComponent<Rigidbody>().isKinematic = true;
-        Animator animator = Build.Obj<Animator>("Model", t);
+        Animator animator = Build.Obj<Animator>("Model", enemy.transform);
         animator.runtimeAnimatorController = controller;
         animator.gameObject.AddComponent<ActorAnimationEvent>().owner = enemy;
-        SkinnedMeshRenderer mesh = Build.Obj<SkinnedMeshRenderer>("mesh", animator.transform, new Vector3(0f, 0.9f, 0f));
-        mesh.transform.localScale = new Vector3(0.6f, 0.9f, 0.6f);
-        mesh.sharedMesh = new Mesh { name = "Capsule" };
-        mesh.sharedMaterials = new[] { material };
-        CapsuleCollider body = Build.Obj<CapsuleCollider>("body", t);
-        body.center = new Vector3(0f, 0.85f, 0f);
-        body.radius = 0.3f;
-        body.height = 1.5f;
-        body.tag = "ActorPart";
-        body.gameObject.AddComponent<HitPart>().part = HitPart.Parts.Body;
-        SphereCollider head = Build.Obj<SphereCollider>("head", t, new Vector3(0f, 1.7f, 0f));
-        head.radius = 0.15f;
-        head.tag = "ActorPart";
-        head.gameObject.AddComponent<HitPart>().part = HitPart.Parts.Head;
-        Build.Obj("hand_l", t, new Vector3(-0.3f, 1f, 0.2f));
-        Build.Obj("hand_r", t, new Vector3(0.3f, 1f, 0.2f));
-        SphereCollider target = Build.Obj<SphereCollider>("TargetCollider", t, new Vector3(0f, 1f, 0f));
-        target.radius = 0.8f;
-        target.isTrigger = true;
-        target.gameObject.layer = 2;
-        target.gameObject.AddComponent<TargetCollider>();
+        StageWorldBuilder.Target(StageWorldBuilder.Body(enemy, animator.transform, material));
+        enemy.attackDamage = 2;
+        enemy.attackDelay = 1f;
         return enemy;
-    }
-
-    static Transform Spot(string name, Transform parent, Vector3 position, float pitch = 0f, float yaw = 0f)
-    {
-        Transform t = Build.Obj(name, parent, position).transform;
-        t.localRotation = Quaternion.Euler(pitch, yaw, 0f);
-        return t;
-    }
-
-    static void Solid(string name, Transform parent, string mesh, Vector3 position, Vector3 scale)
-    {
-        GameObject go = Build.Model(name, parent, mesh, Build.Material(name, Color.gray), position, scale);
-        go.AddComponent<MeshCollider>().sharedMesh = go.GetComponent<MeshFilter>().sharedMesh;
     }
 }

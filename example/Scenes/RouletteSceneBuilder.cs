@@ -30,22 +30,11 @@ public static class RouletteSceneBuilder
     // The roulette's stage, camera spots as stage 1's; the wheel stands where the view first looks.
     static void Stage(Transform stages, RouletteStage roulette)
     {
-        Vector3 pivot = StageWorldBuilder.Pivot;
-        Vector3 back = StageWorldBuilder.Back;
         Stage stage = global::Build.Obj<Stage>("Roulette", stages);
         Transform t = stage.transform;
-        stage.attachCameraTrans = StageWorldBuilder.Spot("AttachCamera", t, pivot + back * 5.6f);
-        stage.secondCameraTrans = StageWorldBuilder.Spot("SecondCamera", t, pivot + back * 5f);
-        stage.zoomCameraTrans = StageWorldBuilder.Spot("ZoomCamera", t, pivot + back * 4.2f);
-        stage.battlefieldTrans = StageWorldBuilder.Spot("Battlefield", t, pivot);
-        stage.startSpot = StageWorldBuilder.Spot("StartSpot", t, new Vector3(0.8f, 4.4f, -34f));
-        stage.lastDanceCameraTrans = StageWorldBuilder.Spot("LastDanceCamera", t, new Vector3(0.8f, 5.8f, -31f), 10f, 180f);
-        stage.inventoryCameraTrans = StageWorldBuilder.Spot("InventoryCamera", t, new Vector3(0.8f, 5.8f, -31.5f), 10f, 180f);
+        StageWorldBuilder.Rooftop(stage);
         stage.playTime = -1f;
         roulette.rouletteStage = stage;
-
-        StageWorldBuilder.Ground("Ground", t, "Plane", Vector3.zero, new Vector3(10f, 1f, 10f));
-        StageWorldBuilder.Ground("Rooftop", t, "Cube", new Vector3(0f, 2.2f, -36f), new Vector3(8f, 4.4f, 8f));
 
         // The wheel turns about y; the first target starts in front, on the view's line.
         GameObject wheel = global::Build.Obj("RouletteWheel", t);

@@ -10,8 +10,8 @@ public static class StageWorldBuilder
 {
     // The controller's pivot, which the camera always faces: the chest of stage 1's first enemy.
     // Each camera spot of a stage lies on one line through it, so the zoomed view looks there.
-    public static readonly Vector3 Pivot = new Vector3(0f, 1.2f, 0f);
-    public static readonly Vector3 Back = new Vector3(0f, 1f, -7f);
+    static readonly Vector3 Pivot = new Vector3(0f, 1.2f, 0f);
+    static readonly Vector3 Back = new Vector3(0f, 1f, -7f);
 
     static RuntimeAnimatorController humanoid;
 
@@ -122,11 +122,9 @@ public static class StageWorldBuilder
         return t;
     }
 
-    // Stage 1, a sniper stage: the player on a rooftop; below, a standing enemy where the view
-    // first looks, a crouching one, a far one, the VIP walking his path and two barrels.
-    static void Stage1(Transform stages)
+    // A stage's camera spots on the line through the pivot, the ground and the player's rooftop.
+    public static void Rooftop(Stage stage)
     {
-        Stage stage = Build.Obj<Stage>("00001", stages);
         Transform t = stage.transform;
         stage.attachCameraTrans = Spot("AttachCamera", t, Pivot + Back * 5.6f);
         stage.secondCameraTrans = Spot("SecondCamera", t, Pivot + Back * 5f);
@@ -135,10 +133,18 @@ public static class StageWorldBuilder
         stage.startSpot = Spot("StartSpot", t, new Vector3(0.8f, 4.4f, -34f));
         stage.lastDanceCameraTrans = Spot("LastDanceCamera", t, new Vector3(0.8f, 5.8f, -31f), 10f, 180f);
         stage.inventoryCameraTrans = Spot("InventoryCamera", t, new Vector3(0.8f, 5.8f, -31.5f), 10f, 180f);
-        stage.playTime = -1f;
-
         Ground("Ground", t, "Plane", Vector3.zero, new Vector3(10f, 1f, 10f));
         Ground("Rooftop", t, "Cube", new Vector3(0f, 2.2f, -36f), new Vector3(8f, 4.4f, 8f));
+    }
+
+    // Stage 1, a sniper stage: the player on a rooftop; below, a standing enemy where the view
+    // first looks, a crouching one, a far one, the VIP walking his path and two barrels.
+    static void Stage1(Transform stages)
+    {
+        Stage stage = Build.Obj<Stage>("00001", stages);
+        Transform t = stage.transform;
+        Rooftop(stage);
+        stage.playTime = -1f;
 
         Material enemy = Build.Material("Enemy", new Color(0.6f, 0.2f, 0.2f));
         Enemy("Enemy01", t, Vector3.zero, 180f, enemy);
@@ -147,7 +153,7 @@ public static class StageWorldBuilder
         Enemy far = Enemy("Enemy03", t, new Vector3(8f, 0f, 14f), 200f, enemy);
         far.health = far.maxHealth = 200;
 
-        NPC vip = Body(Build.Obj<NPC>("VIP", t, new Vector3(-5f, 0f, 20f)), Build.Material("VIP", Color.white));
+        NPC vip = Humanoid(Build.Obj<NPC>("VIP", t, new Vector3(-5f, 0f, 20f)), Build.Material("VIP", Color.white));
         vip.health = 50;
         vip.speed = 1.2f;
         Text help = Build.Text("VIPMessage", Build.Prefabs, "HELP!");
@@ -174,8 +180,50 @@ public static class StageWorldBuilder
 
     static Enemy Enemy(string name, Transform parent, Vector3 position, float yaw, Material material)
     {
-        Enemy enemy = Body(Build.Obj<Enemy>(name, parent, position), material);
+        Enemy enemy = Humanoid(Build.Obj<Enemy>(name, parent, position), material);
         enemy.transform.localRotation = Quaternion.Euler(0f, yaw, 0f);
+        return Target(enemy);
+    }
+
+    // A stage 1 character: the humanoid animator at its root, then its body.
+    static T Humanoid<T>(T actor, Material material) where T : Actor
+    {
+        actor.gameObject.AddComponent<Animator>().runtimeAnimatorController = humanoid;
+        return Body(actor, actor.transform, material);
+    }
+
+    // A character: tag Actor, a kinematic body at the root (its ragdoll, released at death), a
+    // skinned mesh under `model`, a body capsule and a `head` sphere (each with its HitPart, tagged
+    // ActorPart for the goals) and the hand bones.
+    public static T Body<T>(T actor, Transform model, Material material) where T : Actor
+    {
+        Transform t = actor.transform;
+        actor.tag = "Actor";
+        actor.ImmediatelyStart = true;
+        actor.hudOffset = new Vector3(0f, 0.4f, 0f);
+        actor.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        SkinnedMeshRenderer mesh = Build.Obj<SkinnedMeshRenderer>("mesh", model, new Vector3(0f, 0.9f, 0f));
+        mesh.transform.localScale = new Vector3(0.6f, 0.9f, 0.6f);
+        mesh.sharedMesh = new Mesh { name = "Capsule" };
+        mesh.sharedMaterials = new[] { material };
+        CapsuleCollider body = Build.Obj<CapsuleCollider>("body", t);
+        body.center = new Vector3(0f, 0.85f, 0f);
+        body.radius = 0.3f;
+        body.height = 1.5f;
+        body.tag = "ActorPart";
+        body.gameObject.AddComponent<HitPart>().part = HitPart.Parts.Body;
+        SphereCollider head = Build.Obj<SphereCollider>("head", t, new Vector3(0f, 1.7f, 0f));
+        head.radius = 0.15f;
+        head.tag = "ActorPart";
+        head.gameObject.AddComponent<HitPart>().part = HitPart.Parts.Head;
+        Build.Obj("hand_l", t, new Vector3(-0.3f, 1f, 0.2f));
+        Build.Obj("hand_r", t, new Vector3(0.3f, 1f, 0.2f));
+        return actor;
+    }
+
+    // An enemy's health and points, and its TargetCollider: a trigger sphere on layer 2.
+    public static T Target<T>(T enemy) where T : Enemy
+    {
         enemy.health = enemy.maxHealth = 100;
         enemy.point = 10;
         SphereCollider target = Build.Obj<SphereCollider>("TargetCollider", enemy.transform, new Vector3(0f, 1f, 0f));
@@ -184,33 +232,6 @@ public static class StageWorldBuilder
         target.gameObject.layer = 2;
         target.gameObject.AddComponent<TargetCollider>();
         return enemy;
-    }
-
-    // A character: tag Actor, the animator, a skinned mesh, a body capsule and a `head` sphere
-    // (each with its HitPart) and the hand bones.
-    static T Body<T>(T actor, Material material) where T : Actor
-    {
-        Transform t = actor.transform;
-        actor.tag = "Actor";
-        actor.ImmediatelyStart = true;
-        actor.hudOffset = new Vector3(0f, 0.4f, 0f);
-        actor.gameObject.AddComponent<Animator>().runtimeAnimatorController = humanoid;
-        actor.gameObject.AddComponent<Rigidbody>().isKinematic = true;
-        SkinnedMeshRenderer mesh = Build.Obj<SkinnedMeshRenderer>("mesh", t, new Vector3(0f, 0.9f, 0f));
-        mesh.transform.localScale = new Vector3(0.6f, 0.9f, 0.6f);
-        mesh.sharedMesh = new Mesh { name = "Capsule" };
-        mesh.sharedMaterials = new[] { material };
-        CapsuleCollider body = Build.Obj<CapsuleCollider>("body", t);
-        body.center = new Vector3(0f, 0.85f, 0f);
-        body.radius = 0.3f;
-        body.height = 1.5f;
-        body.gameObject.AddComponent<HitPart>().part = HitPart.Parts.Body;
-        SphereCollider head = Build.Obj<SphereCollider>("head", t, new Vector3(0f, 1.7f, 0f));
-        head.radius = 0.15f;
-        head.gameObject.AddComponent<HitPart>().part = HitPart.Parts.Head;
-        Build.Obj("hand_l", t, new Vector3(-0.3f, 1f, 0.2f));
-        Build.Obj("hand_r", t, new Vector3(0.3f, 1f, 0.2f));
-        return actor;
     }
 
     // An explosive barrel (tag StaticObject); with a fuse it blinks its blast radius first.
