@@ -221,17 +221,13 @@ public static class Host
                 SkinnedMeshRenderer skin = actor.GetComponentInChildren<SkinnedMeshRenderer>(true);
                 string material = skin && skin.sharedMaterial ? " material " + skin.sharedMaterial.name : "";
                 // Models it carries besides its own (a parachute) follow, as on an object's line.
-                string carried = string.Concat(actor.GetComponentsInChildren<MeshRenderer>().Where(r => r.enabled && r.gameObject != actor.gameObject).Select(r => " +" + r.name));
-                Animator animator = actor.GetComponentInChildren<Animator>(true);
-                string state = animator && animator.runtimeAnimatorController ? animator.runtimeAnimatorController.states.Select(st => st.name).FirstOrDefault(n => animator.GetCurrentAnimatorStateInfo(0).IsName(n)) : null;
-                Engine.Print("  actor " + actor.name + " health " + actor.health + (actor.IsLive ? " alive" : " dead") + (actor.gameObject.activeInHierarchy ? "" : " hidden") + material + carried + (state != null ? " state " + state : "") + " at " + actor.transform.position);
+                Engine.Print("  actor " + actor.name + " health " + actor.health + (actor.IsLive ? " alive" : " dead") + (actor.gameObject.activeInHierarchy ? "" : " hidden") + material + Carried<MeshRenderer>(actor) + State(actor.GetComponentInChildren<Animator>(true)) + " at " + actor.transform.position);
             }
             foreach (StaticObject obj in game.staticObjs.Where(o => o))
             {
                 TextMesh label = obj.GetComponentInChildren<TextMesh>();
                 // Renderers the object shows on its children (a fuse's blink) follow its line.
-                string shown = string.Concat(obj.GetComponentsInChildren<Renderer>().Where(r => r.enabled && r.gameObject != obj.gameObject).Select(r => " +" + r.name));
-                Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + (obj.gameObject.activeInHierarchy ? "" : " hidden") + " at " + obj.transform.position + shown + (label ? " reads \"" + label.text + "\"" : ""));
+                Engine.Print("  object " + obj.name + " health " + obj.health + (obj.IsLive ? " alive" : " dead") + (obj.gameObject.activeInHierarchy ? "" : " hidden") + " at " + obj.transform.position + Carried<Renderer>(obj) + (label ? " reads \"" + label.text + "\"" : ""));
             }
             foreach (HPBox box in UnityEngine.Object.FindObjectsOfType<HPBox>()) Engine.Print("  hpbox " + box.name + " health " + box.health + (box.GetComponent<EPOOutline.Outlinable>() is EPOOutline.Outlinable outline && outline.enabled ? " outlined" : "") + " at " + box.transform.position);
             foreach (CastleHitObject castle in UnityEngine.Object.FindObjectsOfType<CastleHitObject>()) Engine.Print("  castle " + castle.name + " health " + castle.health + " flag at " + castle.flagpoleObj.position);
@@ -274,13 +270,9 @@ public static class Host
         {
             Engine.Print("  bullet at " + bullet.transform.position);
         }
-        foreach (ProjectileBase projectile in UnityEngine.Object.FindObjectsOfType<ProjectileBase>())
+        foreach (Component projectile in UnityEngine.Object.FindObjectsOfType<ProjectileBase>().Concat<Component>(UnityEngine.Object.FindObjectsOfType<ThrowSimulation>()).Concat(UnityEngine.Object.FindObjectsOfType<ParticleCollisionInstance>()))
         {
             Engine.Print("  projectile " + projectile.name + " at " + projectile.transform.position);
-        }
-        foreach (Component thrown in UnityEngine.Object.FindObjectsOfType<ThrowSimulation>().Concat<Component>(UnityEngine.Object.FindObjectsOfType<ParticleCollisionInstance>()))
-        {
-            Engine.Print("  projectile " + thrown.name + " at " + thrown.transform.position);
         }
         foreach (LauncherProjectile rocket in UnityEngine.Object.FindObjectsOfType<LauncherProjectile>())
         {
@@ -298,10 +290,21 @@ public static class Host
         {
             look += " mesh " + skin.sharedMesh.name + " colours " + string.Join(" ", skin.sharedMaterials.Where(m => m).Select(m => m.color));
         }
-        Animator animator = avatar.GetComponent<Animator>();
+        return look + State(avatar.GetComponent<Animator>());
+    }
+
+    // The state the animator plays on layer 0, as " state NAME".
+    static string State(Animator animator)
+    {
         RuntimeAnimatorController controller = animator ? animator.runtimeAnimatorController : null;
         string state = controller ? controller.states.Select(s => s.name).FirstOrDefault(n => animator.GetCurrentAnimatorStateInfo(0).IsName(n)) : null;
-        return state != null ? look + " state " + state : look;
+        return state != null ? " state " + state : "";
+    }
+
+    // The models a thing shows on its children besides its own, as " +NAME".
+    static string Carried<T>(Component owner) where T : Renderer
+    {
+        return string.Concat(owner.GetComponentsInChildren<T>().Where(r => r.enabled && r.gameObject != owner.gameObject).Select(r => " +" + r.name));
     }
 
     static void PrintGizmos()
