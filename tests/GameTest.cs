@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using Zaldetro.Api;
+using Zaldetro.Platform;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,12 +18,16 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Engine.Reset();
-        // As in a new process: the services start again.
+        // As in a new process: the services and the SDK wrappers start again.
         ServiceManager.isInitialized = false;
         foreach (Type service in typeof(ServiceManager).Assembly.GetTypes())
         {
             service.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
         }
+        typeof(ZaldetroSDK).GetField("initialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+        typeof(ZaldetroForAndroid).GetField("Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        typeof(ZaldetroAnalyticsForAndroid).GetField("Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        ZaldetroAdvertDelegate.OnDestroy();
         dataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using lorveVel;
 using UnityEngine;
 using UnityEngine.Audio;
 using Zaldetro.Api;
-using Zaldetro.Platform;
 using Xunit;
 
 // J15 ads, J16 services, J17 test panel, J18 pause, J19 options; the rules they rest on.
@@ -15,11 +13,6 @@ public class ServiceTests : GameTest
 {
     public ServiceTests()
     {
-        // As in a new process: the SDK wrappers start again (GameTest resets the `_instance` ones).
-        typeof(ZaldetroSDK).GetField("initialized", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-        typeof(ZaldetroForAndroid).GetField("Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        typeof(ZaldetroAnalyticsForAndroid).GetField("Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        ZaldetroAdvertDelegate.OnDestroy();
         Environment.SetEnvironmentVariable("GAME_TEST", null);
     }
 
