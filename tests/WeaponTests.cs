@@ -95,6 +95,12 @@ public class WeaponTests : GameTest
         Play("wait 1.5");
         Assert.False(minigun.IsShootable);
         Assert.Null(minigun.GetComponentInChildren<Hovl_Laser>());
+
+        // On to the other two enemies: the last kill ends the stage though the weapon model was replaced.
+        Play("swipe 199 46", "wait 6", "swipe -380 -9", "wait 10");
+        Assert.Contains("java: getInstance finishLevel 1", output);
+        Assert.True(ui.resultUI.success.activeInHierarchy);
+        Assert.Equal("30", ui.resultUI.goldText.text);
     }
 
     [Fact]

@@ -74,7 +74,7 @@ public static class StageUIBuilder
         // Controls, gauges and edges of the controller.
         ui.inputUI = Controls(hud, controller);
         ui.aimButton = controller.buttonAim;
-        controller.targetProgress = Gauges(hud);
+        controller.targetProgress = Gauges(ui.inputUI);
         controller.imageLeft = Edge("EdgeLeft", hud, new Vector2(-330f, 0f));
         controller.imageRight = Edge("EdgeRight", hud, new Vector2(330f, 0f));
         controller.imageUp = Edge("EdgeUp", hud, new Vector2(0f, 420f));

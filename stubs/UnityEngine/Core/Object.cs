@@ -33,7 +33,7 @@ namespace UnityEngine
         public override bool Equals(object other)
         {
             Object obj = other as Object;
-            if (other != null && obj == null) return false;
+            if (other != null && ReferenceEquals(obj, null)) return false;
             return this == obj;
         }
 
