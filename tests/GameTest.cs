@@ -42,6 +42,16 @@ public abstract class GameTest : IDisposable
         Engine.Run(2f);
     }
 
+    // As a later run with the save at the stage: saved, then the game starts again.
+    protected void LaunchAt(int stage)
+    {
+        Launch();
+        lorveVel.LocalFile.Instance.UpdateSceneStage(stage);
+        lorveVel.LocalFile.Instance.UpdateRankStage(stage);
+        Engine.Reset();
+        Launch();
+    }
+
     protected void Play(params string[] commands)
     {
         foreach (string command in commands) Host.Execute(command);

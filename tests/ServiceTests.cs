@@ -189,7 +189,8 @@ public class ServiceTests : GameTest
 
         Assert.Equal(-80f, Mixer("SFX"));
         Assert.Equal(-80f, Mixer("BGM"));
-        Assert.DoesNotContain(output, line => line.StartsWith("sound: "));
+        // Only the music starts, as the scene wakes; the BGM group at -80 dB keeps it silent.
+        Assert.Equal(new[] { "sound: Bgm" }, output.Where(line => line.StartsWith("sound: ")));
         Assert.Contains("vibrate", output);
     }
 

@@ -64,6 +64,13 @@ public class ShootTests : GameTest
         Assert.Equal(1f, Game.UI.clearBar.slider.value);
         Assert.Equal(indicators - 1, Live("Indicator(Clone)"));
         Assert.Equal("4", Game.UI.bulletText.text);
+
+        // The Boss's animator sits on a child: his target sphere follows his body's centre, so the
+        // gauge fires at his chest too.
+        LaunchAt(5);
+        Play("tap TouchToPlay", "wait 1", "tap Aim", "wait 1.5");
+        Assert.Equal(3, Shots);
+        Assert.Equal(240, Actor("Boss").health);
     }
 
     [Fact]

@@ -18,15 +18,6 @@ public class WorldTests : GameTest
         void OnActorAttack() { Mark("attack"); }
     }
 
-    void LaunchAt(int stage)
-    {
-        Launch();
-        LocalFile.Instance.UpdateSceneStage(stage);
-        LocalFile.Instance.UpdateRankStage(stage);
-        Engine.Reset();
-        Launch();
-    }
-
     static T In<T>(string name) where T : Component
     {
         return GameManager.Instance.currentStage.transform.Find(name).GetComponent<T>();

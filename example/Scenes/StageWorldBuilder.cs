@@ -31,6 +31,7 @@ public static class StageWorldBuilder
         GameSound sound = Build.Obj<GameSound>("GameSound");
         Build.Sounds(sound, field => char.ToUpper(field[0]) + field.Substring(1));
         sound.bgm.loop = true;
+        sound.bgm.playOnAwake = true;
         DirectManager direct = Build.Obj<DirectManager>("DirectManager");
         ParticleCollisionInstance finalBullet = Build.Prefab<ParticleCollisionInstance>("Final Bullet");
         finalBullet.effectsOnCollision = new[] { Build.Effect("Final Impact") };
@@ -193,8 +194,8 @@ public static class StageWorldBuilder
     }
 
     // A character: tag Actor, a kinematic body at the root (its ragdoll, released at death), a
-    // skinned mesh under `model`, a body capsule and a `head` sphere (each with its HitPart, tagged
-    // ActorPart for the goals) and the hand bones.
+    // skinned mesh and the hips bone under `model`, a body capsule and a `head` sphere (each with its
+    // HitPart, tagged ActorPart for the goals) and the hand bones.
     public static T Body<T>(T actor, Transform model, Material material) where T : Actor
     {
         Transform t = actor.transform;
@@ -206,6 +207,7 @@ public static class StageWorldBuilder
         mesh.transform.localScale = new Vector3(0.6f, 0.9f, 0.6f);
         mesh.sharedMesh = new Mesh { name = "Capsule" };
         mesh.sharedMaterials = new[] { material };
+        Build.Obj("Hips", model, new Vector3(0f, 0.9f, 0f));
         CapsuleCollider body = Build.Obj<CapsuleCollider>("body", t);
         body.center = new Vector3(0f, 0.85f, 0f);
         body.radius = 0.3f;

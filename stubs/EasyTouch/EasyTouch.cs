@@ -48,10 +48,13 @@ namespace HedgehogTeam.EasyTouch
         }
 
         static readonly List<FingerState> fingers = new List<FingerState>();
-        static readonly List<Camera> cameras = new List<Camera>();
-        static bool enableAutoSelect = true;
-        static bool autoUpdatePickedObject = true;
-        static int pickableLayers3D = 1;
+        // The settings belong to the scene's EasyTouch object (made, as the plug-in does, when there is none).
+        static EasyTouch instance;
+        static EasyTouch Settings => instance ? instance : (instance = FindObjectOfType<EasyTouch>() ?? new GameObject("EasyTouch").AddComponent<EasyTouch>());
+        readonly List<Camera> cameras = new List<Camera>();
+        bool enableAutoSelect = true;
+        bool autoUpdatePickedObject = true;
+        int pickableLayers3D = 1;
         static bool pairSwiping;
         static bool mirroring;
 
@@ -102,25 +105,25 @@ namespace HedgehogTeam.EasyTouch
 
         public static void AddCamera(Camera cam, bool guiCam = false)
         {
-            if (cam != null && !cameras.Contains(cam)) cameras.Add(cam);
+            if (cam != null && !Settings.cameras.Contains(cam)) Settings.cameras.Add(cam);
         }
 
         public static void RemoveCamera(Camera cam)
         {
-            cameras.Remove(cam);
+            Settings.cameras.Remove(cam);
         }
 
         public static Camera GetCamera(int index = 0)
         {
-            return index >= 0 && index < cameras.Count ? cameras[index] : null;
+            return index >= 0 && index < Settings.cameras.Count ? Settings.cameras[index] : null;
         }
 
-        public static void SetEnableAutoSelect(bool enable) { enableAutoSelect = enable; }
-        public static bool GetEnableAutoSelect() { return enableAutoSelect; }
-        public static void SetAutoUpdatePickedObject(bool value) { autoUpdatePickedObject = value; }
-        public static bool GetAutoUpdatePickedObject() { return autoUpdatePickedObject; }
-        public static void Set3DPickableLayer(LayerMask mask) { pickableLayers3D = mask; }
-        public static LayerMask Get3DPickableLayer() { return pickableLayers3D; }
+        public static void SetEnableAutoSelect(bool enable) { Settings.enableAutoSelect = enable; }
+        public static bool GetEnableAutoSelect() { return Settings.enableAutoSelect; }
+        public static void SetAutoUpdatePickedObject(bool value) { Settings.autoUpdatePickedObject = value; }
+        public static bool GetAutoUpdatePickedObject() { return Settings.autoUpdatePickedObject; }
+        public static void Set3DPickableLayer(LayerMask mask) { Settings.pickableLayers3D = mask; }
+        public static LayerMask Get3DPickableLayer() { return Settings.pickableLayers3D; }
 
         // ---- each frame, before Update
 
@@ -141,7 +144,7 @@ namespace HedgehogTeam.EasyTouch
                 f.delta = f.isNew ? Vector2.zero : f.position - f.lastPosition;
                 if (count > 1) f.multi = true;
                 if (!f.moved && (f.position - f.startPosition).magnitude > StationaryTolerance) f.moved = true;
-                if (f.isNew || (autoUpdatePickedObject && f.delta.sqrMagnitude > 0f)) Pick(f);
+                if (f.isNew || (Settings.autoUpdatePickedObject && f.delta.sqrMagnitude > 0f)) Pick(f);
             }
             MirrorInput(list);
 
@@ -281,13 +284,13 @@ namespace HedgehogTeam.EasyTouch
         {
             f.pickedObject = null;
             f.pickedCamera = null;
-            if (!enableAutoSelect) return;
-            List<Camera> list = new List<Camera>(cameras);
+            if (!Settings.enableAutoSelect) return;
+            List<Camera> list = new List<Camera>(Settings.cameras);
             if (Camera.main != null && !list.Contains(Camera.main)) list.Insert(0, Camera.main);
             foreach (Camera cam in list)
             {
                 if (cam == null || !cam.isActiveAndEnabled) continue;
-                if (Physics.Raycast(cam.ScreenPointToRay(f.position), out RaycastHit hit, Mathf.Infinity, pickableLayers3D))
+                if (Physics.Raycast(cam.ScreenPointToRay(f.position), out RaycastHit hit, Mathf.Infinity, Settings.pickableLayers3D))
                 {
                     f.pickedObject = hit.collider.gameObject;
                     f.pickedCamera = cam;
@@ -328,10 +331,7 @@ namespace HedgehogTeam.EasyTouch
         static void Reset()
         {
             fingers.Clear();
-            cameras.Clear();
-            enableAutoSelect = true;
-            autoUpdatePickedObject = true;
-            pickableLayers3D = 1;
+            instance = null;
             pairSwiping = false;
             mirroring = false;
             current = null;

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Animator and AnimatorStateInfo (not Unity's code): no bones move;
 // states of the controller are started and remembered per layer (name, start time, normalised
-// time), parameters are kept.
+// time), parameters are kept. The body's centre (bodyPosition) is the Hips bone's position, the
+// animator's own without one.
 using System;
 using System.Collections.Generic;
 
@@ -44,7 +45,7 @@ namespace UnityEngine
 
         public int parameterCount => runtimeAnimatorController != null ? runtimeAnimatorController.parameters.Count : 0;
         public Vector3 rootPosition => transform.position;
-        public Vector3 bodyPosition => transform.position;
+        public Vector3 bodyPosition => (GetBoneTransform(HumanBodyBones.Hips) ?? transform).position;
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {

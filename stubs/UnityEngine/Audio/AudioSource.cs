@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.AudioSource and AudioClip (not Unity's code): nothing is heard; every sound
 // that starts prints "sound: <clip name>", and a source plays for its clip's length (looping: until
-// Stop), counted in unscaled time as audio is not slowed by Time.timeScale.
+// Stop), counted in unscaled time as audio is not slowed by Time.timeScale. A source with playOnAwake
+// starts when the scene or prefab copy that holds it wakes.
 using System;
 using UnityEngine.Audio;
 
@@ -37,6 +38,16 @@ namespace UnityEngine
             if (isActiveAndEnabled) return true;
             Debug.LogWarning("Can not play a disabled audio source");
             return false;
+        }
+
+        internal override void OnAdded()
+        {
+            if (Engine.Deferring) Engine.Defer(this);
+        }
+
+        internal void Awake()
+        {
+            if (playOnAwake && isActiveAndEnabled && clip != null) Play();
         }
 
         public void Play()

@@ -75,6 +75,7 @@ namespace UnityEngine
                     if (mb && mb.gameObject.activeInHierarchy) mb.Wake();
                 }
                 else if (obj is ScriptableObject so && so) so.Wake();
+                else if (obj is AudioSource source && source) source.Awake();
             }
         }
 

@@ -88,6 +88,7 @@ namespace UnityEngine
                     Engine.behaviours.Add(mb);
                     Engine.Defer(mb);
                 }
+                else if (made is AudioSource) Engine.Defer(made);
                 map[c] = made;
             }
             foreach (Transform child in from.children)
