@@ -231,6 +231,7 @@ public static class Host
             }
             foreach (HPBox box in UnityEngine.Object.FindObjectsOfType<HPBox>()) Engine.Print("  hpbox " + box.name + " health " + box.health + (box.GetComponent<EPOOutline.Outlinable>() is EPOOutline.Outlinable outline && outline.enabled ? " outlined" : "") + " at " + box.transform.position);
             foreach (CastleHitObject castle in UnityEngine.Object.FindObjectsOfType<CastleHitObject>()) Engine.Print("  castle " + castle.name + " health " + castle.health + " flag at " + castle.flagpoleObj.position);
+            foreach (ObjectBillboard sign in UnityEngine.Object.FindObjectsOfType<ObjectBillboard>()) Engine.Print("  billboard " + sign.name + " at " + sign.transform.position + " faces " + sign.transform.forward);
             if (game.UserActor) Engine.Print("  avatar " + game.UserActor.name + " at " + game.UserActor.transform.position + Look(game.UserActor) + (game.UserActor.GetComponentsInChildren<Renderer>().Any(r => r.enabled) ? "" : " hidden"));
             if (game.currentStage && WeaponManager.Instance && WeaponManager.Instance.WeaponData)
             {
