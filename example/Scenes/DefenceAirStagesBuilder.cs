@@ -1,25 +1,28 @@
 using UnityEngine;
 
-// Stages 00002 (defence), 00003 (air) and 00005 (boss) of the stage scene; any other name is an
-// empty Stage.
+// Stages 00002 (defence), 00003 (air) and 00005 (boss) of the stage scene, built inactive.
 // The camera spots lie on the line through the controller's pivot, as stage 1's do.
 public static class DefenceAirStagesBuilder
 {
-    public static Stage Create(string name, Transform stages)
+    public static void Create(Transform stages)
     {
-        Stage stage = Build.Obj<Stage>(name, stages);
-        if (name == "00002") Defence(stage);
-        if (name == "00003") Air(stage);
-        if (name == "00005") BossStage(stage);
-        return stage;
+        Add("00002", stages, Defence);
+        Add("00003", stages, Air);
+        Add("00005", stages, BossStage);
+    }
+
+    static void Add(string name, Transform stages, System.Action<Stage> build)
+    {
+        Stage stage = StageWorldBuilder.Stage(name, stages);
+        build(stage);
+        stage.gameObject.SetActive(false);
     }
 
     // Stage 5, the table's last row: the Boss (300 health) stands where the zoomed view first
     // looks, so `Fire` without a swipe hits him.
     static void BossStage(Stage stage)
     {
-        StageWorldBuilder.Rooftop(stage);
-        Boss boss = Dress(Build.Obj<Boss>("Boss", stage.transform, Vector3.zero), Zombie("Boss"), Build.Material("Boss", new Color(0.5f, 0.2f, 0.2f)));
+        Boss boss = StageWorldBuilder.Dress(Build.Obj<Boss>("Boss", stage.transform, Vector3.zero), Zombie("Boss"), Build.Material("Boss", new Color(0.5f, 0.2f, 0.2f)));
         boss.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
         boss.health = boss.maxHealth = 300;
         boss.point = 50;
@@ -30,7 +33,6 @@ public static class DefenceAirStagesBuilder
     // too; a thrower on the ground throws rocks at the camera; a sign faces the camera.
     static void Defence(Stage stage)
     {
-        StageWorldBuilder.Rooftop(stage);
         Transform t = stage.transform;
         stage.playTime = -1f;
         StageWorldBuilder.Ground("Rampart", t, "Cube", new Vector3(0f, 2f, 8f), new Vector3(16f, 4f, 6f));
@@ -49,14 +51,14 @@ public static class DefenceAirStagesBuilder
             goal.isTrigger = true;
             goal.gameObject.AddComponent<GoalObj>();
             // Facing the camera at the ladder's foot; the climb starts 0.75 ahead, on the ladder.
-            Enemy climber = Enemy("Climber0" + (i + 1), t, new Vector3(x, 0f, 4.35f), 180f, zombie, skin);
+            Enemy climber = StageWorldBuilder.Enemy("Climber0" + (i + 1), t, new Vector3(x, 0f, 4.35f), 180f, skin, zombie);
             climber.gameObject.AddComponent<TaskType001>();
             climber.ImmediatelyStart = false;
             climber.spawnDelay = 0.5f + i * 1.5f;
         }
         for (int i = 0; i < 2; i++)
         {
-            Enemy walker = Enemy("Walker0" + (i + 1), t, new Vector3(i == 0 ? -7f : 7f, 4f, 10f), i == 0 ? 90f : 270f, zombie, skin);
+            Enemy walker = StageWorldBuilder.Enemy("Walker0" + (i + 1), t, new Vector3(i == 0 ? -7f : 7f, 4f, 10f), i == 0 ? 90f : 270f, skin, zombie);
             walker.attack = true;
             walker.spawnDelay = 8f + i * 4f;
         }
@@ -65,7 +67,7 @@ public static class DefenceAirStagesBuilder
 
         GameObject rock = Build.Model("Rock", Build.Prefabs, "Sphere", Build.Material("Rock", Color.gray), default(Vector3), Vector3.one * 0.4f);
         rock.AddComponent<ThrowSimulation>().throwImpact = ThrowSimulation.ThrowImpact.ShakePosition;
-        Enemy thrower = Enemy("Thrower", t, new Vector3(6f, 0f, 1f), 200f, Build.Controller("Thrower", new[] { "animSpeed", "HitDir" }, "Idle", "throw=Shooting Arrow:1.6", "Hit Blend Tree:1.5"), skin);
+        Enemy thrower = StageWorldBuilder.Enemy("Thrower", t, new Vector3(6f, 0f, 1f), 200f, skin, Build.Controller("Thrower", new[] { "animSpeed", "HitDir" }, "Idle", "throw=Shooting Arrow:1.6", "Hit Blend Tree:1.5"));
         TaskType002 task = thrower.gameObject.AddComponent<TaskType002>();
         task.throwPrefab = rock;
         task.throwDelayTime = 3f;
@@ -78,7 +80,6 @@ public static class DefenceAirStagesBuilder
     // his path; a Drone (with gold) and a DroneEx carry loads over them; 90 seconds to play.
     static void Air(Stage stage)
     {
-        StageWorldBuilder.Rooftop(stage);
         Transform t = stage.transform;
         stage.playTime = 90f;
         Material skin = Build.Material("Soldier", new Color(0.4f, 0.4f, 0.6f));
@@ -93,16 +94,16 @@ public static class DefenceAirStagesBuilder
         hit.poleLengthMax = 1.2f;
         stage.castleHitObjects.Add(hit);
 
-        Enemy near = Enemy("Enemy01", t, new Vector3(0f, 0f, -12f), 180f, soldier, skin);
+        Enemy near = StageWorldBuilder.Enemy("Enemy01", t, new Vector3(0f, 0f, -12f), 180f, skin, soldier);
         foreach (float x in new[] { -1f, 1f })
         {
-            Enemy batterer = Enemy(x < 0f ? "Enemy02" : "Enemy03", t, new Vector3(x, 0f, 6.5f), 0f, soldier, skin);
+            Enemy batterer = StageWorldBuilder.Enemy(x < 0f ? "Enemy02" : "Enemy03", t, new Vector3(x, 0f, 6.5f), 0f, skin, soldier);
             batterer.standAttack = true;
             batterer.attackDamage = 1;
             batterer.attackDelay = 3f;
         }
 
-        Enemy para = Enemy("Parachutist", t, new Vector3(-6f, 16f, 8f), 180f, soldier, skin);
+        Enemy para = StageWorldBuilder.Enemy("Parachutist", t, new Vector3(-6f, 16f, 8f), 180f, skin, soldier);
         TaskType004 fall = para.gameObject.AddComponent<TaskType004>();
         fall.speed = 0.3f;
         fall.gravity = -1f;
@@ -113,7 +114,7 @@ public static class DefenceAirStagesBuilder
         para.spawnDelay = 1f;
 
         Flyer(t, skin);
-        Enemy runner = Enemy("Runner", t, new Vector3(-9f, 0f, 0f), 90f, soldier, skin);
+        Enemy runner = StageWorldBuilder.Enemy("Runner", t, new Vector3(-9f, 0f, 0f), 90f, skin, soldier);
         runner.speed = 1.5f;
         MovePathAnimation path = runner.gameObject.AddComponent<MovePathAnimation>();
         path.rotationSpeed = 360f;
@@ -131,7 +132,7 @@ public static class DefenceAirStagesBuilder
     {
         RuntimeAnimatorController controller = Build.Controller("Flyer", new[] { "animSpeed" }, "Idle", "Projectile_Attack:1", "Hit Blend Tree:1.5");
         Event(controller, "Projectile_Attack", 0.5f, "OnFlyProjectileAttack");
-        FlyEnemy flyer = Dress(Build.Obj<FlyEnemy>("Flyer", t, new Vector3(-8f, 7f, 4f)), controller, skin);
+        FlyEnemy flyer = StageWorldBuilder.Dress(Build.Obj<FlyEnemy>("Flyer", t, new Vector3(-8f, 7f, 4f)), controller, skin);
         flyer.speed = 0.2f;
         flyer.attackDelay = 3f;
         Build.Obj<GizmoPosition>("Mouth", flyer.transform, new Vector3(0f, 1.7f, 0.3f));
@@ -140,18 +141,9 @@ public static class DefenceAirStagesBuilder
         flyer.projectilePrefab = fireball.gameObject;
         flyer.routes = new[]
         {
-            Route("Route1", t, new Vector3(-8f, 7f, 4f), new Vector3(-4f, 9f, 0f), new Vector3(4f, 9f, 0f), new Vector3(8f, 7f, 4f)),
-            Route("Route2", t, new Vector3(8f, 7f, 4f), new Vector3(4f, 5f, 8f), new Vector3(-4f, 5f, 8f), new Vector3(-8f, 7f, 4f)),
+            StageWorldBuilder.FlyRoute("Route1", t, new Vector3(-8f, 7f, 4f), new Vector3(-4f, 9f, 0f), new Vector3(4f, 9f, 0f), new Vector3(8f, 7f, 4f)),
+            StageWorldBuilder.FlyRoute("Route2", t, new Vector3(8f, 7f, 4f), new Vector3(4f, 5f, 8f), new Vector3(-4f, 5f, 8f), new Vector3(-8f, 7f, 4f)),
         };
-    }
-
-    static Transform Route(string name, Transform parent, params Vector3[] points)
-    {
-        Transform route = Build.Obj(name, parent).transform;
-        Transform[] controls = new Transform[points.Length];
-        for (int i = 0; i < points.Length; i++) controls[i] = Build.Obj("Point" + i, route, points[i]).transform;
-        Build.Set(route.gameObject.AddComponent<FlyPathRoute>(), "controlPoints", controls);
-        return route;
     }
 
     // A drone (tag StaticObject, one shot) carrying its load below it: the load's collider is off
@@ -195,9 +187,7 @@ public static class DefenceAirStagesBuilder
     // The enemies' controller: clips the tasks time, with OnActorAttack in the attack clip.
     static RuntimeAnimatorController Zombie(string name)
     {
-        RuntimeAnimatorController controller = Build.Controller(name, new[] { "animSpeed", "HitDir" },
-            "Idle", "Walking", "Hit Blend Tree:1.5", "Attack=ZombieAttack:1.2", "Scream=ZombieScream:1.5",
-            "StartClimbingLadder:1.2", "RunningClimbing", "ClimbingEnd:2", "StandingToCrouched:0.5", "CrouchToStanding:0.5");
+        RuntimeAnimatorController controller = StageWorldBuilder.ActorController(name, new string[0]);
         Event(controller, "ZombieAttack", 0.6f, "OnActorAttack");
         return controller;
     }
@@ -205,24 +195,5 @@ public static class DefenceAirStagesBuilder
     static void Event(RuntimeAnimatorController controller, string clip, float time, string function)
     {
         System.Array.Find(controller.animationClips, c => c.name == clip).AddEvent(new AnimationEvent { time = time, functionName = function });
-    }
-
-    static Enemy Enemy(string name, Transform parent, Vector3 position, float yaw, RuntimeAnimatorController controller, Material material)
-    {
-        Enemy enemy = Dress(Build.Obj<Enemy>(name, parent, position), controller, material);
-        enemy.transform.localRotation = Quaternion.Euler(0f, yaw, 0f);
-        return enemy;
-    }
-
-    // An enemy as stage 1's, with its model on a child: the animator and the receiver of its events.
-    static T Dress<T>(T enemy, RuntimeAnimatorController controller, Material material) where T : Enemy
-    {
-        Animator animator = Build.Obj<Animator>("Model", enemy.transform);
-        animator.runtimeAnimatorController = controller;
-        animator.gameObject.AddComponent<ActorAnimationEvent>().owner = enemy;
-        StageWorldBuilder.Target(StageWorldBuilder.Body(enemy, animator.transform, material));
-        enemy.attackDamage = 2;
-        enemy.attackDelay = 1f;
-        return enemy;
     }
 }

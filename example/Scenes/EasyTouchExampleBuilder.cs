@@ -20,35 +20,35 @@ public static class EasyTouchExampleBuilder
         // Seen by the main camera: a row of cubes above, a row on layers 8, 9, 10 below.
         for (int i = 0; i < 3; i++)
         {
-            Cube(null, new Vector3(-2f + 2f * i, 3f, 0f), 0);
-            Cube(null, new Vector3(-2f + 2f * i, -3f, 0f), 8 + i);
+            Cube(new Vector3(-2f + 2f * i, 3f, 0f), 0);
+            Cube(new Vector3(-2f + 2f * i, -3f, 0f), 8 + i);
         }
 
         // Cameras 2 and 3 look at cubes of their own, far off: at the screen's centre and above it.
         Camera cam2 = global::Build.Obj<Camera>("Camera2", null, new Vector3(100f, 0f, -10f));
         Camera cam3 = global::Build.Obj<Camera>("Camera3", null, new Vector3(200f, 0f, -10f));
-        Cube(null, new Vector3(100f, 0f, 0f), 0);
-        Cube(null, new Vector3(200f, 1.45f, 0f), 0);
+        Cube(new Vector3(100f, 0f, 0f), 0);
+        Cube(new Vector3(200f, 1.45f, 0f), 0);
 
         Transform canvas = global::Build.Canvas("Canvas").transform;
         MultiCameraUI cameras = global::Build.Obj<MultiCameraUI>("MultiCameraUI", canvas);
         cameras.cam2 = cam2;
         cameras.cam3 = cam3;
-        Labelled(global::Build.Toggle("Camera2", canvas, cameras.AddCamera2), "CAMERA 2", new Vector2(-240f, 560f));
-        Labelled(global::Build.Toggle("Camera3", canvas, cameras.AddCamera3), "CAMERA 3", new Vector2(-240f, 460f));
+        global::Build.Labelled(global::Build.Toggle("Camera2", canvas, cameras.AddCamera2), "CAMERA 2", new Vector2(-240f, 560f), "Label");
+        global::Build.Labelled(global::Build.Toggle("Camera3", canvas, cameras.AddCamera3), "CAMERA 3", new Vector2(-240f, 460f), "Label");
 
         MultiLayerUI layers = global::Build.Obj<MultiLayerUI>("MultiLayerUI", canvas);
-        Labelled(global::Build.Toggle("AutoSelect", canvas, layers.SetAutoSelect, true), "AUTO SELECT", new Vector2(240f, 560f));
-        Labelled(global::Build.Toggle("AutoUpdate", canvas, layers.SetAutoUpdate, true), "AUTO UPDATE", new Vector2(240f, 460f));
-        Labelled(global::Build.Toggle("Layer8", canvas, layers.Layer1), "LAYER 8", new Vector2(-240f, -560f));
-        Labelled(global::Build.Toggle("Layer9", canvas, layers.Layer2), "LAYER 9", new Vector2(0f, -560f));
-        Labelled(global::Build.Toggle("Layer10", canvas, layers.Layer3), "LAYER 10", new Vector2(240f, -560f));
+        global::Build.Labelled(global::Build.Toggle("AutoSelect", canvas, layers.SetAutoSelect, true), "AUTO SELECT", new Vector2(240f, 560f), "Label");
+        global::Build.Labelled(global::Build.Toggle("AutoUpdate", canvas, layers.SetAutoUpdate, true), "AUTO UPDATE", new Vector2(240f, 460f), "Label");
+        global::Build.Labelled(global::Build.Toggle("Layer8", canvas, layers.Layer1), "LAYER 8", new Vector2(-240f, -560f), "Label");
+        global::Build.Labelled(global::Build.Toggle("Layer9", canvas, layers.Layer2), "LAYER 9", new Vector2(0f, -560f), "Label");
+        global::Build.Labelled(global::Build.Toggle("Layer10", canvas, layers.Layer3), "LAYER 10", new Vector2(240f, -560f), "Label");
 
         LoadExamples load = global::Build.Obj<LoadExamples>("LoadExamples", canvas);
-        Labelled(SceneButton("Back", canvas, load, "Stages"), "BACK", new Vector2(-240f, -460f));
-        Labelled(SceneButton("Reload", canvas, load, Scene), "RELOAD", new Vector2(240f, -460f));
+        global::Build.Labelled(SceneButton("Back", canvas, load, "Stages"), "BACK", new Vector2(-240f, -460f), "Label");
+        global::Build.Labelled(SceneButton("Reload", canvas, load, Scene), "RELOAD", new Vector2(240f, -460f), "Label");
 
-        FlyRoute("FlyRoute", new Vector3(-6f, 2f, 8f), new Vector3(-3f, 6f, 8f), new Vector3(3f, 6f, 8f), new Vector3(6f, 2f, 8f));
+        StageWorldBuilder.FlyRoute("FlyRoute", null, new Vector3(-6f, 2f, 8f), new Vector3(-3f, 6f, 8f), new Vector3(3f, 6f, 8f), new Vector3(6f, 2f, 8f));
     }
 
     // The stage scene's way in: a button with its own LoadExamples that loads this scene.
@@ -68,28 +68,11 @@ public static class EasyTouchExampleBuilder
         return button;
     }
 
-    static T Labelled<T>(T widget, string label, Vector2 position) where T : Component
+    static GameObject Cube(Vector3 position, int layer)
     {
-        ((RectTransform)widget.transform).anchoredPosition = position;
-        global::Build.Text("Label", widget.transform, label);
-        return widget;
-    }
-
-    static GameObject Cube(Transform parent, Vector3 position, int layer)
-    {
-        GameObject cube = global::Build.Model("Cube", parent, "Cube", global::Build.Material("Cube", Blue), position);
+        GameObject cube = global::Build.Model("Cube", null, "Cube", global::Build.Material("Cube", Blue), position);
         cube.AddComponent<BoxCollider>();
         cube.layer = layer;
         return cube;
-    }
-
-    // A route of four control points with the FlyPathRoute that draws its curve in the editor.
-    public static FlyPathRoute FlyRoute(string name, params Vector3[] points)
-    {
-        FlyPathRoute route = global::Build.Obj<FlyPathRoute>(name);
-        Transform[] controls = new Transform[points.Length];
-        for (int i = 0; i < points.Length; i++) controls[i] = global::Build.Obj("Point" + i, route.transform, points[i]).transform;
-        global::Build.Set(route, "controlPoints", controls);
-        return route;
     }
 }

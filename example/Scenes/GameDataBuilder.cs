@@ -20,54 +20,26 @@ public static class GameDataBuilder
 
         List<WeaponData> weapons = new List<WeaponData>
         {
-            Weapon<SniperData>("SVD", 0, 1, w =>
+            Weapon<SniperData>("SVD", 0, 1, 60, 5, 40, 0, new[] { new Vector2(15f, 0.6f), new Vector2(8f, 0.4f) }, w =>
             {
                 w.isBoltAction = true;
-                w.damage = 60;
-                w.bulletPerMagazine = 5;
-                w.rateOfFire = 40;
-                w.scopeIndex = 0;
-                w.zoomFovList = new[] { new Vector2(15f, 0.6f), new Vector2(8f, 0.4f) };
                 w.boltDelay = new Vector3(0.3f, 0.4f, 0.4f);
                 w.bulletProjectile = Bullet("SVD Bullet");
             }),
-            Weapon<RifleData>("Rifle", 500, 2, w =>
+            Weapon<RifleData>("Rifle", 500, 2, 35, 20, 300, 1, new[] { new Vector2(25f, 0.4f) }, w =>
             {
-                w.damage = 35;
-                w.bulletPerMagazine = 20;
-                w.rateOfFire = 300;
                 w.shotInDelay = 0.3f;
-                w.scopeIndex = 1;
-                w.zoomFovList = new[] { new Vector2(25f, 0.4f) };
                 w.bulletProjectile = Bullet("Rifle Bullet");
             }),
-            Weapon<PistolData>("Pistol", 300, 1, w =>
+            Weapon<PistolData>("Pistol", 300, 1, 30, 8, 120, 2, new[] { new Vector2(35f, 0.8f) }, w => w.unlock = Build.Sprite("Pistol Unlock")),
+            Weapon<RocketLauncherData>("Rocket Launcher", 1000, 3, 150, 2, 30, 3, new[] { new Vector2(30f, 1.5f) }, w =>
             {
-                w.damage = 30;
-                w.bulletPerMagazine = 8;
-                w.rateOfFire = 120;
-                w.scopeIndex = 2;
-                w.zoomFovList = new[] { new Vector2(35f, 0.8f) };
-                w.unlock = Build.Sprite("Pistol Unlock");
-            }),
-            Weapon<RocketLauncherData>("Rocket Launcher", 1000, 3, w =>
-            {
-                w.damage = 150;
                 w.damageRadius = 4f;
-                w.bulletPerMagazine = 2;
-                w.rateOfFire = 30;
                 w.reloadDelay = 4f;
-                w.scopeIndex = 3;
-                w.zoomFovList = new[] { new Vector2(30f, 1.5f) };
                 w.bulletProjectile = Rocket();
             }),
-            Weapon<MinigunData>("Minigun", 2000, 3, w =>
+            Weapon<MinigunData>("Minigun", 2000, 3, 20, -1, 600, 4, new[] { new Vector2(40f, 0.2f) }, w =>
             {
-                w.damage = 20;
-                w.bulletPerMagazine = -1;
-                w.rateOfFire = 600;
-                w.scopeIndex = 4;
-                w.zoomFovList = new[] { new Vector2(40f, 0.2f) };
                 w.bulletProjectile = Build.Prefab<Hovl_Laser>("Minigun Laser").gameObject;
                 w.positionFPS = new Vector3(0.35f, -0.4f, 0.9f);
             }),
@@ -105,8 +77,9 @@ public static class GameDataBuilder
         });
     }
 
-    // A weapon with its model (and for the minigun its first-person gun) and its sound prefab.
-    static T Weapon<T>(string name, int price, int tier, Action<T> fill) where T : WeaponData
+    // A weapon with its model (and for the minigun its first-person gun) and its sound prefab:
+    // price, tier, damage, bullets a magazine, rounds a minute, scope index, zooms (fov, recoil).
+    static T Weapon<T>(string name, int price, int tier, int damage, int magazine, int rate, int scope, Vector2[] zooms, Action<T> fill) where T : WeaponData
     {
         GameObject model = Build.Model(name + " Model", Build.Prefabs, "Cube", Build.Material(name, Color.gray), default(Vector3), new Vector3(0.1f, 0.15f, 0.6f));
         if (typeof(T) == typeof(MinigunData))
@@ -127,6 +100,11 @@ public static class GameDataBuilder
             w.prefab = model;
             w.sound = sound.gameObject;
             w.returnCurve = AnimationCurve.Linear(0f, 0.5f, 1f, 1.5f);
+            w.damage = damage;
+            w.bulletPerMagazine = magazine;
+            w.rateOfFire = rate;
+            w.scopeIndex = scope;
+            w.zoomFovList = zooms;
             fill(w);
         });
     }

@@ -11,10 +11,7 @@ public static class RouletteSceneBuilder
 
     public static void Build()
     {
-        GameManager manager = global::Build.Obj<GameManager>("GameManager");
-        manager.gameData = GameDataBuilder.Create();
-        manager.health = 10;
-        manager.feverTimeCount = 3;
+        GameManager manager = StageSceneBuilder.Manager();
         RouletteStage roulette = global::Build.Obj<RouletteStage>("RouletteStage");
         StageWorldBuilder.Create(manager, stages => Stage(stages, roulette));
         StageUIBuilder.Create(manager);
@@ -30,9 +27,8 @@ public static class RouletteSceneBuilder
     // The roulette's stage, camera spots as stage 1's; the wheel stands where the view first looks.
     static void Stage(Transform stages, RouletteStage roulette)
     {
-        Stage stage = global::Build.Obj<Stage>("Roulette", stages);
+        Stage stage = StageWorldBuilder.Stage("Roulette", stages);
         Transform t = stage.transform;
-        StageWorldBuilder.Rooftop(stage);
         stage.playTime = -1f;
         roulette.rouletteStage = stage;
 

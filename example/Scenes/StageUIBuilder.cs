@@ -40,7 +40,7 @@ public static class StageUIBuilder
 
         // Intro: stage steps, touch to play, inventory, bonus weapon.
         ui.stageStep = Steps(hud);
-        ui.touchToplay = Labelled(Build.EtcButton("TouchToPlay", hud), "TOUCH TO PLAY").gameObject;
+        ui.touchToplay = Build.Labelled(Build.EtcButton("TouchToPlay", hud), "TOUCH TO PLAY").gameObject;
         ((RectTransform)ui.touchToplay.transform).sizeDelta = new Vector2(720f, 600f);
         ui.inventoryButton = Build.Button("Inventory", hud, ui.OnClickInventory, new Vector2(-280f, -420f)).gameObject;
         ui.inventoryUI = Inventory(hud);
@@ -108,12 +108,6 @@ public static class StageUIBuilder
         return go;
     }
 
-    static T Labelled<T>(T button, string label, string name = "Text") where T : Component
-    {
-        Build.Text(name, button.transform, label);
-        return button;
-    }
-
     static Image Edge(string name, Transform parent, Vector2 position)
     {
         Image image = Build.Image(name, parent, position, new Vector2(60f, 60f));
@@ -133,7 +127,7 @@ public static class StageUIBuilder
             fill.gameObject.AddComponent<Image>();
             foreach (string mark in new[] { "check", "boss", "current", "rifle", "roulette" })
             {
-                Build.Set(fill, mark + "T", Build.Image(char.ToUpper(mark[0]) + mark.Substring(1) + "Mark", fill.transform).gameObject);
+                Build.Set(fill, mark + "T", Build.Image(Build.Capitalised(mark) + "Mark", fill.transform).gameObject);
             }
             step.fills[i] = fill;
         }
@@ -148,13 +142,13 @@ public static class StageUIBuilder
         anchor.gameController = controller;
         anchor.gameControlShot = controller.GetComponent<GameControlShot>();
         anchor.gameControlZoom = controller.GetComponent<GameControlZoom>();
-        anchor.zoomButton = Labelled(Build.Button("Zoom", t, null, new Vector2(-290f, -250f)), "ZOOM");
-        anchor.outButton = Labelled(Build.Button("ZoomOut", t, null, new Vector2(-290f, -360f)), "OUT");
+        anchor.zoomButton = Build.Labelled(Build.Button("Zoom", t, null), "ZOOM", new Vector2(-290f, -250f));
+        anchor.outButton = Build.Labelled(Build.Button("ZoomOut", t, null), "OUT", new Vector2(-290f, -360f));
         anchor.buttonLeft = Build.Button("Left", t, null, new Vector2(-310f, 0f));
         anchor.buttonRight = Build.Button("Right", t, null, new Vector2(310f, 0f));
-        anchor.etcButtonAim = Labelled(Build.EtcButton("Aim", t), "AIM", "AimText");
+        anchor.etcButtonAim = Build.Labelled(Build.EtcButton("Aim", t), "AIM", name: "AimText");
         anchor.etcButtonFire = Build.EtcButton("Fire", t);
-        anchor.etcButtonOut = Labelled(Build.EtcButton("Out", t), "OUT", "OutText");
+        anchor.etcButtonOut = Build.Labelled(Build.EtcButton("Out", t), "OUT", name: "OutText");
         anchor.etcButtonAim.transform.localPosition = new Vector3(240f, -380f, 0f);
         anchor.etcButtonFire.transform.localPosition = new Vector3(240f, -250f, 0f);
         anchor.etcButtonOut.transform.localPosition = new Vector3(240f, -380f, 0f);
@@ -170,7 +164,7 @@ public static class StageUIBuilder
         TargetProgress progress = Build.UI<TargetProgress>("TargetProgress", parent, default(Vector2), new Vector2(200f, 200f));
         foreach (string gauge in new[] { "gaugeTarget", "gaugeTargetHead", "gaugeReload", "gaugeReloadHead" })
         {
-            Image image = Build.Image(char.ToUpper(gauge[0]) + gauge.Substring(1), progress.transform, default(Vector2), new Vector2(200f, 200f));
+            Image image = Build.Image(Build.Capitalised(gauge), progress.transform, default(Vector2), new Vector2(200f, 200f));
             image.fillAmount = 0f;
             Build.Set(progress, gauge, image);
             image.gameObject.SetActive(false);
@@ -198,7 +192,7 @@ public static class StageUIBuilder
         foreach (string field in images)
         {
             bool cover = field == "fade" || field == "alphaBack";
-            Image image = Build.Image(char.ToUpper(field[0]) + field.Substring(1), scope.transform, default(Vector2), cover ? Full : new Vector2(1000f, 1000f));
+            Image image = Build.Image(Build.Capitalised(field), scope.transform, default(Vector2), cover ? Full : new Vector2(1000f, 1000f));
             if (cover) image.color = Color.black;
             Build.Set(scope, field, image);
         }
@@ -294,8 +288,8 @@ public static class StageUIBuilder
         GameObject panel = Build.Image("TestPanel", t, default(Vector2), new Vector2(500f, 600f)).gameObject;
         Build.Button("ResetStage", panel.transform, test.OnClickButtonResetStage, new Vector2(0f, 200f));
         Build.Button("AddGold", panel.transform, test.OnClickButtonPlus100Gold, new Vector2(0f, 80f));
-        test.toggleAd = Labelled(Build.Toggle("AdToggle", panel.transform, isOn => test.OnToggleAdOnOff(), true), "AD");
-        test.toggleUi = Labelled(Build.Toggle("UIToggle", panel.transform, isOn => test.OnToggleUiOnOff(), true), "UI");
+        test.toggleAd = Build.Labelled(Build.Toggle("AdToggle", panel.transform, isOn => test.OnToggleAdOnOff(), true), "AD");
+        test.toggleUi = Build.Labelled(Build.Toggle("UIToggle", panel.transform, isOn => test.OnToggleUiOnOff(), true), "UI");
         test.toggleAd.transform.localPosition = new Vector3(0f, -40f, 0f);
         test.toggleUi.transform.localPosition = new Vector3(0f, -160f, 0f);
         Build.Button("CloseTest", panel.transform, test.OnClickButtonClose, new Vector2(0f, -260f));

@@ -1,3 +1,4 @@
+using System.Linq;
 using EPOOutline;
 using HedgehogTeam.EasyTouch;
 using UnityEngine;
@@ -29,7 +30,7 @@ public static class StageWorldBuilder
         Build.Obj<EasyTouch>("EasyTouch");
         Effects();
         GameSound sound = Build.Obj<GameSound>("GameSound");
-        Build.Sounds(sound, field => char.ToUpper(field[0]) + field.Substring(1));
+        Build.Sounds(sound, Build.Capitalised);
         sound.bgm.loop = true;
         sound.bgm.playOnAwake = true;
         DirectManager direct = Build.Obj<DirectManager>("DirectManager");
@@ -41,9 +42,7 @@ public static class StageWorldBuilder
         dance.cameraMoveTime = 1f;
         dance.cameraRotateTime = 1f;
 
-        humanoid = Build.Controller("Humanoid", new[] { "animSpeed", "HitDir", "isWalking", "isRunning", "isSprinting" },
-            "Idle", "Walking", "Hit Blend Tree:1.5", "Attack=ZombieAttack:1.2", "Scream=ZombieScream:1.5", "throw=ZombieAttack",
-            "StartClimbingLadder:1.2", "RunningClimbing", "ClimbingEnd:2", "StandingToCrouched:0.5", "CrouchToStanding:0.5");
+        humanoid = ActorController("Humanoid", new[] { "isWalking", "isRunning", "isSprinting" }, "throw=ZombieAttack");
         Transform stages = Build.Obj("Stages").transform;
         if (ownStages != null)
         {
@@ -53,10 +52,7 @@ public static class StageWorldBuilder
         Stage1(stages);
         // Stage 1's bonus weapon: the minigun button in its intro.
         stages.Find("00001").GetComponent<Stage>().weaponDataB = manager.gameData.GetWeapon("Minigun");
-        foreach (string name in new[] { "00002", "00003", "00005" })
-        {
-            DefenceAirStagesBuilder.Create(name, stages).gameObject.SetActive(false);
-        }
+        DefenceAirStagesBuilder.Create(stages);
     }
 
     static GameController Controller()
@@ -123,9 +119,21 @@ public static class StageWorldBuilder
         return t;
     }
 
-    // A stage's camera spots on the line through the pivot, the ground and the player's rooftop.
-    public static void Rooftop(Stage stage)
+    // A fly route: its control points under the FlyPathRoute that draws its curve in the editor.
+    public static Transform FlyRoute(string name, Transform parent, params Vector3[] points)
     {
+        FlyPathRoute route = Build.Obj<FlyPathRoute>(name, parent);
+        Transform[] controls = new Transform[points.Length];
+        for (int i = 0; i < points.Length; i++) controls[i] = Build.Obj("Point" + i, route.transform, points[i]).transform;
+        Build.Set(route, "controlPoints", controls);
+        return route.transform;
+    }
+
+    // A stage with its camera spots on the line through the pivot, the ground and the player's
+    // rooftop.
+    public static Stage Stage(string name, Transform stages)
+    {
+        Stage stage = Build.Obj<Stage>(name, stages);
         Transform t = stage.transform;
         stage.attachCameraTrans = Spot("AttachCamera", t, Pivot + Back * 5.6f);
         stage.secondCameraTrans = Spot("SecondCamera", t, Pivot + Back * 5f);
@@ -136,15 +144,15 @@ public static class StageWorldBuilder
         stage.inventoryCameraTrans = Spot("InventoryCamera", t, new Vector3(0.8f, 5.8f, -31.5f), 10f, 180f);
         Ground("Ground", t, "Plane", Vector3.zero, new Vector3(10f, 1f, 10f));
         Ground("Rooftop", t, "Cube", new Vector3(0f, 2.2f, -36f), new Vector3(8f, 4.4f, 8f));
+        return stage;
     }
 
     // Stage 1, a sniper stage: the player on a rooftop; below, a standing enemy where the view
     // first looks, a crouching one, a far one, the VIP walking his path and two barrels.
     static void Stage1(Transform stages)
     {
-        Stage stage = Build.Obj<Stage>("00001", stages);
+        Stage stage = Stage("00001", stages);
         Transform t = stage.transform;
-        Rooftop(stage);
         stage.playTime = -1f;
 
         Material enemy = Build.Material("Enemy", new Color(0.6f, 0.2f, 0.2f));
@@ -179,11 +187,38 @@ public static class StageWorldBuilder
         go.AddComponent<MeshCollider>().sharedMesh = go.GetComponent<MeshFilter>().sharedMesh;
     }
 
-    static Enemy Enemy(string name, Transform parent, Vector3 position, float yaw, Material material)
+    // The characters' controller: the clips the tasks time, and more parameters and states.
+    public static RuntimeAnimatorController ActorController(string name, string[] parameters, params string[] states)
     {
-        Enemy enemy = Humanoid(Build.Obj<Enemy>(name, parent, position), material);
+        return Build.Controller(name, new[] { "animSpeed", "HitDir" }.Concat(parameters).ToArray(), new[]
+        {
+            "Idle", "Walking", "Hit Blend Tree:1.5", "Attack=ZombieAttack:1.2", "Scream=ZombieScream:1.5",
+            "StartClimbingLadder:1.2", "RunningClimbing", "ClimbingEnd:2", "StandingToCrouched:0.5", "CrouchToStanding:0.5",
+        }.Concat(states).ToArray());
+    }
+
+    // An enemy turned to `yaw`: as stage 1's with the humanoid animator at its root, or with a
+    // controller of its own as the other stages'.
+    public static Enemy Enemy(string name, Transform parent, Vector3 position, float yaw, Material material, RuntimeAnimatorController controller = null)
+    {
+        Enemy enemy = Build.Obj<Enemy>(name, parent, position);
+        if (controller == null) Target(Humanoid(enemy, material));
+        else Dress(enemy, controller, material);
         enemy.transform.localRotation = Quaternion.Euler(0f, yaw, 0f);
-        return Target(enemy);
+        return enemy;
+    }
+
+    // An enemy of the other stages, with its model on a child: the animator and the receiver of
+    // its events.
+    public static T Dress<T>(T enemy, RuntimeAnimatorController controller, Material material) where T : Enemy
+    {
+        Animator animator = Build.Obj<Animator>("Model", enemy.transform);
+        animator.runtimeAnimatorController = controller;
+        animator.gameObject.AddComponent<ActorAnimationEvent>().owner = enemy;
+        Target(Body(enemy, animator.transform, material));
+        enemy.attackDamage = 2;
+        enemy.attackDelay = 1f;
+        return enemy;
     }
 
     // A stage 1 character: the humanoid animator at its root, then its body.
@@ -196,7 +231,7 @@ public static class StageWorldBuilder
     // A character: tag Actor, a kinematic body at the root (its ragdoll, released at death), a
     // skinned mesh and the hips bone under `model`, a body capsule and a `head` sphere (each with its
     // HitPart, tagged ActorPart for the goals) and the hand bones.
-    public static T Body<T>(T actor, Transform model, Material material) where T : Actor
+    static T Body<T>(T actor, Transform model, Material material) where T : Actor
     {
         Transform t = actor.transform;
         actor.tag = "Actor";
@@ -224,7 +259,7 @@ public static class StageWorldBuilder
     }
 
     // An enemy's health and points, and its TargetCollider: a trigger sphere on layer 2.
-    public static T Target<T>(T enemy) where T : Enemy
+    static T Target<T>(T enemy) where T : Enemy
     {
         enemy.health = enemy.maxHealth = 100;
         enemy.point = 10;
