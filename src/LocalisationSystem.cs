@@ -20,7 +20,7 @@ public static class LocalisationSystem
 
         Dictionary<string, string> row;
         string value;
-        if (key != null && localisation.TryGetValue(key, out row))
+        if (localisation.TryGetValue(key, out row))
         {
             if (row.TryGetValue(language, out value) && !string.IsNullOrEmpty(value))
             {

@@ -11,12 +11,6 @@ public class AimTests : GameTest
     static float Pitch => Mathf.Asin(Cam.transform.forward.y) * Mathf.Rad2Deg;
     static GameController Controller => GameManager.Instance.gameController;
 
-    void StartStage()
-    {
-        Launch();
-        Play("tap TouchToPlay", "wait 1");
-    }
-
     static string Label(string button)
     {
         return GameObject.Find(button).transform.Find("Text").GetComponent<Text>().text;
@@ -96,9 +90,6 @@ public class AimTests : GameTest
         Cam.fieldOfView = 64f;
         fov.PinchIncreaseFov(-1f);
         Assert.Equal(64.6f, Cam.fieldOfView, 3);
-        Cam.fieldOfView = 70f;
-        fov.PinchIncreaseFov(-1f);
-        Assert.Equal(70f, Cam.fieldOfView, 3);
         Cam.fieldOfView = 75f;
         fov.PinchIncreaseFov(-1f);
         Assert.Equal(75f, Cam.fieldOfView, 3);

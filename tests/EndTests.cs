@@ -1,33 +1,15 @@
-using System.IO;
 using System.Linq;
 using lorveVel;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // J7 win, J8 lose, J21 scene transition; the end rules they rest on.
 public class EndTests : GameTest
 {
-    static Actor Actor(string name)
-    {
-        return GameManager.Instance.actors.Find(a => a.name == name);
-    }
-
-    static T Saved<T>(string file)
-    {
-        return EvnoraFunc.BinaryDeserialize<T>(Application.persistentDataPath + "/" + file);
-    }
-
-    void StepUntil(System.Func<bool> done)
-    {
-        for (int i = 0; i < 600 && !done(); i++) Engine.Step();
-    }
-
     [Fact]
     public void LastKillPlaysTheFinalShotTheLastDanceAndPaysTheGold()
     {
-        Launch();
-        Play("tap TouchToPlay", "wait 1");
+        StartStage();
         Actor("Enemy03").OnTriggerDamage(999);
         // Enemy02 steps into the line of fire behind Enemy01: the shots go through both.
         Actor("Enemy02").transform.position = new Vector3(0f, 0f, 3f);
@@ -77,8 +59,7 @@ public class EndTests : GameTest
     [Fact]
     public void NextShowsTheWantedPosterAndLoadsStageTwo()
     {
-        Launch();
-        Play("tap TouchToPlay", "wait 1");
+        StartStage();
         GameManager.Instance.GameFinished(true, 0f);
         Play("wait 6", "tap Next");
 
@@ -103,8 +84,7 @@ public class EndTests : GameTest
     [Fact]
     public void BarrelBlastOnTheVipLosesAndReplayReloadsTheStage()
     {
-        Launch();
-        Play("tap TouchToPlay", "wait 1");
+        StartStage();
         Actor vip = Actor("VIP");
         Transform barrel = GameObject.Find("Barrel03").transform;
         vip.transform.position = barrel.position + new Vector3(1f, -0.6f, 1f);
@@ -128,8 +108,7 @@ public class EndTests : GameTest
     [Fact]
     public void VipDeadInTheBlastThatKillsTheLastEnemyIsALoss()
     {
-        Launch();
-        Play("tap TouchToPlay", "wait 1");
+        StartStage();
         Actor("Enemy02").OnTriggerDamage(999);
         Actor("Enemy03").OnTriggerDamage(999);
         Actor enemy = Actor("Enemy01");
@@ -147,8 +126,7 @@ public class EndTests : GameTest
     [Fact]
     public void HealthAtZeroLosesAndALaterWinIsIgnored()
     {
-        Launch();
-        Play("tap TouchToPlay", "wait 1");
+        StartStage();
         GameManager.Instance.UpdateHP(-GameManager.Instance.health);
         GameManager.Instance.GameFinished(true, 0f);
         Play("wait 8");
@@ -158,29 +136,9 @@ public class EndTests : GameTest
     }
 
     [Fact]
-    public void LosingTheLastHPBoxLoses()
-    {
-        Launch();
-        Play("tap TouchToPlay", "wait 1");
-        HPBox[] boxes = { new GameObject("Box1").AddComponent<HPBox>(), new GameObject("Box2").AddComponent<HPBox>() };
-        GameManager.Instance.currentStage.hpBoxs.AddRange(boxes);
-
-        boxes[0].HPBoxDestory(Vector3.zero);
-        Play("wait 1");
-        Assert.False(GameManager.Instance.IsGameFinished);
-
-        boxes[1].HPBoxDestory(Vector3.zero);
-        Play("wait 1");
-        Assert.True(GameManager.Instance.UI.resultUI.failed.activeInHierarchy);
-    }
-
-    [Fact]
     public void TheTimedStageIsLostWhenItsTimeRunsOut()
     {
-        Launch();
-        LocalFile.Instance.UpdateSceneStage(3);
-        Engine.Reset();
-        Launch();
+        LaunchAt(3);
         Play("tap TouchToPlay");
         // The enemies hold still: only the clock can end the stage.
         GameManager.Instance.Paused = true;
@@ -206,23 +164,6 @@ public class EndTests : GameTest
         Assert.Equal(6, saved.rankStage);
         Assert.Equal(1, saved.sceneStage);
         Assert.Equal("00001", GameManager.Instance.currentStage.name);
-    }
-
-    [Fact]
-    public void NextWithAFullUnclaimedUnlockKeepsItsKey()
-    {
-        Launch();
-        LocalFile.Instance.UnlockItemSaveData.currentValue = 50;
-        Play("tap TouchToPlay", "wait 1");
-        GameManager.Instance.GameFinished(true, 0f);
-        Play("wait 9");
-        Assert.True(GameManager.Instance.UI.resultUI.unlockItemUI.getButton.activeInHierarchy);
-
-        Play("tap Next");
-
-        UnlockItemSaveDatas saved = Saved<UnlockItemSaveDatas>("UnlockItemSaveDatas.data");
-        Assert.Equal(new[] { 1 }, saved.unlockSaveKey);
-        Assert.Equal(2, saved.currentKey);
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using lorveVel;
 using UnityEngine;
 using Zaldetro.Api;
 using Zaldetro.Platform;
@@ -42,12 +43,34 @@ public abstract class GameTest : IDisposable
         Engine.Run(2f);
     }
 
-    // As a later run with the save at the stage: saved, then the game starts again.
-    protected void LaunchAt(int stage)
+    // As with `GAME_TEST=1 dotnet run --project example`: the test panel and its ad toggle on.
+    protected void LaunchInTestMode()
+    {
+        Environment.SetEnvironmentVariable("GAME_TEST", "1");
+        try { Launch(); }
+        finally { Environment.SetEnvironmentVariable("GAME_TEST", null); }
+    }
+
+    // Launches and closes the intro with the first touch.
+    protected void StartStage()
     {
         Launch();
-        lorveVel.LocalFile.Instance.UpdateSceneStage(stage);
-        lorveVel.LocalFile.Instance.UpdateRankStage(stage);
+        Play("tap TouchToPlay", "wait 1");
+    }
+
+    // As a later run: with the save at the stage (and the weapon owned and selected, as after buying
+    // it) the game starts again. The saves are read, or written first as a first launch writes them.
+    protected void LaunchAt(int stage, string weapon = null)
+    {
+        LocalFile.Instance.Initialized();
+        LocalFile.Instance.UpdateSceneStage(stage);
+        LocalFile.Instance.UpdateRankStage(stage);
+        if (weapon != null)
+        {
+            LocalFile.Instance.AddWeapon(weapon);
+            LocalFile.Instance.inventorySaveData.selectWeapon = weapon;
+            LocalFile.Instance.InventorySaveDataSave();
+        }
         Engine.Reset();
         Launch();
     }
@@ -60,6 +83,22 @@ public abstract class GameTest : IDisposable
     protected bool Printed(string start)
     {
         return output.Exists(line => line.StartsWith(start));
+    }
+
+    protected void StepUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 600 && !done(); i++) Engine.Step();
+    }
+
+    protected static Actor Actor(string name)
+    {
+        return GameManager.Instance.actors.Find(a => a.name == name);
+    }
+
+    // The save file as the game wrote it.
+    protected T Saved<T>(string file)
+    {
+        return EvnoraFunc.BinaryDeserialize<T>(Path.Combine(dataDir, file));
     }
 
     protected static T Find<T>(string name) where T : Component

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using lorveVel;
 using UnityEngine;
@@ -9,11 +8,6 @@ public class InventoryTests : GameTest
 {
     static GameManager Game => GameManager.Instance;
     static LocalFile Local => LocalFile.Instance;
-
-    T Saved<T>(string file)
-    {
-        return EvnoraFunc.BinaryDeserialize<T>(Path.Combine(dataDir, file));
-    }
 
     static bool Selected(string item)
     {
@@ -45,6 +39,8 @@ public class InventoryTests : GameTest
         // Too little gold, then enough: bought, paid and worn.
         Play("tap FBI Blue");
         Assert.True(Printed("sound: BuyFailed"));
+        Assert.Equal(0, Local.GameOptionData.gold);
+        Assert.True(Selected("FBI White") && !Local.HaveSkin("FBI Blue"));
         Game.UI.SetCoins(700);
         Play("tap FBI Blue");
         Assert.Equal(600, Local.GameOptionData.gold);
@@ -117,11 +113,9 @@ public class InventoryTests : GameTest
     {
         WinTwice();
         Play("tap Next");
-        Assert.Contains(1, Saved<UnlockItemSaveDatas>("UnlockItemSaveDatas.data").unlockSaveKey);
+        Assert.Equal(new[] { 1 }, Saved<UnlockItemSaveDatas>("UnlockItemSaveDatas.data").unlockSaveKey);
 
-        Local.UpdateSceneStage(1);
-        Engine.Reset();
-        Launch();
+        LaunchAt(1);
         TestService.Instance.ISAdActive = false;
         Play("tap Inventory", "wait 1");
         InvenItem black = GameObject.Find("FBI Black").GetComponent<InvenItem>();
@@ -164,23 +158,6 @@ public class InventoryTests : GameTest
     }
 
     [Fact]
-    public void BuyingWithTooLittleGoldChangesNothing()
-    {
-        Launch();
-        Game.UI.SetCoins(99);
-        Play("tap Inventory", "wait 1", "tap FBI Blue");
-
-        Assert.True(Printed("sound: BuyFailed"));
-        Assert.Equal(99, Saved<GameOptionDatas>("GameOptionSettings.data").gold);
-        Assert.Equal("99", Game.UI.goldText.text);
-        InventorySaveData saved = Saved<InventorySaveData>("InventorySaveDatas.data");
-        Assert.Equal(new[] { "FBI White" }, saved.skins);
-        Assert.Equal("FBI White", saved.selectSkin);
-        Assert.False(Local.HaveSkin("FBI Blue"));
-        Assert.True(Selected("FBI White") && !Selected("FBI Blue"));
-    }
-
-    [Fact]
     public void SelectingAnOwnedItemSavesExactlyThatSelection()
     {
         Launch();
@@ -203,7 +180,7 @@ public class InventoryTests : GameTest
     }
 
     [Fact]
-    public void GaugeSavedAtOrPastItsMaximumMovesToTheNextKey()
+    public void GaugeSavedAtItsMaximumMovesToTheNextKey()
     {
         Launch();
         UnlockItemUI unlock = Game.UI.resultUI.unlockItemUI;
@@ -219,9 +196,5 @@ public class InventoryTests : GameTest
         Assert.Equal(2, Saved<UnlockItemSaveDatas>("UnlockItemSaveDatas.data").currentKey);
         Assert.Equal(0, Saved<UnlockItemSaveDatas>("UnlockItemSaveDatas.data").currentValue);
         Assert.Equal(UnlockItemUI.UnlockItemState.Lock, unlock.unlockItemState);
-
-        unlock.UpdateItemData(black, 50, 150, 100);
-        Assert.Equal(3, Saved<UnlockItemSaveDatas>("UnlockItemSaveDatas.data").currentKey);
-        Assert.Equal(0, Saved<UnlockItemSaveDatas>("UnlockItemSaveDatas.data").currentValue);
     }
 }

@@ -1,43 +1,10 @@
-using System.IO;
-using lorveVel;
 using UnityEngine;
 using Xunit;
 
-// J1, J19: the saves a first launch writes and reads back; the tables the launch reads.
+// No job of its own: the rules the launch (J1, in StartTests) rests on, the tables it reads and
+// the CSV reader under them.
 public class LaunchDataTests : GameTest
 {
-    static readonly string[] SaveFiles = { "GameOptionSettings.data", "StageSaveDatas.data", "UnlockItemSaveDatas.data", "InventorySaveDatas.data" };
-
-    [Fact]
-    public void FirstLaunchWritesDefaultSavesThatAFreshLoadReadsBack()
-    {
-        LocalFile file = Singleton<LocalFile>.Instance;
-        file.Initialized();
-
-        foreach (string name in SaveFiles) Assert.True(File.Exists(Path.Combine(dataDir, name)), name);
-        Assert.Equal("FBI White", file.inventorySaveData.selectSkin);
-        Assert.Equal("Applause", file.inventorySaveData.selectDance);
-        Assert.Equal(LocalFile.DefaultWeapon, file.inventorySaveData.selectWeapon);
-        Assert.Contains("SVD", file.inventorySaveData.weapons);
-        Assert.Equal(1, file.StageSaveData.sceneStage);
-        Assert.Equal(0, file.GameOptionData.gold);
-
-        file.GameOptionData.gold = 250;
-        file.GameOptionSave();
-        file.UpdateSceneStage(3);
-        file.AddSkin("FBI Black");
-        file.InventorySaveDataSave();
-
-        Engine.Reset();
-        LocalFile fresh = Singleton<LocalFile>.Instance;
-        Assert.NotSame(file, fresh);
-        fresh.Initialized();
-        Assert.Equal(250, fresh.GameOptionData.gold);
-        Assert.Equal(3, fresh.StageSaveData.sceneStage);
-        Assert.True(fresh.HaveSkin("FBI Black"));
-        Assert.True(fresh.UseSkin("FBI White"));
-    }
-
     [Fact]
     public void TablesReadTheStageAndUnlockRows()
     {

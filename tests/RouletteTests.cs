@@ -7,16 +7,6 @@ using Xunit;
 // stage ends after the magazine's count of shots.
 public class RouletteTests : GameTest
 {
-    // As after winning stages 1 to 3: the saves name stage 4, the roulette, and the game starts again.
-    void LaunchRoulette()
-    {
-        Launch();
-        LocalFile.Instance.UpdateSceneStage(4);
-        LocalFile.Instance.UpdateRankStage(4);
-        Engine.Reset();
-        Launch();
-    }
-
     // Waits, as a player would, until a live target comes round in front of the scope, then fires.
     RouletteObject FireAtNextTarget()
     {
@@ -36,7 +26,7 @@ public class RouletteTests : GameTest
     [Fact]
     public void EachTargetPaysItsPointsAndHittingThemAllWinsThePointsAsGold()
     {
-        LaunchRoulette();
+        LaunchAt(4);
         RouletteStage roulette = RouletteStage.Instance;
         GameManager game = GameManager.Instance;
         Assert.Equal("Roulette", game.currentStage.name);
@@ -97,7 +87,7 @@ public class RouletteTests : GameTest
     [Fact]
     public void ATargetPaysOnce()
     {
-        LaunchRoulette();
+        LaunchAt(4);
         RouletteObject target = RouletteStage.Instance.rouletteTargets[0];
         int point = int.Parse(target.pointText.text);
 
@@ -115,7 +105,7 @@ public class RouletteTests : GameTest
     [Fact]
     public void TheStageEndsAfterTheMagazinesCountOfShotsEvenWithTargetsLeft()
     {
-        LaunchRoulette();
+        LaunchAt(4);
         RouletteStage roulette = RouletteStage.Instance;
         int magazine = WeaponManager.Instance.WeaponData.bulletPerMagazine;
         Play("tap TouchToPlay", "wait 1", "tap Aim", "wait 1", "swipe 0 -400");

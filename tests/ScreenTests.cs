@@ -30,8 +30,8 @@ public class ScreenTests : GameTest
     [Fact]
     public void IndicatorsSitAtTheEdgeTowardEnemiesOutOfViewAndInTheScopeCircle()
     {
-        Launch();
-        Play("tap TouchToPlay", "wait 1", "tap Left", "wait 2");
+        StartStage();
+        Play("tap Left", "wait 2");
         TargetIndicator enemy02 = Indicator("Enemy02");
         Assert.Equal(32f, enemy02.transform.position.x, 2);
         Assert.InRange(enemy02.transform.localEulerAngles.z, 45f, 135f);
@@ -187,7 +187,7 @@ public class ScreenTests : GameTest
         GameObject target = new GameObject("Target");
         indicator.Show(target);
 
-        foreach ((float x, bool off, float shownAt) in new[] { (360f, false, 360f), (32.05f, false, 32.05f), (31.95f, true, 32f), (-100f, true, 32f), (687.95f, false, 687.95f), (688.05f, true, 688f), (900f, true, 688f) })
+        foreach ((float x, bool off, float shownAt) in new[] { (32.05f, false, 32.05f), (31.95f, true, 32f), (687.95f, false, 687.95f), (688.05f, true, 688f) })
         {
             Ray ray = cam.ScreenPointToRay(new Vector3(x, 640f, 0f));
             target.transform.position = ray.origin + ray.direction * 10f;

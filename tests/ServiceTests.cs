@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using lorveVel;
 using UnityEngine;
@@ -22,14 +21,6 @@ public class ServiceTests : GameTest
     {
         Resources.Load<AudioMixer>("AudioMixer").GetFloat(parameter, out float value);
         return value;
-    }
-
-    // Plays with GAME_TEST=1, as `GAME_TEST=1 dotnet run --project example` does.
-    void LaunchInTestMode()
-    {
-        Environment.SetEnvironmentVariable("GAME_TEST", "1");
-        try { Launch(); }
-        finally { Environment.SetEnvironmentVariable("GAME_TEST", null); }
     }
 
     // The intro of a stage with a bonus weapon shows the minigun button (GameUI.StartIntro).
@@ -96,7 +87,7 @@ public class ServiceTests : GameTest
 
         Play("tap AddGold");
         Assert.Equal("100", game.UI.goldText.text);
-        Assert.Equal(100, EvnoraFunc.BinaryDeserialize<GameOptionDatas>(Path.Combine(dataDir, "GameOptionSettings.data")).gold);
+        Assert.Equal(100, Saved<GameOptionDatas>("GameOptionSettings.data").gold);
 
         Play("tap UIToggle");
         Assert.False(game.canvasBase.gameObject.activeSelf);
@@ -108,6 +99,7 @@ public class ServiceTests : GameTest
         Assert.False(frame.testPanel.activeSelf);
         Assert.Equal("Reward AD View", frame.testPopup.textPopup.text);
         Assert.False(game.UI.adIsNotReady.gameObject.activeSelf);
+        Assert.Equal("SVD", WeaponManager.Instance.WeaponData.name);
         Play("tap PopupOkay");
         Assert.False(frame.testPopup.gameObject.activeSelf);
         Assert.False(game.UI.minigunButton.gameObject.activeSelf);
@@ -116,7 +108,7 @@ public class ServiceTests : GameTest
         LocalFile.Instance.UpdateRankStage(2);
         Play("tap Test", "tap ResetStage", "wait 2");
         Assert.Equal(2, Count("scene: Stages"));
-        Assert.Equal(1, EvnoraFunc.BinaryDeserialize<StageSaveDatas>(Path.Combine(dataDir, "StageSaveDatas.data")).sceneStage);
+        Assert.Equal(1, Saved<StageSaveDatas>("StageSaveDatas.data").sceneStage);
         Assert.Equal("00001", GameManager.Instance.currentStage.name);
     }
 
@@ -143,9 +135,8 @@ public class ServiceTests : GameTest
     [Fact]
     public void PauseHoldsTheActorsWithThePanelAndASecondTapLetsThemGoOn()
     {
-        Launch();
+        StartStage();
         GameManager game = GameManager.Instance;
-        Play("tap TouchToPlay", "wait 1");
         Transform vip = game.GetVIP();
 
         Play("tap Pause");
@@ -173,7 +164,7 @@ public class ServiceTests : GameTest
         Assert.Equal(0f, Mixer("BGM"));
         Assert.Equal(3f, controller.GetComponent<GameControlRotate>().RotateSensi);
         Assert.Equal(3f, controller.GetGameAiming().AimingSensi);
-        GameOptionDatas saved = EvnoraFunc.BinaryDeserialize<GameOptionDatas>(Path.Combine(dataDir, "GameOptionSettings.data"));
+        GameOptionDatas saved = Saved<GameOptionDatas>("GameOptionSettings.data");
         Assert.True(saved.isHaptic && saved.isSoundEffect && saved.isBGM);
 
         Play("tap TouchToPlay", "tap Zoom", "wait 1");

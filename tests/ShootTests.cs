@@ -7,17 +7,10 @@ using Xunit;
 public class ShootTests : GameTest
 {
     GameManager Game => GameManager.Instance;
-    Actor Actor(string name) => Game.actors.First(a => a.name == name);
     StaticObject Barrel(string name) => Game.staticObjs.First(o => o.name == name);
     TargetProgress Progress => Game.gameController.targetProgress.GetComponent<TargetProgress>();
     int Shots => output.Count(line => line == "sound: SVD Fire");
     static int Live(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name);
-
-    void Start()
-    {
-        Launch();
-        Play("tap TouchToPlay", "wait 1");
-    }
 
     // A shot, as the shot button sends it once the bolt is back, straight down on the target
     // (moved dx along x): the ray is taken from the camera at once, the hits a frame later.
@@ -33,7 +26,7 @@ public class ShootTests : GameTest
     [Fact]
     public void TheGaugeAndTheFireButtonShootTheEnemyUnderTheCrosshair()
     {
-        Start();
+        StartStage();
         Actor enemy = Actor("Enemy01");
         Play("tap Aim", "wait 1.5");
 
@@ -76,7 +69,7 @@ public class ShootTests : GameTest
     [Fact]
     public void ShootingTheBarrelBlinksItsFuseThenBlastsTheEnemyAndTheNextBarrel()
     {
-        Start();
+        StartStage();
         StaticObject first = Barrel("Barrel01"), second = Barrel("Barrel02");
         MeshRenderer blink = first.GetComponent<ExplosiveObject>().dynamiteBlink.GetComponent<MeshRenderer>();
         Play("tap Aim", "wait 0.3", "swipe -191 16", "wait 0.3", "tap Fire");
@@ -103,7 +96,7 @@ public class ShootTests : GameTest
     [Fact]
     public void AShotCountsEachActorOnceByItsNearestCollider()
     {
-        Start();
+        StartStage();
         Actor enemy = Actor("Enemy01");
 
         // Down through the head, then the body: one hit, the head's.
@@ -117,7 +110,7 @@ public class ShootTests : GameTest
     [Fact]
     public void NPCsAndTheDeadTakeNoShotAndTheGroundShowsTheImpact()
     {
-        Start();
+        StartStage();
         Actor enemy = Actor("Enemy01"), vip = Actor("VIP");
         enemy.health = 1;
         ShootDown(enemy, 0.2f);
@@ -138,7 +131,7 @@ public class ShootTests : GameTest
     [Fact]
     public void HeadHitsDoubleAndThreeShotsInARowWithOneStartFever()
     {
-        Start();
+        StartStage();
         Actor enemy = Actor("Enemy01");
         enemy.health = enemy.maxHealth = 1000000;
         int before = enemy.health;
@@ -171,7 +164,7 @@ public class ShootTests : GameTest
     [Fact]
     public void ALostTargetRefillsFromWhereItWasAndColdDrainsBetweenShots()
     {
-        Start();
+        StartStage();
         SphereCollider target = Actor("Enemy01").GetComponentInChildren<TargetCollider>().GetComponent<SphereCollider>();
         Image gauge = Progress.gaugeTarget;
         Play("tap Aim", "wait 1");
@@ -199,10 +192,10 @@ public class ShootTests : GameTest
     [Fact]
     public void AnEmptyMagazineReloadsWithTheViewZoomedOut()
     {
-        Start();
+        StartStage();
         Actor("Enemy01").health = 100000;
         Play("tap Aim");
-        for (int frames = 0; Shots < 5 && frames < 600; frames++) Engine.Step();
+        StepUntil(() => Shots >= 5);
         Assert.Equal(5, Shots);
 
         Play("wait 0.5");
@@ -219,7 +212,7 @@ public class ShootTests : GameTest
     [Fact]
     public void ABlastReachesActorsByTheirRadiusAndSparesNPCsUnlessAsked()
     {
-        Start();
+        StartStage();
         Actor enemy = Actor("Enemy01"), vip = Actor("VIP");
 
         // Enemy01's body radius is 0.3: a blast of radius 2 reaches it from 2.2 away, not 2.4.

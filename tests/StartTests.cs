@@ -21,11 +21,7 @@ public class StartTests : GameTest
         Assert.True(Printed("java: "));
         Assert.Equal(4, Directory.GetFiles(dataDir, "*.data").Length);
 
-        LocalFile.Instance.UpdateSceneStage(2);
-        LocalFile.Instance.UpdateRankStage(2);
-        Engine.Reset();
-        Launch();
-
+        LaunchAt(2);
         Assert.Equal("00002", GameManager.Instance.currentStage.name);
         Assert.Equal(2, StageManager.Instance.RankStage);
     }

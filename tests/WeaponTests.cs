@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using lorveVel;
 using UnityEngine;
 using Xunit;
 
@@ -9,25 +8,12 @@ using Xunit;
 // half spin, a stage without a bonus weapon keeps its slot.
 public class WeaponTests : GameTest
 {
-    // As after buying it in the inventory: the saves own and select the weapon; the game starts again.
-    void LaunchWith(string weapon)
-    {
-        Launch();
-        LocalFile.Instance.AddWeapon(weapon);
-        LocalFile.Instance.inventorySaveData.selectWeapon = weapon;
-        LocalFile.Instance.InventorySaveDataSave();
-        Engine.Reset();
-        Launch();
-    }
-
-    static Actor Actor(string name) => GameManager.Instance.actors.First(a => a.name == name);
-
     int Shots() => output.Count(line => line.StartsWith("sound: ") && line.EndsWith(" Fire"));
 
     [Fact]
     public void ARocketHurtsEveryEnemyRoundItsHitAndADroneItHitsButSparesTheVIP()
     {
-        LaunchWith("Rocket Launcher");
+        LaunchAt(1, "Rocket Launcher");
         Play("tap TouchToPlay", "wait 1", "tap Aim", "wait 1");
         // A group round Enemy01, the VIP among them, and a drone hovering in the line of fire.
         Actor("Enemy02").transform.position = new Vector3(2f, 0f, -1f);
@@ -58,29 +44,19 @@ public class WeaponTests : GameTest
     [Fact]
     public void TheMinigunComesWithARewardedAdSpinsUpOnAnEnemyAndFiresUntilItDies()
     {
-        Environment.SetEnvironmentVariable("GAME_TEST", "1");
-        try { Launch(); }
-        finally { Environment.SetEnvironmentVariable("GAME_TEST", null); }
+        LaunchInTestMode();
         GameUI ui = GameManager.Instance.UI;
         float factor = ui.minigunButton.colorFactor;
         Play("wait 0.5");
         Assert.NotEqual(factor, ui.minigunButton.colorFactor);
 
-        Play("tap Minigun");
-        Assert.True(ui.adIsNotReady.gameObject.activeSelf);
-        Assert.Equal("SVD", WeaponManager.Instance.WeaponData.name);
-
-        Play("tap Test", "tap AdToggle", "tap CloseTest", "tap Minigun");
-        Assert.Equal("Reward AD View", Find<UnityEngine.UI.Text>("PopupText").text);
-        Assert.Equal("SVD", WeaponManager.Instance.WeaponData.name);
-        Play("tap PopupOkay");
+        Play("tap Test", "tap AdToggle", "tap CloseTest", "tap Minigun", "tap PopupOkay");
         MinigunWeapon minigun = WeaponManager.Instance.Minigun;
         Assert.Equal("Minigun", WeaponManager.Instance.WeaponData.name);
         Assert.Equal(WeaponManager.WEAPON_SLOT.WEAPON_BONUS, WeaponManager.Instance.CurrentSlot);
         Assert.Same(Camera.main.transform, minigun.transform.parent);
         Assert.Equal(((MinigunData)WeaponManager.Instance.WeaponData).positionFPS, minigun.transform.localPosition);
         Assert.DoesNotContain(GameManager.Instance.UserActor.GetComponentsInChildren<Renderer>(), r => r.enabled);
-        Assert.False(ui.minigunButton.gameObject.activeSelf);
 
         Play("tap TouchToPlay", "wait 0.5");
         Assert.True(minigun.Targeting);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using lorveVel;
 using UnityEngine;
 using Xunit;
 
@@ -45,6 +44,11 @@ public class WorldTests : GameTest
         Assert.True(climber.transform.position.y > 4f);
         Assert.True(first.health < 20 && first.health % 2 == 0);
         Assert.True(Printed("sound: BoxHit"));
+        Assert.False(game.IsGameFinished);
+
+        // One box lost with another standing: the stage goes on.
+        StepUntil(() => !first.gameObject.activeSelf);
+        Assert.True(!first.gameObject.activeSelf && last.gameObject.activeSelf);
         Assert.False(game.IsGameFinished);
 
         Play("wait 20");
