@@ -1,4 +1,4 @@
-// Stand-in for DOTween's static DOTween class (DG.Tweening), not its code: keeps the live tweens and advances them from the engine's hooks (Normal after Update, Late after LateUpdate, Fixed after each fixed step).
+// Stand-in for DOTween's static DOTween class (DG.Tweening), not its code: keeps the live tweens and advances them from the engine's hooks (Normal after Update, Late after LateUpdate).
 using System;
 using System.Collections.Generic;
 using DG.Tweening.Core;
@@ -15,7 +15,6 @@ namespace DG.Tweening
 
         static DOTween()
         {
-            Engine.AfterFixedUpdate += () => Update(UpdateType.Fixed);
             Engine.AfterUpdate += () => Update(UpdateType.Normal);
             Engine.AfterLateUpdate += () => Update(UpdateType.Late);
             Engine.Resetting += Reset;
@@ -29,7 +28,7 @@ namespace DG.Tweening
             foreach (Tween t in tweens.ToArray())
             {
                 if (!t.active || t.updateType != type) continue;
-                float dt = type == UpdateType.Fixed ? Time.fixedDeltaTime : t.isIndependentUpdate ? Time.unscaledDeltaTime : Time.deltaTime;
+                float dt = t.isIndependentUpdate ? Time.unscaledDeltaTime : Time.deltaTime;
                 t.Advance(dt * t.timeScale * timeScale);
             }
             tweens.RemoveAll(t => !t.active);
@@ -37,7 +36,7 @@ namespace DG.Tweening
 
         static void Reset()
         {
-            foreach (Tween t in tweens) t.KillQuietly();
+            foreach (Tween t in tweens) t.Kill();
             tweens.Clear();
             timeScale = 1f;
             shakeRandom = new System.Random(1);
@@ -51,81 +50,47 @@ namespace DG.Tweening
 
         public static TweenerCore<float> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
-            return new TweenerCore<float>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b);
+            return new TweenerCore<float>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t);
         }
 
         public static TweenerCore<Vector2> To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
         {
-            return new TweenerCore<Vector2>(getter, setter, endValue, duration, Vector2.LerpUnclamped, (a, b) => a + b);
+            return new TweenerCore<Vector2>(getter, setter, endValue, duration, Vector2.LerpUnclamped);
         }
 
         public static TweenerCore<Vector3> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
-            return new TweenerCore<Vector3>(getter, setter, endValue, duration, Vector3.LerpUnclamped, (a, b) => a + b);
+            return new TweenerCore<Vector3>(getter, setter, endValue, duration, Vector3.LerpUnclamped);
         }
 
         public static TweenerCore<Quaternion> To(DOGetter<Quaternion> getter, DOSetter<Quaternion> setter, Quaternion endValue, float duration)
         {
-            return new TweenerCore<Quaternion>(getter, setter, endValue, duration, Quaternion.SlerpUnclamped, (a, b) => a * b);
+            return new TweenerCore<Quaternion>(getter, setter, endValue, duration, Quaternion.SlerpUnclamped);
         }
 
-        public static TweenerCore<Color> To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
+        // Kills every tween whose target is target; returns how many.
+        public static int Kill(object target)
         {
-            return new TweenerCore<Color>(getter, setter, endValue, duration, Color.LerpUnclamped, (a, b) => a + b);
-        }
-
-        // Kills every tween whose target or id is targetOrId; returns how many.
-        public static int Kill(object targetOrId, bool complete = false)
-        {
-            if (targetOrId == null) return 0;
+            if (target == null) return 0;
             int count = 0;
             foreach (Tween t in tweens.ToArray())
             {
-                if (!t.active || !(ReferenceEquals(t.target, targetOrId) || Equals(t.id, targetOrId))) continue;
-                t.Kill(complete);
+                if (!t.active || !ReferenceEquals(t.target, target)) continue;
+                t.Kill();
                 count++;
             }
             return count;
         }
 
-        public static int KillAll(bool complete = false)
+        public static int KillAll()
         {
             int count = 0;
             foreach (Tween t in tweens.ToArray())
             {
                 if (!t.active) continue;
-                t.Kill(complete);
+                t.Kill();
                 count++;
             }
-            return count;
-        }
-
-        public static int Complete(object targetOrId)
-        {
-            if (targetOrId == null) return 0;
-            int count = 0;
-            foreach (Tween t in tweens.ToArray())
-            {
-                if (!t.active || !(ReferenceEquals(t.target, targetOrId) || Equals(t.id, targetOrId))) continue;
-                t.Complete();
-                count++;
-            }
-            return count;
-        }
-
-        public static bool IsTweening(object targetOrId)
-        {
-            foreach (Tween t in tweens)
-            {
-                if (t.IsPlaying() && (ReferenceEquals(t.target, targetOrId) || Equals(t.id, targetOrId))) return true;
-            }
-            return false;
-        }
-
-        public static int TotalPlayingTweens()
-        {
-            int count = 0;
-            foreach (Tween t in tweens) if (t.IsPlaying()) count++;
             return count;
         }
     }

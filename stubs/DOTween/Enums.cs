@@ -1,4 +1,4 @@
-// Stand-in for DOTween's (DG.Tweening) enums and delegates, not its code: Ease, LoopType, UpdateType, RotateMode, callbacks.
+// Stand-in for DOTween's (DG.Tweening) enums and delegates, not its code: Ease, LoopType, UpdateType, callbacks.
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
@@ -21,8 +21,6 @@ namespace DG.Tweening
     public enum LoopType { Restart, Yoyo, Incremental }
 
     public enum UpdateType { Normal, Late, Fixed, Manual }
-
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 }
 
 namespace DG.Tweening.Core

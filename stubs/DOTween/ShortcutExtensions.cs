@@ -14,69 +14,16 @@ namespace DG.Tweening
             return Vec(target, () => target.position, v => target.position = v, endValue, duration, snapping);
         }
 
-        public static TweenerCore<float> DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return Axis(target, () => target.position, v => target.position = v, 0, endValue, duration, snapping);
-        }
-
-        public static TweenerCore<float> DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return Axis(target, () => target.position, v => target.position = v, 1, endValue, duration, snapping);
-        }
-
-        public static TweenerCore<float> DOMoveZ(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return Axis(target, () => target.position, v => target.position = v, 2, endValue, duration, snapping);
-        }
-
-        public static TweenerCore<Vector3> DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-        {
-            return Vec(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, snapping);
-        }
-
-        public static TweenerCore<float> DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return Axis(target, () => target.localPosition, v => target.localPosition = v, 0, endValue, duration, snapping);
-        }
-
-        public static TweenerCore<float> DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return Axis(target, () => target.localPosition, v => target.localPosition = v, 1, endValue, duration, snapping);
-        }
-
         // ---- Transform: rotation and scale
-
-        // RotateMode.Fast takes the shortest way; the other modes move the euler angles themselves.
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-        {
-            if (mode == RotateMode.Fast) return target.DORotateQuaternion(Quaternion.Euler(endValue), duration);
-            return Euler(target, () => target.rotation, v => target.rotation = v, endValue, duration, mode);
-        }
-
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-        {
-            if (mode == RotateMode.Fast) return target.DOLocalRotateQuaternion(Quaternion.Euler(endValue), duration);
-            return Euler(target, () => target.localRotation, v => target.localRotation = v, endValue, duration, mode);
-        }
 
         public static TweenerCore<Quaternion> DORotateQuaternion(this Transform target, Quaternion endValue, float duration)
         {
             return DOTween.To(() => target.rotation, v => target.rotation = v, endValue, duration).SetTarget(target);
         }
 
-        public static TweenerCore<Quaternion> DOLocalRotateQuaternion(this Transform target, Quaternion endValue, float duration)
-        {
-            return DOTween.To(() => target.localRotation, v => target.localRotation = v, endValue, duration).SetTarget(target);
-        }
-
-        public static TweenerCore<Vector3> DOScale(this Transform target, Vector3 endValue, float duration)
-        {
-            return Vec(target, () => target.localScale, v => target.localScale = v, endValue, duration, false);
-        }
-
         public static TweenerCore<Vector3> DOScale(this Transform target, float endValue, float duration)
         {
-            return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
+            return Vec(target, () => target.localScale, v => target.localScale = v, new Vector3(endValue, endValue, endValue), duration, false);
         }
 
         // ---- Transform: punches and shakes
@@ -93,12 +40,6 @@ namespace DG.Tweening
                 () => PunchPath(punch, duration, vibrato, elasticity), (start, o) => start * Quaternion.Euler(o));
         }
 
-        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
-        {
-            return Offsets(target, () => target.localScale, v => target.localScale = v, duration,
-                () => PunchPath(punch, duration, vibrato, elasticity), (start, o) => start + o);
-        }
-
         public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1f, int vibrato = 10, float randomness = 90f, bool snapping = false, bool fadeOut = true)
         {
             return target.DOShakePosition(duration, new Vector3(strength, strength, strength), vibrato, randomness, snapping, fadeOut);
@@ -110,17 +51,6 @@ namespace DG.Tweening
                 () => ShakePath(strength, duration, vibrato, randomness, fadeOut), (start, o) => start + o);
         }
 
-        public static Tweener DOShakeRotation(this Transform target, float duration, float strength = 90f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
-        {
-            return target.DOShakeRotation(duration, new Vector3(strength, strength, strength), vibrato, randomness, fadeOut);
-        }
-
-        public static Tweener DOShakeRotation(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
-        {
-            return Offsets(target, () => target.localRotation, v => target.localRotation = v, duration,
-                () => ShakePath(strength, duration, vibrato, randomness, fadeOut), (start, o) => start * Quaternion.Euler(o));
-        }
-
         // ---- Camera
 
         public static TweenerCore<float> DOFieldOfView(this Camera target, float endValue, float duration)
@@ -128,24 +58,11 @@ namespace DG.Tweening
             return DOTween.To(() => target.fieldOfView, v => target.fieldOfView = v, endValue, duration).SetTarget(target);
         }
 
-        // Shakes the camera's local position on its x and y.
-        public static Tweener DOShakePosition(this Camera target, float duration, float strength = 3f, int vibrato = 10, float randomness = 90f, bool fadeOut = true)
-        {
-            Transform t = target.transform;
-            return Offsets(target, () => t.localPosition, v => t.localPosition = v, duration,
-                () => ShakePath(new Vector3(strength, strength, 0f), duration, vibrato, randomness, fadeOut), (start, o) => start + o);
-        }
+        // ---- Any component: kill the tweens whose target it is
 
-        // ---- Any component: kill or complete the tweens whose target it is
-
-        public static int DOKill(this Component target, bool complete = false)
+        public static int DOKill(this Component target)
         {
-            return DOTween.Kill(target, complete);
-        }
-
-        public static int DOComplete(this Component target)
-        {
-            return DOTween.Complete(target);
+            return DOTween.Kill(target);
         }
 
         // ---- helpers
@@ -154,35 +71,6 @@ namespace DG.Tweening
         {
             DOSetter<Vector3> set = snapping ? (v => setter(Snap(v))) : setter;
             return DOTween.To(getter, set, endValue, duration).SetTarget(target);
-        }
-
-        internal static TweenerCore<float> Axis(object target, Func<Vector3> getter, Action<Vector3> setter, int axis, float endValue, float duration, bool snapping)
-        {
-            return DOTween.To(() => getter()[axis], x =>
-            {
-                Vector3 v = getter();
-                v[axis] = snapping ? (float)Math.Round(x) : x;
-                setter(v);
-            }, endValue, duration).SetTarget(target);
-        }
-
-        static Tweener Euler(Transform target, Func<Quaternion> getter, Action<Quaternion> setter, Vector3 endValue, float duration, RotateMode mode)
-        {
-            Quaternion start = Quaternion.identity;
-            Vector3 startEuler = Vector3.zero;
-            bool add = mode == RotateMode.WorldAxisAdd || mode == RotateMode.LocalAxisAdd;
-            TweenerCore<Vector3> t = DOTween.To(() =>
-            {
-                start = getter();
-                startEuler = add ? Vector3.zero : start.eulerAngles;
-                return startEuler;
-            }, v =>
-            {
-                if (mode == RotateMode.WorldAxisAdd) setter(Quaternion.Euler(v) * start);
-                else if (mode == RotateMode.LocalAxisAdd) setter(start * Quaternion.Euler(v));
-                else setter(Quaternion.Euler(v));
-            }, endValue, duration);
-            return t.SetTarget(target);
         }
 
         static Tweener Offsets<T>(object target, DOGetter<T> getter, DOSetter<T> setter, float duration, Func<Vector3[]> makePath, Func<T, Vector3, T> offset)

@@ -1,4 +1,4 @@
-// Stand-in for DOTween's UI module shortcuts (DG.Tweening, DOTweenModuleUI), not its code: Graphic colour and alpha, Image fill, Slider value, CanvasGroup alpha, RectTransform anchored position and size.
+// Stand-in for DOTween's UI module shortcuts (DG.Tweening, DOTweenModuleUI), not its code: Graphic alpha, Image fill, Slider value, RectTransform anchored x, y and size.
 using DG.Tweening.Core;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,11 +17,6 @@ namespace DG.Tweening
             }, endValue, duration).SetTarget(target);
         }
 
-        public static TweenerCore<Color> DOColor(this Graphic target, Color endValue, float duration)
-        {
-            return DOTween.To(() => target.color, c => target.color = c, endValue, duration).SetTarget(target);
-        }
-
         public static TweenerCore<float> DOFillAmount(this Image target, float endValue, float duration)
         {
             return DOTween.To(() => target.fillAmount, v => target.fillAmount = v, Mathf.Clamp01(endValue), duration).SetTarget(target);
@@ -30,16 +25,6 @@ namespace DG.Tweening
         public static TweenerCore<float> DOValue(this Slider target, float endValue, float duration, bool snapping = false)
         {
             return DOTween.To(() => target.value, v => target.value = snapping ? Mathf.Round(v) : v, endValue, duration).SetTarget(target);
-        }
-
-        public static TweenerCore<float> DOFade(this CanvasGroup target, float endValue, float duration)
-        {
-            return DOTween.To(() => target.alpha, a => target.alpha = a, endValue, duration).SetTarget(target);
-        }
-
-        public static TweenerCore<Vector2> DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
-        {
-            return DOTween.To(() => target.anchoredPosition, v => target.anchoredPosition = snapping ? ShortcutExtensions.Snap(v) : v, endValue, duration).SetTarget(target);
         }
 
         public static TweenerCore<float> DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)

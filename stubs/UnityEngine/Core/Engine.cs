@@ -96,7 +96,6 @@ namespace UnityEngine
             Broadcast("Update");
             // DOTween advances in an Update of its own, so coroutines resume after it, as in Unity.
             AfterUpdate?.Invoke();
-            MonoBehaviour.RunInvokes();
             StepCoroutines(false);
             Broadcast("LateUpdate");
             AfterLateUpdate?.Invoke();
@@ -200,7 +199,6 @@ namespace UnityEngine
             pendingScene = null;
             pendingOperation = null;
             deferDepth = 0;
-            MonoBehaviour.ClearInvokes();
             Resources.ClearCache();
             Time.Reset();
             SceneManager.SetActive("");
