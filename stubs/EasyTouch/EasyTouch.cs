@@ -1,4 +1,4 @@
-// Stand-in for EasyTouch (HedgehogTeam.EasyTouch), not its code: the host puts fingers down, moves and lifts them (FingerDown/FingerMove/FingerUp); before each Update the fingers become gestures: touch start/down/up, one- and two-finger swipes, pinch, twist and simple taps, with the picked 3D object found by a raycast from the cameras.
+// Stand-in for EasyTouch (HedgehogTeam.EasyTouch), not its code: the host puts fingers down, moves and lifts them (FingerDown/FingerMove/FingerUp); before each Update the fingers become gestures: one- and two-finger swipes, pinch, twist and simple taps, with the picked 3D object found by a raycast from the cameras.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,27 +11,18 @@ namespace HedgehogTeam.EasyTouch
 
         public enum SwipeDirection { None, Left, Right, Up, Down, UpLeft, UpRight, DownLeft, DownRight, Other, All }
 
-        public delegate void TouchStartHandler(Gesture gesture);
-        public delegate void TouchDownHandler(Gesture gesture);
-        public delegate void TouchUpHandler(Gesture gesture);
         public delegate void SimpleTapHandler(Gesture gesture);
-        public delegate void SwipeStartHandler(Gesture gesture);
         public delegate void SwipeHandler(Gesture gesture);
-        public delegate void SwipeEndHandler(Gesture gesture);
         public delegate void PinchHandler(Gesture gesture);
         public delegate void TwistHandler(Gesture gesture);
 
-        public static event TouchStartHandler On_TouchStart;
-        public static event TouchDownHandler On_TouchDown;
-        public static event TouchUpHandler On_TouchUp;
         public static event SimpleTapHandler On_SimpleTap;
-        public static event SwipeStartHandler On_SwipeStart;
         public static event SwipeHandler On_Swipe;
-        public static event SwipeEndHandler On_SwipeEnd;
         public static event PinchHandler On_Pinch;
         public static event TwistHandler On_Twist;
 
-        // The last gesture raised this frame (null when no finger is down).
+        // The last gesture of this frame (null when no finger is down): touch start, down and up
+        // count too, though no one listens to them here.
         public static Gesture current;
 
         // A finger that strays further than this from where it went down is no longer a tap.
@@ -41,10 +32,8 @@ namespace HedgehogTeam.EasyTouch
         {
             public int id;
             public Vector2 startPosition, position, lastPosition, delta;
-            public float startTime;
-            public bool isNew = true, lifted, moved, swiping, multi;
+            public bool isNew = true, lifted, moved, multi;
             public GameObject pickedObject;
-            public Camera pickedCamera;
         }
 
         static readonly List<FingerState> fingers = new List<FingerState>();
@@ -55,8 +44,6 @@ namespace HedgehogTeam.EasyTouch
         bool enableAutoSelect = true;
         bool autoUpdatePickedObject = true;
         int pickableLayers3D = 1;
-        static bool pairSwiping;
-        static bool mirroring;
 
         static EasyTouch()
         {
@@ -74,7 +61,7 @@ namespace HedgehogTeam.EasyTouch
                 f.position = position;
                 return;
             }
-            fingers.Add(new FingerState { id = id, startPosition = position, position = position, lastPosition = position, startTime = Time.realtimeSinceStartup });
+            fingers.Add(new FingerState { id = id, startPosition = position, position = position, lastPosition = position });
         }
 
         public static void FingerMove(int id, Vector2 position)
@@ -113,15 +100,8 @@ namespace HedgehogTeam.EasyTouch
             Settings.cameras.Remove(cam);
         }
 
-        public static Camera GetCamera(int index = 0)
-        {
-            return index >= 0 && index < Settings.cameras.Count ? Settings.cameras[index] : null;
-        }
-
         public static void SetEnableAutoSelect(bool enable) { Settings.enableAutoSelect = enable; }
-        public static bool GetEnableAutoSelect() { return Settings.enableAutoSelect; }
         public static void SetAutoUpdatePickedObject(bool value) { Settings.autoUpdatePickedObject = value; }
-        public static bool GetAutoUpdatePickedObject() { return Settings.autoUpdatePickedObject; }
         public static void Set3DPickableLayer(LayerMask mask) { Settings.pickableLayers3D = mask; }
         public static LayerMask Get3DPickableLayer() { return Settings.pickableLayers3D; }
 
@@ -130,13 +110,7 @@ namespace HedgehogTeam.EasyTouch
         static void Process()
         {
             current = null;
-            if (fingers.Count == 0)
-            {
-                if (mirroring) Input.Touches.Clear();
-                mirroring = false;
-                pairSwiping = false;
-                return;
-            }
+            if (fingers.Count == 0) return;
             FingerState[] list = fingers.ToArray();
             int count = list.Length;
             foreach (FingerState f in list)
@@ -146,23 +120,20 @@ namespace HedgehogTeam.EasyTouch
                 if (!f.moved && (f.position - f.startPosition).magnitude > StationaryTolerance) f.moved = true;
                 if (f.isNew || (Settings.autoUpdatePickedObject && f.delta.sqrMagnitude > 0f)) Pick(f);
             }
-            MirrorInput(list);
 
+            // Touch start or down.
             foreach (FingerState f in list)
             {
-                if (f.isNew) Raise(On_TouchStart, Make(f, count, GestureType.Acquisition));
-                else if (!f.lifted) Raise(On_TouchDown, Make(f, count, f.moved ? GestureType.Drag : GestureType.None));
+                if (f.isNew || !f.lifted) current = Make(f, count);
             }
             if (count == 1) OneFinger(list[0]);
-            else if (count == 2) TwoFingers(list[0], list[1], list[0].lifted || list[1].lifted);
-            else pairSwiping = false;
+            else if (count == 2) TwoFingers(list[0], list[1]);
 
             foreach (FingerState f in list)
             {
                 if (!f.lifted) continue;
-                if (f.swiping) Raise(On_SwipeEnd, Make(f, count, GestureType.Swipe));
-                if (!f.moved && !f.multi) Raise(On_SimpleTap, Make(f, count, GestureType.Tap));
-                Raise(On_TouchUp, Make(f, count, GestureType.None));
+                if (!f.moved && !f.multi) Raise(On_SimpleTap, Make(f, count));
+                current = Make(f, count); // touch up
             }
             fingers.RemoveAll(f => f.lifted);
             foreach (FingerState f in fingers)
@@ -174,116 +145,55 @@ namespace HedgehogTeam.EasyTouch
 
         static void OneFinger(FingerState f)
         {
-            pairSwiping = false;
-            if (f.delta.sqrMagnitude <= 0f) return;
-            if (!f.swiping)
-            {
-                f.swiping = true;
-                Raise(On_SwipeStart, Make(f, 1, GestureType.Swipe));
-            }
-            Raise(On_Swipe, Make(f, 1, GestureType.Swipe));
+            if (f.delta.sqrMagnitude > 0f) Raise(On_Swipe, Make(f, 1));
         }
 
-        static void TwoFingers(FingerState a, FingerState b, bool ending)
+        static void TwoFingers(FingerState a, FingerState b)
         {
             Vector2 middle = (a.position + b.position) * 0.5f;
             Vector2 lastMiddle = (a.isNew ? a.position : a.lastPosition) * 0.5f + (b.isNew ? b.position : b.lastPosition) * 0.5f;
             Vector2 span = b.position - a.position;
             Vector2 lastSpan = (b.isNew ? b.position : b.lastPosition) - (a.isNew ? a.position : a.lastPosition);
 
-            Gesture g = Pair(a, b, middle, middle - lastMiddle, span.magnitude);
-            if (g.deltaPosition.sqrMagnitude > 1e-8f)
-            {
-                if (!pairSwiping)
-                {
-                    pairSwiping = true;
-                    Raise(On_SwipeStart, Pair(a, b, middle, g.deltaPosition, span.magnitude));
-                }
-                Raise(On_Swipe, g);
-            }
+            Gesture g = Pair(a, middle, middle - lastMiddle);
+            if (g.deltaPosition.sqrMagnitude > 1e-8f) Raise(On_Swipe, g);
             float deltaPinch = span.magnitude - lastSpan.magnitude;
             if (Mathf.Abs(deltaPinch) > 1e-4f)
             {
-                Gesture pinch = Pair(a, b, middle, middle - lastMiddle, span.magnitude);
-                pinch.type = GestureType.Pinch;
+                Gesture pinch = Pair(a, middle, middle - lastMiddle);
                 pinch.deltaPinch = deltaPinch;
                 Raise(On_Pinch, pinch);
             }
-            if (span.sqrMagnitude > 0f && lastSpan.sqrMagnitude > 0f)
+            if (span.sqrMagnitude > 0f && lastSpan.sqrMagnitude > 0f && Mathf.Abs(Vector2.SignedAngle(lastSpan, span)) > 1e-3f)
             {
-                float angle = Vector2.SignedAngle(lastSpan, span);
-                if (Mathf.Abs(angle) > 1e-3f)
-                {
-                    Gesture twist = Pair(a, b, middle, middle - lastMiddle, span.magnitude);
-                    twist.type = GestureType.Twist;
-                    twist.twistAngle = angle;
-                    Raise(On_Twist, twist);
-                }
-            }
-            if (ending && pairSwiping)
-            {
-                pairSwiping = false;
-                Raise(On_SwipeEnd, Pair(a, b, middle, middle - lastMiddle, span.magnitude));
+                Raise(On_Twist, Pair(a, middle, middle - lastMiddle));
             }
         }
 
-        static Gesture Make(FingerState f, int count, GestureType type)
+        static Gesture Make(FingerState f, int count)
         {
-            Vector2 swipeVector = f.position - f.startPosition;
             return new Gesture
             {
-                type = type,
                 fingerIndex = f.id,
                 touchCount = count,
-                startPosition = f.startPosition,
                 position = f.position,
                 deltaPosition = f.delta,
-                actionTime = Time.realtimeSinceStartup - f.startTime,
-                deltaTime = Time.unscaledDeltaTime,
-                pickedObject = f.pickedObject,
-                pickedCamera = f.pickedCamera,
-                swipeVector = swipeVector,
-                swipeLength = swipeVector.magnitude,
-                swipe = Direction(swipeVector)
+                pickedObject = f.pickedObject
             };
         }
 
-        static Gesture Pair(FingerState a, FingerState b, Vector2 middle, Vector2 delta, float distance)
+        static Gesture Pair(FingerState a, Vector2 middle, Vector2 delta)
         {
-            Gesture g = Make(a, 2, GestureType.Swipe);
-            g.startPosition = (a.startPosition + b.startPosition) * 0.5f;
+            Gesture g = Make(a, 2);
             g.position = middle;
             g.deltaPosition = delta;
-            g.swipeVector = middle - g.startPosition;
-            g.swipeLength = g.swipeVector.magnitude;
-            g.swipe = Direction(g.swipeVector);
-            g.twoFingerDistance = distance;
             return g;
-        }
-
-        static SwipeDirection Direction(Vector2 v)
-        {
-            if (v.sqrMagnitude <= 0f) return SwipeDirection.None;
-            float angle = Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg;
-            int sector = (int)Mathf.Repeat(Mathf.Round(angle / 45f), 8f);
-            switch (sector)
-            {
-                case 0: return SwipeDirection.Right;
-                case 1: return SwipeDirection.UpRight;
-                case 2: return SwipeDirection.Up;
-                case 3: return SwipeDirection.UpLeft;
-                case 4: return SwipeDirection.Left;
-                case 5: return SwipeDirection.DownLeft;
-                case 6: return SwipeDirection.Down;
-                default: return SwipeDirection.DownRight;
-            }
         }
 
         // The first 3D object hit from the main camera (EasyTouch adds it first), then the cameras given with AddCamera.
         static void Pick(FingerState f)
         {
             f.pickedObject = null;
-            f.pickedCamera = null;
             if (!Settings.enableAutoSelect) return;
             List<Camera> list = new List<Camera>(Settings.cameras);
             if (Camera.main != null && !list.Contains(Camera.main)) list.Insert(0, Camera.main);
@@ -293,22 +203,9 @@ namespace HedgehogTeam.EasyTouch
                 if (Physics.Raycast(cam.ScreenPointToRay(f.position), out RaycastHit hit, Mathf.Infinity, Settings.pickableLayers3D))
                 {
                     f.pickedObject = hit.collider.gameObject;
-                    f.pickedCamera = cam;
                     return;
                 }
             }
-        }
-
-        // The fingers of this frame show in UnityEngine.Input too.
-        static void MirrorInput(FingerState[] list)
-        {
-            Input.Touches.Clear();
-            foreach (FingerState f in list)
-            {
-                TouchPhase phase = f.isNew ? TouchPhase.Began : f.lifted ? TouchPhase.Ended : f.delta.sqrMagnitude > 0f ? TouchPhase.Moved : TouchPhase.Stationary;
-                Input.Touches.Add(new Touch { fingerId = f.id, position = f.position, deltaPosition = f.delta, deltaTime = Time.unscaledDeltaTime, tapCount = 1, phase = phase });
-            }
-            mirroring = true;
         }
 
         static void Raise<T>(T handler, Gesture gesture) where T : Delegate
@@ -332,16 +229,9 @@ namespace HedgehogTeam.EasyTouch
         {
             fingers.Clear();
             instance = null;
-            pairSwiping = false;
-            mirroring = false;
             current = null;
-            On_TouchStart = null;
-            On_TouchDown = null;
-            On_TouchUp = null;
             On_SimpleTap = null;
-            On_SwipeStart = null;
             On_Swipe = null;
-            On_SwipeEnd = null;
             On_Pinch = null;
             On_Twist = null;
         }

@@ -6,10 +6,6 @@ namespace HedgehogTeam.EasyTouch
     public class QuickBase : MonoBehaviour
     {
         public string quickActionName;
-        public bool isMultiTouch;
-        public bool is2Finger;
-        public bool enablePickOverUI;
-        public bool resetPhysic;
         protected int fingerIndex = -1;
 
         public virtual void OnEnable() { }

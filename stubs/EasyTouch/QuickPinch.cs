@@ -10,11 +10,6 @@ namespace HedgehogTeam.EasyTouch
 
         public OnPinchAction onPinchAction = new OnPinchAction();
 
-        public QuickPinch()
-        {
-            quickActionName = "QuickPinch" + Guid.NewGuid().ToString().Substring(0, 7);
-        }
-
         public override void OnEnable()
         {
             base.OnEnable();

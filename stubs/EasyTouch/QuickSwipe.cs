@@ -11,11 +11,6 @@ namespace HedgehogTeam.EasyTouch
         public OnSwipeAction onSwipeAction = new OnSwipeAction();
         public bool allowSwipeStartOverMe = true;
 
-        public QuickSwipe()
-        {
-            quickActionName = "QuickSwipe" + Guid.NewGuid().ToString().Substring(0, 7);
-        }
-
         public override void OnEnable()
         {
             base.OnEnable();

@@ -10,11 +10,6 @@ namespace HedgehogTeam.EasyTouch
 
         public OnTwistAction onTwistAction = new OnTwistAction();
 
-        public QuickTwist()
-        {
-            quickActionName = "QuickTwist" + Guid.NewGuid().ToString().Substring(0, 7);
-        }
-
         public override void OnEnable()
         {
             base.OnEnable();

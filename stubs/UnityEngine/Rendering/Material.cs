@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Material, Shader and ShaderVariantCollection (not Unity's code): a
-// material holds its shader, properties and keywords; nothing is compiled or drawn.
+// material holds its shader and properties; keywords are not kept, nothing is compiled or drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Shader : Object
     {
         static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
-        static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
 
         // Any shader name is found: the stand-in has every shader.
         public static Shader Find(string name)
@@ -16,18 +15,11 @@ namespace UnityEngine
             if (!shaders.TryGetValue(name, out Shader shader) || !shader) shaders[name] = shader = new Shader { name = name };
             return shader;
         }
-
-        public static int PropertyToID(string name)
-        {
-            if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count + 1;
-            return id;
-        }
     }
 
     public class Material : Object
     {
         readonly Dictionary<string, object> properties = new Dictionary<string, object>();
-        readonly HashSet<string> keywords = new HashSet<string>();
 
         public Shader shader;
         public int renderQueue = -1;
@@ -42,14 +34,12 @@ namespace UnityEngine
             renderQueue = source.renderQueue;
         }
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        public Color color { get { return Get("_Color", Color.white); } set { SetColor("_Color", value); } }
+        public Texture mainTexture => Get<Texture>("_MainTex", null);
 
         public void CopyPropertiesFromMaterial(Material mat)
         {
             foreach (KeyValuePair<string, object> pair in mat.properties) properties[pair.Key] = pair.Value;
-            keywords.Clear();
-            keywords.UnionWith(mat.keywords);
         }
 
         // A property exists once it has been set; the stand-in's shaders also know the main colour
@@ -59,23 +49,16 @@ namespace UnityEngine
         T Get<T>(string name, T fallback) { return properties.TryGetValue(name, out object v) && v is T t ? t : fallback; }
 
         public void SetColor(string name, Color value) { properties[name] = value; }
-        public Color GetColor(string name) { return Get(name, Color.white); }
         public void SetFloat(string name, float value) { properties[name] = value; }
-        public float GetFloat(string name) { return Get(name, 0f); }
         public void SetInt(string name, int value) { properties[name] = (float)value; }
-        public void SetTexture(string name, Texture value) { properties[name] = value; }
-        public Texture GetTexture(string name) { return Get<Texture>(name, null); }
 
-        public void EnableKeyword(string keyword) { keywords.Add(keyword); }
-        public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
+        public void EnableKeyword(string keyword) { }
+        public void DisableKeyword(string keyword) { }
     }
 
     public sealed class ShaderVariantCollection : Object
     {
-        public bool isWarmedUp { get; private set; }
-
-        public void WarmUp() { isWarmedUp = true; }
+        public void WarmUp() { }
     }
 }
 
