@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Audio.AudioMixer and AudioMixerGroup (not Unity's code): exposed
+// Stand-in for UnityEngine.Audio.AudioMixer (not Unity's code): exposed
 // parameters hold their values; a name that is not exposed is refused, as in Unity.
 using System.Collections.Generic;
 
@@ -29,10 +29,5 @@ namespace UnityEngine.Audio
             value = 0f;
             return name != null && exposed.TryGetValue(name, out value);
         }
-    }
-
-    public class AudioMixerGroup : Object
-    {
-        public AudioMixer audioMixer;
     }
 }

@@ -3,7 +3,6 @@
 // Stop), counted in unscaled time as audio is not slowed by Time.timeScale. A source with playOnAwake
 // starts when the scene or prefab copy that holds it wakes.
 using System;
-using UnityEngine.Audio;
 
 namespace UnityEngine
 {
@@ -16,18 +15,13 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool mute;
         public bool playOnAwake = true;
-        public AudioMixerGroup outputAudioMixerGroup;
-        float m_Volume = 1f;
         public float pitch = 1f;
 
         [NonSerialized] bool playing;
         [NonSerialized] bool paused;
         [NonSerialized] float playedBefore;
         [NonSerialized] float startTime;
-
-        public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
 
         float Elapsed => playedBefore + (paused ? 0f : (Time.unscaledTime - startTime) * Mathf.Abs(pitch));
 
@@ -61,9 +55,7 @@ namespace UnityEngine
             if (clip != null) Engine.Print("sound: " + clip.name);
         }
 
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
+        public void PlayOneShot(AudioClip clip)
         {
             if (clip == null || !CanPlay()) return;
             Engine.Print("sound: " + clip.name);

@@ -9,9 +9,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     [Serializable]
     internal class PersistentCall
@@ -49,10 +46,6 @@ namespace UnityEngine.Events
         {
             m_Calls.RemoveAll(c => c.Equals(call));
         }
-
-        public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
-
-        public void RemoveAllListeners() { m_Calls.Clear(); }
 
         // Persistent calls first, then runtime ones, each list as it was when the event fired.
         internal void InvokePersistent(object[] args)
@@ -102,19 +95,6 @@ namespace UnityEngine.Events
         {
             InvokePersistent(new object[] { arg0 });
             foreach (Delegate call in RuntimeCalls()) ((UnityAction<T0>)call)(arg0);
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            InvokePersistent(new object[] { arg0, arg1 });
-            foreach (Delegate call in RuntimeCalls()) ((UnityAction<T0, T1>)call)(arg0, arg1);
         }
     }
 }

@@ -14,51 +14,14 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider => m_Collider;
-        public Rigidbody rigidbody => m_Collider != null ? m_Collider.attachedRigidbody : null;
-        public Transform transform => rigidbody != null ? rigidbody.transform : m_Collider != null ? m_Collider.transform : null;
     }
 
     public struct LayerMask
     {
-        static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        static readonly string[] names = new string[32];
-
         int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
 
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
         public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
-
-        // Host: names a user layer (8..31) as the project's tag manager would.
-        public static void SetLayerName(int layer, string name) { names[layer] = name; }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer > 31) return "";
-            if (names[layer] != null) return names[layer];
-            return layer < builtIn.Length ? builtIn[layer] : "";
-        }
-
-        public static int NameToLayer(string layerName)
-        {
-            for (int i = 0; i < 32; i++)
-            {
-                if (!string.IsNullOrEmpty(layerName) && LayerToName(i) == layerName) return i;
-            }
-            return -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string layerName in layerNames)
-            {
-                int layer = NameToLayer(layerName);
-                if (layer != -1) mask |= 1 << layer;
-            }
-            return mask;
-        }
     }
 
     public static class Physics
@@ -68,22 +31,6 @@ namespace UnityEngine
         public const int AllLayers = ~0;
 
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-        public static bool queriesHitTriggers = true;
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Raycast(new Ray(origin, direction), out RaycastHit _, maxDistance, layerMask, queryTriggerInteraction);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return Raycast(ray, out RaycastHit _, maxDistance, layerMask, queryTriggerInteraction);
-        }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
         {
@@ -113,11 +60,6 @@ namespace UnityEngine
             return Cast(ray, Mathf.Max(0f, radius), maxDistance, layerMask, queryTriggerInteraction).ToArray();
         }
 
-        public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
-        {
-            return SphereCastAll(new Ray(origin, direction), radius, maxDistance, layerMask, queryTriggerInteraction);
-        }
-
         internal static IEnumerable<Collider> ActiveColliders()
         {
             foreach (Object obj in Object.FindAll(typeof(Collider), false))
@@ -132,7 +74,8 @@ namespace UnityEngine
         {
             List<RaycastHit> hits = new List<RaycastHit>();
             if (ray.direction.sqrMagnitude < 1e-12f) return hits;
-            bool triggers = query == QueryTriggerInteraction.Collide || (query == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
+            // Physics.queriesHitTriggers is left at true: only Ignore leaves triggers out.
+            bool triggers = query != QueryTriggerInteraction.Ignore;
             foreach (Collider c in ActiveColliders())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !triggers)) continue;

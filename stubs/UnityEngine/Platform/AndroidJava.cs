@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.AndroidJavaObject, AndroidJavaClass and AndroidJavaProxy (not Unity's
 // code): the Java side is not here. Each call prints "java: <class or object> <member> <args>" and
 // returns the type's default, or the answer a test set in AndroidJavaObject.Answers; getInstance
-// and Get/GetStatic of an object give a new AndroidJavaObject named after the member.
+// and GetStatic of an object give a new AndroidJavaObject named after the member.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -38,10 +38,7 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args) { return Result<T>(methodName, args); }
         public void CallStatic(string methodName, params object[] args) { Send(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(methodName, args); }
-        public T Get<T>(string fieldName) { return Result<T>(fieldName, new object[0]); }
         public T GetStatic<T>(string fieldName) { return Result<T>(fieldName, new object[0]); }
-        public void Set<T>(string fieldName, T val) { Send(fieldName, new object[] { val }); }
-        public void SetStatic<T>(string fieldName, T val) { Send(fieldName, new object[] { val }); }
 
         void Send(string member, object[] args)
         {

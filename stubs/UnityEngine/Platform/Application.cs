@@ -30,11 +30,8 @@ namespace UnityEngine
             Engine.Resetting += () => currentPlatform = RuntimePlatform.LinuxPlayer;
         }
 
-        public static event Action quitting;
-
         public static RuntimePlatform platform => currentPlatform;
         public static bool isPlaying => true;
-        public static bool isMobilePlatform => currentPlatform == RuntimePlatform.Android || currentPlatform == RuntimePlatform.IPhonePlayer;
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static int targetFrameRate = -1;
 
@@ -54,8 +51,6 @@ namespace UnityEngine
         }
 
         public static void OpenURL(string url) { Engine.Print("open: " + url); }
-
-        public static void Quit() { quitting?.Invoke(); }
     }
 
     public static class Handheld

@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public static int width => screenWidth;
         public static int height => screenHeight;
-        public static float dpi = 320f;
 
         // The safe area is the whole screen unless the host sets one.
         public static Rect safeArea => safe ?? new Rect(0f, 0f, screenWidth, screenHeight);

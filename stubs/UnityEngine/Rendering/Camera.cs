@@ -1,16 +1,11 @@
 // Stand-in for UnityEngine.Camera (not Unity's code): nothing is drawn, but the projection between
-// the world and the screen is a real perspective (or orthographic) one from the camera's transform.
+// the world and the screen is a real perspective one from the camera's transform.
 namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public bool orthographic;
-        public float orthographicSize = 5f;
-        public float depth;
-        public int cullingMask = -1;
 
         public static Camera main
         {
@@ -26,10 +21,10 @@ namespace UnityEngine
 
         public float aspect => Screen.height > 0 ? (float)Screen.width / Screen.height : 1f;
 
-        // Half the view's size at distance 1 (perspective) or in units (orthographic).
+        // Half the view's size at a distance.
         Vector2 HalfExtent(float distance)
         {
-            float halfHeight = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * distance;
+            float halfHeight = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * distance;
             return new Vector2(halfHeight * aspect, halfHeight);
         }
 
@@ -42,7 +37,7 @@ namespace UnityEngine
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
             float z = local.z;
-            Vector2 half = HalfExtent(orthographic ? 1f : (Mathf.Abs(z) < 1e-6f ? 1e-6f : z));
+            Vector2 half = HalfExtent(Mathf.Abs(z) < 1e-6f ? 1e-6f : z);
             float nx = local.x / half.x, ny = local.y / half.y;
             return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, z);
         }
@@ -51,12 +46,6 @@ namespace UnityEngine
         {
             Vector2 n = ScreenToNormalized(position);
             Quaternion rotation = transform.rotation;
-            if (orthographic)
-            {
-                Vector2 size = HalfExtent(1f);
-                Vector3 origin = transform.position + rotation * new Vector3(n.x * size.x, n.y * size.y, nearClipPlane);
-                return new Ray(origin, rotation * Vector3.forward);
-            }
             Vector2 half = HalfExtent(1f);
             Vector3 direction = rotation * new Vector3(n.x * half.x, n.y * half.y, 1f);
             return new Ray(transform.position + direction * nearClipPlane, direction);
