@@ -14,8 +14,6 @@ namespace EPOOutline
         public Renderer Renderer;
         public int SubmeshIndex;
 
-        public OutlineTarget() { }
-
         public OutlineTarget(Renderer renderer, int submesh = 0)
         {
             Renderer = renderer;
@@ -28,7 +26,6 @@ namespace EPOOutline
         [Serializable]
         public class OutlineProperties
         {
-            public bool Enabled = true;
             public Color Color = Color.yellow;
             public float DilateShift = 1f;
             public float BlurShift = 1f;

@@ -15,7 +15,6 @@ public class ETCButton : MonoBehaviour
     public OnUPHandler onUp = new OnUPHandler();
 
     [SerializeField] bool _visible = true;
-    [SerializeField] bool _activated = true;
 
     // Hiding the button hides its image, so touches no longer reach it.
     public bool visible
@@ -29,18 +28,12 @@ public class ETCButton : MonoBehaviour
         }
     }
 
-    public bool activated
-    {
-        get { return _activated; }
-        set { _activated = value; }
-    }
-
     public bool isOnPress { get; private set; }
 
-    // Host: a finger goes down on the button (nothing happens when it is hidden, deactivated or inactive).
+    // Host: a finger goes down on the button (nothing happens when it is hidden or inactive).
     public void Press()
     {
-        if (isOnPress || !_visible || !_activated || !isActiveAndEnabled) return;
+        if (isOnPress || !_visible || !isActiveAndEnabled) return;
         isOnPress = true;
         onDown.Invoke();
     }

@@ -28,9 +28,7 @@ namespace UnityEngine
         {
             public RuntimeAnimatorController.State state;
             public int layer;
-            public float startTime;
             public float normalizedTime;
-            public float transitionDuration;
         }
 
         public RuntimeAnimatorController runtimeAnimatorController;
@@ -40,8 +38,6 @@ namespace UnityEngine
 
         [NonSerialized] internal readonly Dictionary<int, PlayingState> playing = new Dictionary<int, PlayingState>();
         [NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        [NonSerialized] internal float lookAtWeight;
-        [NonSerialized] internal Vector3 lookAtPosition;
 
         public int parameterCount => runtimeAnimatorController != null ? runtimeAnimatorController.parameters.Count : 0;
         public Vector3 rootPosition => transform.position;
@@ -49,15 +45,16 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
-            StartState(stateName, layer, normalizedTime, 0f);
+            StartState(stateName, layer, normalizedTime);
         }
 
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity, float normalizedTransitionTime = 0f)
         {
-            StartState(stateName, layer, normalizedTimeOffset, normalizedTransitionDuration);
+            StartState(stateName, layer, normalizedTimeOffset);
         }
 
-        void StartState(string stateName, int layer, float normalizedTime, float transition)
+        // No blending: a cross-fade starts its state at once.
+        void StartState(string stateName, int layer, float normalizedTime)
         {
             RuntimeAnimatorController.State state = runtimeAnimatorController != null ? runtimeAnimatorController.FindState(stateName, layer) : null;
             if (state == null)
@@ -69,15 +66,12 @@ namespace UnityEngine
             // As Unity: with no time given, a state that is already playing goes on.
             if (float.IsNegativeInfinity(normalizedTime) && playing.TryGetValue(target, out PlayingState current) && current.state == state) return;
             float start = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
-            playing[target] = new PlayingState { state = state, layer = target, startTime = Time.time, normalizedTime = start, transitionDuration = transition };
+            playing[target] = new PlayingState { state = state, layer = target, normalizedTime = start };
         }
 
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public void SetTrigger(string name) { parameters[name] = true; }
 
         // A humanoid bone is the descendant named after it (case ignored), else null.
         public Transform GetBoneTransform(HumanBodyBones humanBoneId)
@@ -102,8 +96,9 @@ namespace UnityEngine
             return new AnimatorStateInfo(playing.TryGetValue(layerIndex, out PlayingState current) ? current.state.name : null);
         }
 
-        public void SetLookAtWeight(float weight) { lookAtWeight = Mathf.Clamp01(weight); }
-        public void SetLookAtPosition(Vector3 lookAtPosition) { this.lookAtPosition = lookAtPosition; }
+        // No bones move, so the look-at goal is not kept.
+        public void SetLookAtWeight(float weight) { }
+        public void SetLookAtPosition(Vector3 lookAtPosition) { }
     }
 
     public struct AnimatorStateInfo

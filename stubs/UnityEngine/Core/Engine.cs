@@ -2,7 +2,6 @@
 // and updates behaviours, runs coroutines, destroys objects and loads scenes at the end of a frame.
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -181,8 +180,6 @@ namespace UnityEngine
             {
                 if (root && !root.keepOnLoad) root.DestroyNow();
             }
-            SceneManager.SetActive(name);
-            Time.levelLoadTime = Time.time;
             Build(sceneBuilders[name]);
             Print("scene: " + name);
         }
@@ -201,7 +198,6 @@ namespace UnityEngine
             deferDepth = 0;
             Resources.ClearCache();
             Time.Reset();
-            SceneManager.SetActive("");
             Resetting?.Invoke();
         }
     }

@@ -23,8 +23,6 @@ namespace UnityEngine
         internal virtual string GetName() { return objectName; }
         internal virtual void SetName(string value) { objectName = value; }
 
-        public int GetInstanceID() { return instanceId; }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -69,8 +67,6 @@ namespace UnityEngine
         {
             if (!IsNull(obj)) obj.DestroyNow();
         }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {

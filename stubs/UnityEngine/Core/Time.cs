@@ -6,20 +6,15 @@ namespace UnityEngine
     {
         static float scale = 1f;
         internal static bool inFixedStep;
-        internal static float levelLoadTime;
 
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
-        public static float maximumDeltaTime = 1f / 3f;
         public static int frameCount { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float deltaTime => inFixedStep ? fixedDeltaTime : unscaledDeltaTime * scale;
-        public static float smoothDeltaTime => deltaTime;
-        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
-        public static float timeSinceLevelLoad => time - levelLoadTime;
 
         public static float timeScale
         {
@@ -38,7 +33,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             scale = 1f;
-            time = unscaledTime = fixedTime = levelLoadTime = 0f;
+            time = unscaledTime = fixedTime = 0f;
             unscaledDeltaTime = 0f;
             frameCount = 0;
             inFixedStep = false;

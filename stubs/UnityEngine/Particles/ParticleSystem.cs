@@ -10,7 +10,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ParticleSystemStopBehavior { StopEmittingAndClear = 0, StopEmitting = 1 }
     public enum ParticleSystemStopAction { None = 0, Disable = 1, Destroy = 2, Callback = 3 }
 
     public sealed class ParticleSystem : Component
@@ -23,8 +22,6 @@ namespace UnityEngine
             public bool playOnAwake = true;
             public float startLifetime = 5f;
             public float startSpeed = 5f;
-            public float simulationSpeed = 1f;
-            public bool emissionEnabled = true;
             public bool collisionEnabled;
             public ParticleSystemStopAction stopAction;
         }
@@ -55,10 +52,9 @@ namespace UnityEngine
         }
 
         public MainModule main => new MainModule(this);
-        public EmissionModule emission => new EmissionModule(this);
         public CollisionModule collision => new CollisionModule(this);
 
-        public bool isPlaying => playing && (settings.loop || (Time.time - playTime) * settings.simulationSpeed < settings.duration);
+        public bool isPlaying => playing && (settings.loop || Time.time - playTime < settings.duration);
         public bool isStopped => !isPlaying;
 
         public void Play() { Play(true); }
@@ -71,7 +67,7 @@ namespace UnityEngine
                 if (ps.isPlaying) continue;
                 ps.playing = true;
                 ps.playTime = Time.time;
-                if (ps.settings.collisionEnabled && ps.settings.emissionEnabled)
+                if (ps.settings.collisionEnabled)
                 {
                     ps.flying.Add(new Particle { position = ps.transform.position, velocity = ps.transform.forward * ps.settings.startSpeed, remainingLifetime = ps.settings.startLifetime });
                 }
@@ -108,15 +104,10 @@ namespace UnityEngine
 
         public void Stop() { Stop(true); }
 
-        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting)
+        public void Stop(bool withChildren)
         {
             foreach (ParticleSystem ps in Systems(withChildren)) ps.playing = false;
         }
-
-        public void Clear() { Clear(true); }
-        public void Clear(bool withChildren) { }
-
-        public bool IsAlive() { return IsAlive(true); }
 
         public bool IsAlive(bool withChildren)
         {
@@ -140,18 +131,8 @@ namespace UnityEngine
             public float duration { get { return system.settings.duration; } set { system.settings.duration = value; } }
             public bool loop { get { return system.settings.loop; } set { system.settings.loop = value; } }
             public bool playOnAwake { get { return system.settings.playOnAwake; } set { system.settings.playOnAwake = value; } }
-            public MinMaxCurve startLifetime { get { return system.settings.startLifetime; } set { system.settings.startLifetime = value.constant; } }
             public MinMaxCurve startSpeed { get { return system.settings.startSpeed; } set { system.settings.startSpeed = value.constant; } }
-            public float simulationSpeed { get { return system.settings.simulationSpeed; } set { system.settings.simulationSpeed = value; } }
             public ParticleSystemStopAction stopAction { get { return system.settings.stopAction; } set { system.settings.stopAction = value; } }
-        }
-
-        public struct EmissionModule
-        {
-            readonly ParticleSystem system;
-            internal EmissionModule(ParticleSystem system) { this.system = system; }
-
-            public bool enabled { get { return system.settings.emissionEnabled; } set { system.settings.emissionEnabled = value; } }
         }
 
         public struct CollisionModule

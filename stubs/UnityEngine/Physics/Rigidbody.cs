@@ -20,11 +20,8 @@ namespace UnityEngine
         public bool isKinematic;
         public bool useGravity = true;
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public RigidbodyConstraints constraints;
         public float mass = 1f;
-
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
@@ -51,7 +48,6 @@ namespace UnityEngine
             AddForce(direction * explosionForce * scale, mode);
         }
 
-        public void MovePosition(Vector3 position) { transform.position = position; }
         public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
     }
 
@@ -79,18 +75,14 @@ namespace UnityEngine
 
     public class ControllerColliderHit
     {
-        internal CharacterController m_Controller;
         internal Collider m_Collider;
         internal Vector3 m_Point;
         internal Vector3 m_Normal;
-        internal Vector3 m_MoveDirection;
 
-        public CharacterController controller => m_Controller;
         public Collider collider => m_Collider;
         public GameObject gameObject => m_Collider != null ? m_Collider.gameObject : null;
         public Transform transform => m_Collider != null ? m_Collider.transform : null;
         public Vector3 point => m_Point;
         public Vector3 normal => m_Normal;
-        public Vector3 moveDirection => m_MoveDirection;
     }
 }

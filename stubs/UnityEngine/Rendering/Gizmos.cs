@@ -24,6 +24,5 @@ namespace UnityEngine
 
         public static void DrawLine(Vector3 from, Vector3 to) { Drawn.Add("line " + F(from) + " " + F(to)); }
         public static void DrawSphere(Vector3 center, float radius) { Drawn.Add("sphere " + F(center) + " " + F(radius)); }
-        public static void DrawWireSphere(Vector3 center, float radius) { Drawn.Add("wire sphere " + F(center) + " " + F(radius)); }
     }
 }

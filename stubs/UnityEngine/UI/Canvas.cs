@@ -13,8 +13,6 @@ namespace UnityEngine
         float m_Alpha = 1f;
 
         public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
-        public bool interactable = true;
-        public bool ignoreParentGroups;
     }
 }
 

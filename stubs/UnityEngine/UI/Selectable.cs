@@ -7,19 +7,6 @@ namespace UnityEngine.UI
 {
     public class Selectable : MonoBehaviour
     {
-        [SerializeField] bool m_Interactable = true;
-
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-
-        public virtual bool IsInteractable()
-        {
-            foreach (CanvasGroup group in GetComponentsInParent<CanvasGroup>())
-            {
-                if (!group.interactable) return false;
-                if (group.ignoreParentGroups) break;
-            }
-            return m_Interactable;
-        }
     }
 
     public class Button : Selectable
