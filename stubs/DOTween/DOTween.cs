@@ -1,5 +1,4 @@
 // Stand-in for DOTween's static DOTween class (DG.Tweening), not its code: keeps the live tweens and advances them from the engine's hooks (Normal after Update, Late after LateUpdate).
-using System;
 using System.Collections.Generic;
 using DG.Tweening.Core;
 using UnityEngine;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Animator and AnimatorStateInfo (not Unity's code): no bones move;
-// states of the controller are started and remembered per layer (name, start time, normalised
+// states of the controller are started and remembered per layer (name, normalised
 // time), parameters are kept. The body's centre (bodyPosition) is the Hips bone's position, the
 // animator's own without one.
 using System;
@@ -38,6 +38,8 @@ namespace UnityEngine
 
         [NonSerialized] internal readonly Dictionary<int, PlayingState> playing = new Dictionary<int, PlayingState>();
         [NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        [NonSerialized] internal float lookAtWeight;
+        [NonSerialized] internal Vector3 lookAtPosition;
 
         public int parameterCount => runtimeAnimatorController != null ? runtimeAnimatorController.parameters.Count : 0;
         public Vector3 rootPosition => transform.position;
@@ -96,9 +98,8 @@ namespace UnityEngine
             return new AnimatorStateInfo(playing.TryGetValue(layerIndex, out PlayingState current) ? current.state.name : null);
         }
 
-        // No bones move, so the look-at goal is not kept.
-        public void SetLookAtWeight(float weight) { }
-        public void SetLookAtPosition(Vector3 lookAtPosition) { }
+        public void SetLookAtWeight(float weight) { lookAtWeight = Mathf.Clamp01(weight); }
+        public void SetLookAtPosition(Vector3 lookAtPosition) { this.lookAtPosition = lookAtPosition; }
     }
 
     public struct AnimatorStateInfo

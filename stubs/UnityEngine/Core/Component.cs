@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component and Behaviour (not Unity's code).
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
