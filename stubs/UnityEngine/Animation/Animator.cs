@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Animator and AnimatorStateInfo (not Unity's code): no bones move;
-// states of the controller are started and remembered per layer (name, start time, normalised
+// states of the controller are started and remembered per layer (name, normalised
 // time), parameters are kept. The body's centre (bodyPosition) is the Hips bone's position, the
 // animator's own without one.
 using System;
@@ -28,9 +28,7 @@ namespace UnityEngine
         {
             public RuntimeAnimatorController.State state;
             public int layer;
-            public float startTime;
             public float normalizedTime;
-            public float transitionDuration;
         }
 
         public RuntimeAnimatorController runtimeAnimatorController;
@@ -49,15 +47,16 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
-            StartState(stateName, layer, normalizedTime, 0f);
+            StartState(stateName, layer, normalizedTime);
         }
 
         public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity, float normalizedTransitionTime = 0f)
         {
-            StartState(stateName, layer, normalizedTimeOffset, normalizedTransitionDuration);
+            StartState(stateName, layer, normalizedTimeOffset);
         }
 
-        void StartState(string stateName, int layer, float normalizedTime, float transition)
+        // No blending: a cross-fade starts its state at once.
+        void StartState(string stateName, int layer, float normalizedTime)
         {
             RuntimeAnimatorController.State state = runtimeAnimatorController != null ? runtimeAnimatorController.FindState(stateName, layer) : null;
             if (state == null)
@@ -69,15 +68,12 @@ namespace UnityEngine
             // As Unity: with no time given, a state that is already playing goes on.
             if (float.IsNegativeInfinity(normalizedTime) && playing.TryGetValue(target, out PlayingState current) && current.state == state) return;
             float start = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
-            playing[target] = new PlayingState { state = state, layer = target, startTime = Time.time, normalizedTime = start, transitionDuration = transition };
+            playing[target] = new PlayingState { state = state, layer = target, normalizedTime = start };
         }
 
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public void SetTrigger(string name) { parameters[name] = true; }
 
         // A humanoid bone is the descendant named after it (case ignored), else null.
         public Transform GetBoneTransform(HumanBodyBones humanBoneId)

@@ -2,7 +2,6 @@
 // and updates behaviours, runs coroutines, destroys objects and loads scenes at the end of a frame.
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -96,7 +95,6 @@ namespace UnityEngine
             Broadcast("Update");
             // DOTween advances in an Update of its own, so coroutines resume after it, as in Unity.
             AfterUpdate?.Invoke();
-            MonoBehaviour.RunInvokes();
             StepCoroutines(false);
             Broadcast("LateUpdate");
             AfterLateUpdate?.Invoke();
@@ -182,8 +180,6 @@ namespace UnityEngine
             {
                 if (root && !root.keepOnLoad) root.DestroyNow();
             }
-            SceneManager.SetActive(name);
-            Time.levelLoadTime = Time.time;
             Build(sceneBuilders[name]);
             Print("scene: " + name);
         }
@@ -200,10 +196,8 @@ namespace UnityEngine
             pendingScene = null;
             pendingOperation = null;
             deferDepth = 0;
-            MonoBehaviour.ClearInvokes();
             Resources.ClearCache();
             Time.Reset();
-            SceneManager.SetActive("");
             Resetting?.Invoke();
         }
     }
