@@ -418,8 +418,8 @@ public class Actor : MonoBehaviour
 
   for (int loop = 0; loop < rigidbodys.Count; loop++)
   {
-   rigidbodys[loop].useGravity = b;
-   rigidbodys[loop].isKinematic = !b;
+   rigidbodys[loop].useGravity = !b;
+   rigidbodys[loop].isKinematic = b;
   }
 
   animator.enabled = b;

@@ -154,7 +154,7 @@ public class DropObject : MonoBehaviour
         Vector3 hitPosition = other.gameObject.GetComponent<Collider>().ClosestPointOnBounds(transform.position);
         GameEffect.Instance.PlayCFXR_CollisionHitEffect(hitPosition, 0.5f);
 
-        if (currentCollisionCount == collisionCount || explosion)
+        if (currentCollisionCount >= collisionCount || explosion)
         {
             if (explosion)
                 GameEffect.Instance.PlayCFXR_ExplosionEffect(this.transform);

@@ -66,11 +66,12 @@ public class EvnoraFunc
     public static T BinaryDeserialize<T>(string filePath)
     {
         BinaryFormatter formatter = new BinaryFormatter();
-        // Throws if the file is missing; the cast throws if the stored type is not T.
-        FileStream stream = new FileStream(@filePath, FileMode.Open);
-        T t = (T)formatter.Deserialize(stream);
-        stream.Close();
-        return t;
+        // Throws if the file is missing; the cast throws if the stored type is not T. The stream is
+        // closed either way.
+        using (FileStream stream = new FileStream(@filePath, FileMode.Open))
+        {
+            return (T)formatter.Deserialize(stream);
+        }
     }
 
     public static void OnDisableAnimation(Animator animator)
@@ -157,7 +158,7 @@ public class EvnoraFunc
 
     public static void RestoreMoveAnimation(Actor actor)
     {
-        bool isMoveAnimationPlay = actor.animator.GetBool("isSprinting") || actor.animator.GetBool("isSprinting") || actor.animator.GetBool("isSprinting");
+        bool isMoveAnimationPlay = actor.animator.GetBool("isSprinting") || actor.animator.GetBool("isRunning") || actor.animator.GetBool("isWalking");
         if (isMoveAnimationPlay == false)
         {
             SetupMoveAnimation(actor);

@@ -15,16 +15,18 @@ public class ExplosiveObject : StaticObject
 	public float explosiveDelay;
 	public DynamiteBlink dynamiteBlink;
 	public bool damageNPC;
+	bool exploding;
 
 
 	override public void OnTriggerHit(GameUtil.HitData hit)
 	{
-		if(this.gameObject.activeSelf == false)
+		if(this.gameObject.activeSelf == false || exploding)
 		{
 			return;
 		}
 
-		// Each hit that arrives while active starts its own countdown.
+		// The first hit starts the countdown; later hits while it runs change nothing.
+		exploding = true;
 		StartCoroutine(DelayAction(explosiveDelay));
 	}
 

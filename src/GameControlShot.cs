@@ -169,7 +169,7 @@ public class GameControlShot : MonoBehaviour
     private void SortHitDistance(RaycastHit[] hits) {
         // Sorts nearest first. The hit loop and the duplicate check rely on this order so the
         // closest collider of each target is the one that counts.
-        Array.Sort(hits, (a, b) => a.distance > b.distance ? 1 : -1);
+        Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
     }
 
     // 弾道弾の当たり判定

@@ -196,11 +196,11 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        // The comparer returns -1 whenever a is an NPC and 1 otherwise, so it is not a consistent
-        // ordering; its only intended effect is to move NPC actors toward the front, and the
-        // relative order of non-NPCs is not guaranteed.
+        // NPC actors move toward the front; the relative order of actors of the same kind is not
+        // guaranteed.
         actors.Sort((a, b) =>
         {
+            if (a.IsNPC() == b.IsNPC()) return 0;
             if (a.IsNPC()) return -1;
             else return 1;
         });
@@ -226,19 +226,20 @@ public class GameManager : MonoBehaviour
 
         // Each material is a fresh copy so changing the skin colour does not alter the shared skin
         // asset.
-        meshRenderer.materials = new Material[skin.Materials.Length];
+        Material[] materials = new Material[skin.Materials.Length];
 
         for (int i = 0; i < skin.Materials.Length; i++)
         {
-            meshRenderer.materials[i] = new Material(skin.Materials[i]);
-            meshRenderer.materials[i].CopyPropertiesFromMaterial(skin.Materials[i]);
-            meshRenderer.materials[i].name = skin.Materials[i].name;
+            materials[i] = new Material(skin.Materials[i]);
+            materials[i].CopyPropertiesFromMaterial(skin.Materials[i]);
+            materials[i].name = skin.Materials[i].name;
 
-            if (meshRenderer.materials[i].name.Contains("Skin"))
+            if (materials[i].name.Contains("Skin"))
             {
-                meshRenderer.materials[i].color = skin.SkinColor;
+                materials[i].color = skin.SkinColor;
             }
         }
+        meshRenderer.materials = materials;
 
         string stringWeapon = LocalFile.Instance.inventorySaveData.selectWeapon;
         // Roulette stages always use the SVD weapon, whatever the player selected.

@@ -29,8 +29,7 @@ public class LauncherProjectile : MonoBehaviour
         if(WeaponManager.Instance.WeaponData.GetType() == typeof(RocketLauncherData) && HitPos != Vector3.zero)
         {
             RocketLauncherData data = WeaponManager.Instance.WeaponData as RocketLauncherData;
-            // This runs on every particle collision message, so each one applies the area damage
-            // again.
+            // Only the first particle collision applies the area damage: HitPos is cleared below.
             GameManager.Instance.ExplosionDamage(null, HitPos, data.damageRadius, data.damage);
 
             // A drone that is found also takes the full damage directly, on top of the area
@@ -40,6 +39,7 @@ public class LauncherProjectile : MonoBehaviour
             { 
                 otherDrone.CalculateDamage(data.damage);
             }
+            HitPos = Vector3.zero;
         }
     }
 

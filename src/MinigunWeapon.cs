@@ -108,9 +108,10 @@ public class MinigunWeapon : MonoBehaviour
             {
 				LaserScript2.DisablePrepare();
 			}
-			// The one-second delay leaves time for the DisablePrepare calls above to finish;
-			// LaserObject stays set until Unity destroys it.
+			// The one-second delay leaves time for the DisablePrepare calls above to finish; a new
+			// beam can be made meanwhile.
 			Destroy(LaserObject, 1);
+			LaserObject = null;
 		}
 	}
 }

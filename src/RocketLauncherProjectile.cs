@@ -72,6 +72,6 @@ public class RocketLauncherProjectile : ProjectileBase
             GameManager.Instance.ExplosionDamage(null, collision.contacts[0].point, data.damageRadius, data.damage);
         }
 
-        Destroy(this);
+        Destroy(gameObject);
     }
 }

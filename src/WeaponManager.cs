@@ -212,6 +212,9 @@ public class WeaponManager : MonoBehaviour
         // The slot is switched first so the controller, the model and the minigun all read the
         // bonus weapon's data.
         SetWeaponSlot(WEAPON_SLOT.WEAPON_BONUS);
+        if (weaponSound != null) Destroy(weaponSound.gameObject);
+        weaponSound = null;
+        CreateWeaponSound();
         GameManager.Instance.gameController.InitializeWeaponData();
         DestroyWeaponObject();
         CreateWeaponObject(GameManager.Instance.UserActor);

@@ -138,6 +138,10 @@ public class ServiceTests : GameTest
         StartStage();
         GameManager game = GameManager.Instance;
         Transform vip = game.GetVIP();
+        // A ragdoll's bodies listed, as an editor fills them: they follow the animator again once
+        // the play goes on.
+        Rigidbody body = Actor("Enemy01").GetComponent<Rigidbody>();
+        Actor("Enemy01").GenerateRigidbodys();
 
         Play("tap Pause");
         Vector3 held = vip.transform.position;
@@ -153,6 +157,7 @@ public class ServiceTests : GameTest
         Assert.False(game.UI.pause.activeSelf);
         Assert.NotEqual(held, vip.transform.position);
         Assert.All(game.actors, actor => Assert.True(actor.GetComponent<Animator>().enabled));
+        Assert.True(body.isKinematic && !body.useGravity);
     }
 
     [Fact]
@@ -173,9 +178,15 @@ public class ServiceTests : GameTest
         LocalFile.Instance.GameOptionData.isSoundEffect = false;
         LocalFile.Instance.GameOptionData.isBGM = false;
         LocalFile.Instance.GameOptionSave();
+        // The sensitivities the player set are kept for the next run.
+        LocalFile.Instance.RotateSensi = 4f;
+        LocalFile.Instance.AimingSensi = 5f;
         Engine.Reset();
         output.Clear();
         Launch();
+        controller = GameManager.Instance.gameController;
+        Assert.Equal(4f, controller.GetComponent<GameControlRotate>().RotateSensi);
+        Assert.Equal(5f, controller.GetGameAiming().AimingSensi);
         Play("tap TouchToPlay", "tap Zoom", "wait 1", "hold Fire 0.5", "wait 1");
 
         Assert.Equal(-80f, Mixer("SFX"));

@@ -74,10 +74,13 @@ public class ShootTests : GameTest
         MeshRenderer blink = first.GetComponent<ExplosiveObject>().dynamiteBlink.GetComponent<MeshRenderer>();
         Play("tap Aim", "wait 0.3", "swipe -191 16", "wait 0.3", "tap Fire");
 
-        bool blinked = false;
+        bool blinked = false, hitAgain = false;
         for (int i = 0; i < 25; i++)
         {
             Engine.Step();
+            // Hit again as its fuse starts (the blink scaled to the blast), as a second blast
+            // would: it still blasts once.
+            if (!hitAgain && blink.transform.localScale.x == 4f) { first.OnTriggerHit(null); hitAgain = true; }
             blinked |= blink.enabled;
         }
         Assert.True(blinked);
@@ -91,6 +94,7 @@ public class ShootTests : GameTest
         Assert.Equal(100, Actor("Enemy01").health);
         Assert.Contains("sound: ExplosionNodelay", output);
         Assert.Equal(2, Object.FindObjectsOfType<Text>().Count(t => t.name == "BoomText(Clone)" && t.text == "BOOM!"));
+        Assert.Equal(2, Live("CFXR Explosion(Clone)"));
     }
 
     [Fact]

@@ -39,6 +39,12 @@ public class WeaponTests : GameTest
         Assert.Equal(-50, drone.health);
         Assert.False(drone.gameObject.activeSelf);
         Assert.Contains(GameManager.Instance.UI.hitEffectTextUI.GetComponentsInChildren<UnityEngine.UI.Text>(), t => t.text == "BOOM!");
+
+        // A second particle of the same rocket hurts no more.
+        rocket.GetComponent<ParticleSystem>().Stop();
+        rocket.GetComponent<ParticleSystem>().Play();
+        Play("wait 1");
+        Assert.Equal(-50, Actor("Enemy01").health);
     }
 
     [Fact]

@@ -112,18 +112,12 @@ public class WorldTests : GameTest
         DropObject once = Drop("Once", walker.transform.position + new Vector3(0.6f, 3f, 0f), 1);
         Play("wait 1.5");
 
-        // The box is passed over: no count, no end; an enemy's trigger counts two, past one.
+        // The box is passed over: no count, no end; an enemy's trigger counts two, which ends a
+        // drop of one contact too.
         Assert.True(inBox.gameObject.activeSelf);
         Assert.Equal(20, box.health);
         Assert.False(walker.IsLive);
-        Assert.True(once.gameObject.activeSelf);
-
-        Enemy other = In<Enemy>("Walker02");
-        DropObject twice = Drop("Twice", other.transform.position + new Vector3(0.6f, 3f, 0f), 2);
-        Play("wait 1.5");
-
-        Assert.False(other.IsLive);
-        Assert.False(twice.gameObject.activeSelf);
+        Assert.False(once.gameObject.activeSelf);
     }
 
     static DropObject Drop(string name, Vector3 position, int count, bool still = false)

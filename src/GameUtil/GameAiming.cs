@@ -25,6 +25,7 @@ namespace GameUtil
 
         public void InitializeCamera(float pitch, float aimingAngleVerticalMax, float aimingAngleHorizontalMax, float aimingAngleVerticalMin, float aimingAngleHorizontalMin)
         {
+            aimingAngle.x = pitch;
             this.aimingAngleVerticalMax = aimingAngleVerticalMax;
             this.aimingAngleHorizontalMax = aimingAngleHorizontalMax;
             this.aimingAngleVerticalMin = aimingAngleVerticalMin;

@@ -58,9 +58,6 @@ namespace lorveVel
 			EvnoraFunc.SetSFXValue(GameOptionData.isSoundEffect ? 1f : 0f);
 			EvnoraFunc.SetBGMValue(GameOptionData.isBGM ? 1f : 0f);
 
-			GameOptionData.rotateSensi = 3f;
-			GameOptionData.aimingSensi = 3f;
-
 			GameOptionSave();
 		}
 

@@ -52,8 +52,10 @@ namespace Zaldetro.Api
         public static string getGameConfig(string key) 
         {      
             Debug.Log("Zaldetro: getGameConfig " + key);
-            AndroidJavaClass gameObject1 = new AndroidJavaClass("com.zaldetro.common.PropertiesUtils");
-            return gameObject1.CallStatic<string>("getBasicConfigValueFromAssets", key);
+            using (AndroidJavaClass gameObject1 = new AndroidJavaClass("com.zaldetro.common.PropertiesUtils"))
+            {
+                return gameObject1.CallStatic<string>("getBasicConfigValueFromAssets", key);
+            }
         }
     }
 

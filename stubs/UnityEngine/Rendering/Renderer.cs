@@ -40,8 +40,9 @@ namespace UnityEngine
             set { sharedMaterial = value; }
         }
 
-        // The renderer's own copies of its shared materials, made on first read. The array is the
-        // renderer's: an element written into it stays, and the copies become the shared ones.
+        // The renderer's own copies of its shared materials, made on first read; the copies become
+        // the shared ones. As in Unity the array returned is a copy: a slot changes only when the
+        // array is set back.
         public Material[] materials
         {
             get
@@ -56,7 +57,7 @@ namespace UnityEngine
                     }
                     m_Materials = m_Instances;
                 }
-                return m_Instances;
+                return (Material[])m_Instances.Clone();
             }
             set { sharedMaterials = value; }
         }
