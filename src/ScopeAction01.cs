@@ -8,6 +8,7 @@ public class ScopeAction01 : ScopeActionBase
 {
     public Image fade;
     public Image scope;
+    Coroutine scopeCoroutine;
 
     private void Init()
     {
@@ -20,7 +21,9 @@ public class ScopeAction01 : ScopeActionBase
     {
         base.Open();
         Init();
-        StartCoroutine(RunOpen());
+        // A close still running would hide the scope and deactivate it after this open.
+        if (scopeCoroutine != null) StopCoroutine(scopeCoroutine);
+        scopeCoroutine = StartCoroutine(RunOpen());
     }
 
     private IEnumerator RunOpen()
@@ -44,7 +47,7 @@ public class ScopeAction01 : ScopeActionBase
 
     public override void Close()
     {
-        StartCoroutine(RunClose());
+        scopeCoroutine = StartCoroutine(RunClose());
     }
 
     private IEnumerator RunClose()

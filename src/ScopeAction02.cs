@@ -9,6 +9,7 @@ public class ScopeAction02 : ScopeActionBase
     public Image fade;
     public Image scope;
     public Image alphaBack;
+    Coroutine scopeCoroutine;
 
     private void Init()
     {
@@ -23,7 +24,9 @@ public class ScopeAction02 : ScopeActionBase
     {
         base.Open();
         Init();
-        StartCoroutine(RunOpen());
+        // A close still running would hide the scope and deactivate it after this open.
+        if (scopeCoroutine != null) StopCoroutine(scopeCoroutine);
+        scopeCoroutine = StartCoroutine(RunOpen());
     }
 
     private IEnumerator RunOpen()
@@ -50,7 +53,7 @@ public class ScopeAction02 : ScopeActionBase
 
     public override void Close()
     {
-        StartCoroutine(RunClose());
+        scopeCoroutine = StartCoroutine(RunClose());
     }
 
     private IEnumerator RunClose()

@@ -9,6 +9,7 @@ public class ScopeAction13 : ScopeActionBase
     public Image scope;
     public Image alphaBack;
     public Image scopeFinal;
+    Coroutine scopeCoroutine;
 
     private void Init()
     {
@@ -23,7 +24,10 @@ public class ScopeAction13 : ScopeActionBase
     {
         base.Open();
         Init();
-        StartCoroutine(RunOpen());
+        // A close still running would move, hide and deactivate the scope after this open.
+        if (scopeCoroutine != null) StopCoroutine(scopeCoroutine);
+        scope.rectTransform.DOKill();
+        scopeCoroutine = StartCoroutine(RunOpen());
     }
 
     private IEnumerator RunOpen()
@@ -42,7 +46,7 @@ public class ScopeAction13 : ScopeActionBase
 
     public override void Close()
     {
-        StartCoroutine(RunClose());
+        scopeCoroutine = StartCoroutine(RunClose());
     }
 
     private IEnumerator RunClose()

@@ -50,6 +50,27 @@ public class AimTests : GameTest
         Assert.Equal(0f, Mathf.DeltaAngle(0f, Controller.transform.eulerAngles.y), 1);
     }
 
+    // Zoomed out and in again before the close has run its second: each weapon's scope stays open
+    // (the minigun aims at the first touch).
+    [Theory]
+    [InlineData("Rifle")]
+    [InlineData("Pistol")]
+    [InlineData("Rocket Launcher")]
+    [InlineData("Minigun")]
+    public void ScopeReopenedWhileClosingStaysOpen(string weapon)
+    {
+        LaunchAt(1, weapon);
+        Play("tap TouchToPlay", "wait 1");
+        if (!Controller.scopeActionManager.IsAim) Play("tap Aim");
+        Play("wait 1.5", "tap Zoom", "wait 0.3", "tap Zoom", "wait 2");
+        ScopeActionBase scope = Controller.scopeActionManager.listScopeActions[WeaponManager.Instance.WeaponData.scopeIndex];
+
+        Assert.True(Controller.scopeActionManager.IsAim);
+        Assert.True(scope.gameObject.activeSelf);
+        Assert.True(scope.transform.Find("Scope").gameObject.activeSelf);
+        Assert.Equal(Vector2.zero, scope.transform.Find("Scope").GetComponent<RectTransform>().anchoredPosition);
+    }
+
     [Fact]
     public void ZoomStepsThroughTheWeaponsLevelsAndWrapsBackOut()
     {
