@@ -256,20 +256,29 @@ public class GameUI : MonoBehaviour
         crossAd.SetActive(false);
     }
     /// <summary>
+    /// Each widget's latest close tween; OpenRectTransform drops it, so a close that was overtaken
+    /// by a reopen leaves the widget active.
+    /// </summary>
+    Dictionary<RectTransform, Tween> closeTweens = new Dictionary<RectTransform, Tween>();
+    /// <summary>
     /// Already hidden objects are skipped; otherwise scale to 0 over 0.25 s, then deactivate once
-    /// the tween has finished.
+    /// the tween has finished, unless the widget was opened or closed again meanwhile.
     /// </summary>
     IEnumerator CloseRectTransform(RectTransform t)
     {
         if(t.gameObject.activeSelf == false) yield break;
 
-        t.DOScale(0f, 0.25f).SetEase(Ease.InOutBack);
+        Tween tween = t.DOScale(0f, 0.25f).SetEase(Ease.InOutBack);
+        closeTweens[t] = tween;
         yield return new WaitForSeconds(0.25f);
-        t.gameObject.SetActive(false);
+        if(closeTweens.TryGetValue(t, out Tween last) && last == tween) t.gameObject.SetActive(false);
     }
     void OpenRectTransform(RectTransform t)
     {
-        // Starting from scale 0 means reopening a half-closed widget still plays the full pop-in.
+        // Stops a pending close and its shrink tween. Starting from scale 0 means reopening a
+        // half-closed widget still plays the full pop-in.
+        closeTweens.Remove(t);
+        t.DOKill();
         t.localScale = Vector3.zero;
         t.gameObject.SetActive(true);     
         t.DOScale(1f, 0.25f).SetEase(Ease.InOutBack);
@@ -333,10 +342,12 @@ public class GameUI : MonoBehaviour
         minigunButton.gameObject.SetActive(active);        
         if(active == true) 
         {
-            // Infinite yoyo pulse between the current factor and 0.25, one second each way.
+            // Infinite yoyo pulse between the current factor and 0.25, one second each way, until
+            // the button is turned off.
             DOTween.To(()=> minigunButton.colorFactor, x=> minigunButton.colorFactor = x, 0.25f, 1f)
-            .SetLoops(-1, LoopType.Yoyo);
+            .SetTarget(minigunButton).SetLoops(-1, LoopType.Yoyo);
         }
+        else minigunButton.DOKill();
     }
     public void OnClickUseMinigun()
     {        

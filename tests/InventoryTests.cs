@@ -74,6 +74,15 @@ public class InventoryTests : GameTest
         Assert.Equal("Rifle", WeaponManager.Instance.WeaponData.name);
     }
 
+    [Fact]
+    public void InventoryClosedAtOnceBringsTheIntroButtonsBack()
+    {
+        Launch();
+        Play("tap Inventory", "tap Close", "wait 1");
+        Assert.True(Game.UI.inventoryButton.activeSelf && Game.UI.stageStep.gameObject.activeSelf && Game.UI.minigunButton.gameObject.activeSelf);
+        Assert.Equal(Vector3.one, Game.UI.inventoryButton.transform.localScale);
+    }
+
     // Two wins fill the gauge of key 1 (FBI Black): 50 each of 100.
     void WinTwice()
     {
