@@ -50,12 +50,20 @@ public class TargetIndicator : MonoBehaviour {
         pointPosition.y = pointPosition.y + GetHeightOffset();
 
         var screenPoint = Camera.main.WorldToScreenPoint(pointPosition);
+        // Behind the camera (negative depth) the projection comes out mirrored through the
+        // centre: it is turned back and moved out to the margins, always off screen.
+        bool isBehind = screenPoint.z < 0;
+        if (isBehind) {
+            Vector3 away = screenCenter - screenPoint;
+            away.z = 0;
+            screenPoint = screenCenter + away * Mathf.Min((max.x - screenCenter.x) / Mathf.Abs(away.x), (max.y - screenCenter.y) / Mathf.Abs(away.y));
+        }
         // Clamping keeps the arrow inside the margins. A point at or past a margin counts as off
         // screen.
         screenPoint.x = Mathf.Clamp(screenPoint.x, min.x, max.x);
         screenPoint.y = Mathf.Clamp(screenPoint.y, min.y, max.y);
         
-        bool isOffScreen = screenPoint.x <= min.x || screenPoint.x >= max.x || screenPoint.y <= min.y || screenPoint.y >= max.y;
+        bool isOffScreen = isBehind || screenPoint.x <= min.x || screenPoint.x >= max.x || screenPoint.y <= min.y || screenPoint.y >= max.y;
 
         SwitchOffScreen(isOffScreen, screenPoint);
     }

@@ -29,17 +29,21 @@ public class TargetIndicatorRadial : TargetIndicator {
         pointPosition.y = pointPosition.y + GetHeightOffset();
 
         var screenPoint = Camera.main.WorldToScreenPoint(pointPosition);
+        // Behind the camera (negative depth) the projection comes out mirrored through the
+        // centre: it is turned back, and the target counts as outside the scope.
+        bool isBehind = screenPoint.z < 0;
         // z is dropped so distance is measured in the screen plane only.
         screenPoint.z = 0;
 
         Vector3 fromOriginToObject = screenPoint - screenCenter;
+        if (isBehind) fromOriginToObject = -fromOriginToObject;
 
         float distance = fromOriginToObject.magnitude;
 
 
-        bool isOutXRange = distance > scopeRadius;
+        bool isOutXRange = isBehind || distance > scopeRadius;
         if (isOutXRange) {
-            // Pulls the point back onto the scope circle, keeping its direction.
+            // Moves the point onto the scope circle, keeping its direction.
             fromOriginToObject = fromOriginToObject * scopeRadius / distance;
         }
 

@@ -49,6 +49,27 @@ public class ScreenTests : GameTest
     }
 
     [Fact]
+    public void IndicatorOfAnEnemyBehindTheCameraPointsToItsSide()
+    {
+        StartStage();
+        Transform cam = Camera.main.transform;
+        TargetIndicator enemy02 = Indicator("Enemy02");
+
+        // Behind and to the right: the right edge, pointing right.
+        Actor("Enemy02").transform.position = cam.position - cam.forward * 10f + cam.right * 3f;
+        Play("wait 0.1");
+        Assert.Equal(688f, enemy02.transform.position.x, 2);
+        Assert.InRange(enemy02.transform.localEulerAngles.z, 225f, 315f);
+
+        // In the scope, right behind it: on the scope circle's right half, the arrow shown.
+        Play("tap Aim", "wait 1");
+        Actor("Enemy02").transform.position = cam.position - cam.forward * 10f + cam.right * 0.5f;
+        Play("wait 0.1");
+        Assert.True(Pointer(enemy02).enabled);
+        Assert.InRange(enemy02.transform.position.x, 361f, 360f + 720f * 0.5f * 0.7f);
+    }
+
+    [Fact]
     public void WideScreenRunsAt720AndSafeAreaMovesTheFittedPanels()
     {
         try
