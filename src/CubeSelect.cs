@@ -5,7 +5,9 @@ public class CubeSelect : MonoBehaviour {
 	private GameObject cube = null;
 
 	void OnEnable(){
-		// The handler stays subscribed until the object is destroyed, even while it is disabled.
+		// The handler stays subscribed until the object is destroyed, even while it is disabled;
+		// removing it first keeps a re-enable from adding it twice.
+		EasyTouch.On_SimpleTap -= On_SimpleTap;
 		EasyTouch.On_SimpleTap += On_SimpleTap;
 	}
 	void OnDestroy(){

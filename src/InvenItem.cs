@@ -40,10 +40,12 @@ public class InvenItem : MonoBehaviour
             image.gameObject.SetActive(false);
             text.gameObject.SetActive(true);
         }
+        // Marks of an item shown before are switched off first.
+        for (int i = 0; i < tiers.childCount; i++)
+            tiers.GetChild(i).gameObject.SetActive(false);
         if (data as WeaponData != null)
         {
-            // Tier marks are only switched on, never off, so a reused slot keeps marks from a
-            // higher tier; data.tier must not exceed the child count of tiers.
+            // data.tier must not exceed the child count of tiers.
             for (int i = 0; i < data.tier; i++)
                 tiers.GetChild(i).gameObject.SetActive(true);
         }
@@ -52,6 +54,11 @@ public class InvenItem : MonoBehaviour
         {
             // Setting colorFactor to 1 applies the UIEffect tint to the image as the locked look.
             image.GetComponent<UIEffect>().colorFactor = 1;
+        }
+        else
+        {
+            // 0 is the untinted look, as the unlock gauge fades to when an item becomes available.
+            image.GetComponent<UIEffect>().colorFactor = 0;
         }
         itemlock.SetActive(data.IsADlock() || data.Islock());
 
