@@ -150,8 +150,8 @@ public class GameControlShot : MonoBehaviour
     {
         // The ray is fixed from the screen centre before the one-frame wait, so the hit test uses
         // the aim at the moment of the shot, not the aim a frame later.
-        Vector3 line = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0);
-        ray = Camera.main.ScreenPointToRay(line);
+        Vector3 screenCenter = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0);
+        ray = Camera.main.ScreenPointToRay(screenCenter);
 
         yield return null;
 
@@ -322,7 +322,7 @@ public class GameControlShot : MonoBehaviour
     // ダメージ計算の更新処理
     private void CalculateDamageUpdate()
     {
-        bool isHit = false;
+        bool anyHeadHit = false;
         for (int i = 0; i < hitList.Count; i++) {
             if(hitList[i].actor != null) {
                 bool isHead = false;
@@ -330,7 +330,7 @@ public class GameControlShot : MonoBehaviour
                 if (hitPart != null && hitPart.part == HitPart.Parts.Head) {
                     isHead = true;
 
-                    if(isHit == false) { isHit = true; }
+                    if(anyHeadHit == false) { anyHeadHit = true; }
                 }
 
                 if (isHead) { headShotCount++; GameManager.Instance.UI.UpdateFeverText(headShotCount); }
@@ -354,7 +354,7 @@ public class GameControlShot : MonoBehaviour
 
         // The head-shot streak survives only while every shot lands at least one head hit. A shot
         // with none resets it to 0.
-        if (!isHit) {
+        if (!anyHeadHit) {
             headShotCount = 0;
         }
     }
@@ -399,13 +399,13 @@ public class GameControlShot : MonoBehaviour
     }
 
     // 重複のチェック
-    private bool DuplicateCheck(RaycastHit _hit)
+    private bool DuplicateCheck(RaycastHit hit)
     {
         // A hit counts as a duplicate if its tank, actor or object is already in hitList. This
         // stops multi-collider targets from taking damage twice.
-        GasTankScript gasTankScript = _hit.collider.gameObject.GetComponentInParent<GasTankScript>();
-        Actor actor = _hit.collider.gameObject.GetComponentInParent<Actor>();
-        StaticObject obj = _hit.collider.gameObject.GetComponentInParent<StaticObject>();
+        GasTankScript gasTankScript = hit.collider.gameObject.GetComponentInParent<GasTankScript>();
+        Actor actor = hit.collider.gameObject.GetComponentInParent<Actor>();
+        StaticObject obj = hit.collider.gameObject.GetComponentInParent<StaticObject>();
 
         for (int i = 0; i < hitList.Count; i++)
         {
