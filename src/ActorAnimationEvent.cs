@@ -16,9 +16,9 @@ public class ActorAnimationEvent : MonoBehaviour
         RaycastHit[] hits = Physics.RaycastAll(owner.RightHand.position,owner.transform.forward,10);
         foreach(RaycastHit hit in hits)
         {
-            HPBox component = hit.collider.gameObject.GetComponentInParent<HPBox>();
-            if (component)
-                component.CalculateDamage(owner,owner.attackDamage);
+            HPBox hpBox = hit.collider.gameObject.GetComponentInParent<HPBox>();
+            if (hpBox)
+                hpBox.CalculateDamage(owner,owner.attackDamage);
 
             // A collider under both an HPBox and a CastleHitObject takes damage from each.
             CastleHitObject castleHit = hit.collider.gameObject.GetComponentInParent<CastleHitObject>();
@@ -42,15 +42,15 @@ public class ActorAnimationEvent : MonoBehaviour
 
         FlyEnemy flyEnemy = (FlyEnemy)owner;
         GizmoPosition gizmoPosition = flyEnemy.GetComponentInChildren<GizmoPosition>();
-        GameObject pObj = Instantiate(flyEnemy.projectilePrefab);
-        pObj.transform.position = gizmoPosition.transform.position + gizmoPosition.transform.forward;
-        pObj.transform.rotation = gizmoPosition.transform.rotation;
+        GameObject projectile = Instantiate(flyEnemy.projectilePrefab);
+        projectile.transform.position = gizmoPosition.transform.position + gizmoPosition.transform.forward;
+        projectile.transform.rotation = gizmoPosition.transform.rotation;
 
-        if (pObj.GetComponent<ParticleCollisionInstance>() != null)
+        if (projectile.GetComponent<ParticleCollisionInstance>() != null)
         {
             GameUtil.HitData hit = new GameUtil.HitData();
             hit.point = Camera.main.transform.position;
-            pObj.GetComponent<ParticleCollisionInstance>().DOTweenMove(Camera.main.transform.position, 3.5f, DG.Tweening.Ease.Linear, hit);
+            projectile.GetComponent<ParticleCollisionInstance>().DOTweenMove(Camera.main.transform.position, 3.5f, DG.Tweening.Ease.Linear, hit);
         }
     }
 }

@@ -29,8 +29,8 @@ public class CastleHitObject : MonoBehaviour
         flagpoleObj.localPosition = new Vector3(flagpoleObj.localPosition.x, flagpoleObj.localPosition.y-step, flagpoleObj.localPosition.z);
         GameSound.Instance.PlaySoundBoxHit();
 
-        Vector3 hits = owner.transform.position - this.transform.position;
-        hits.Normalize();
+        Vector3 toAttacker = owner.transform.position - this.transform.position;
+        toAttacker.Normalize();
 
         health -= damage;
         if (health <= 0)
@@ -42,9 +42,9 @@ public class CastleHitObject : MonoBehaviour
         }
         else
         {
-            Vector3 shákePos = new Vector3(0.1f, 0.1f, 0f);
-            this.transform.DOShakePosition(0.25f, shákePos, 1000, 10, false, true);
-            GameEffect.Instance.PlayHPBoxHitEffect(this.transform, 0 , hits*1.5f);
+            Vector3 shakeStrength = new Vector3(0.1f, 0.1f, 0f);
+            this.transform.DOShakePosition(0.25f, shakeStrength, 1000, 10, false, true);
+            GameEffect.Instance.PlayHPBoxHitEffect(this.transform, 0 , toAttacker*1.5f);
         }
     }
 }
