@@ -243,9 +243,9 @@ public class DirectManager : MonoBehaviour
 
             yield return null;
 
-            Vector3 localV = target.Head.position - activeCamera.transform.position;
-            Quaternion quat = Quaternion.FromToRotation(activeCamera.transform.forward, localV) * activeCamera.transform.rotation;
-            activeCamera.transform.rotation = Quaternion.Lerp(beginQuat, quat, current / time);
+            Vector3 toHead = target.Head.position - activeCamera.transform.position;
+            Quaternion headQuat = Quaternion.FromToRotation(activeCamera.transform.forward, toHead) * activeCamera.transform.rotation;
+            activeCamera.transform.rotation = Quaternion.Lerp(beginQuat, headQuat, current / time);
 
             Vector3 pos = Vector3.Lerp(startPosition, endPosition, current / time);
 
