@@ -317,11 +317,11 @@ public class GameController : MonoBehaviour
 			float rotDelta = Mathf.DeltaAngle(transform.eulerAngles.y, view.x);
 			// Move time grows with the turn: a 90 degree turn takes 0.9 seconds; no move when
 			// already facing the target.
-			float t = Mathf.Abs(rotDelta) * 0.01f;
+			float duration = Mathf.Abs(rotDelta) * 0.01f;
 			
-			if(t > Mathf.Epsilon)
+			if(duration > Mathf.Epsilon)
 			{
-				GetComponent<GameControlRotate>().MoveToNextView(rotDelta, view.y, view.z, t);
+				GetComponent<GameControlRotate>().MoveToNextView(rotDelta, view.y, view.z, duration);
 			}
 		}
 	}
