@@ -527,10 +527,9 @@ public class Actor : MonoBehaviour
   // For example, 3 of 5 health gives 0.6, tweened over 0.25 s. Negative health shows as 0.
   float percent = (float)health / maxHealth;
   if (percent < 0) percent = 0;
-  float d = 0.25f;
 
   var slider = hpBarInst.GetComponent<Slider>();
-  slider.DOValue(percent, d);
+  slider.DOValue(percent, 0.25f);
  }
 
  public void RemoveHPBar(Actor owner)

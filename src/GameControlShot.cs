@@ -389,8 +389,7 @@ public class GameControlShot : MonoBehaviour
             }
 
             if(furthestHit != null) {
-                Camera mainCam = Camera.main;
-                DirectManager.Instance.Active(actors, mainCam, furthestHit, OnBulletHit);
+                DirectManager.Instance.Active(actors, Camera.main, furthestHit, OnBulletHit);
             }
 
             // Runs whenever all enemies are dead, even when this shot hit no actor.
