@@ -279,12 +279,12 @@ public class GameControlRotate : MonoBehaviour
         SetCameraDistanceInterpolation(currentDistance, distance, duration);
     }
 
-    public void MoveToNextView(float deltaH, float targetH, float targetD, float duration)
+    public void MoveToNextView(float deltaH, float targetV, float targetD, float duration)
     {
         // Horizontal is relative and vertical and distance absolute; each is skipped if its axis
         // is busy.
         gameObject.GetComponent<GameControlRotate>().SetRotateHorizontalDelta(deltaH, duration);
-        gameObject.GetComponent<GameControlRotate>().SetRotateVerticalTo(targetH, duration);
+        gameObject.GetComponent<GameControlRotate>().SetRotateVerticalTo(targetV, duration);
         gameObject.GetComponent<GameControlRotate>().SetCameraDistanceTo(targetD, duration);
     }
 }
