@@ -58,7 +58,7 @@ public class HPBox : MonoBehaviour
 		}
 
 		// Fraction of health left, e.g. 4 of 10 gives 0.4.
-		barInst.SetValue((float)health / (float)maxHealth);
+		barInst.SetValue((float)health / maxHealth);
 
 		GameEffect.Instance.PlayHPBoxHitEffect(this.transform, 0f, damageDir * 1.5f);
 		// Restarts the flash so overlapping hits don't run two fades at once.
