@@ -166,12 +166,12 @@ public class GameManager : MonoBehaviour
         if (userActor == null) return;
 
         Transform cameraTrans = currentStage.attachCameraTrans;
-        Vector3 v = cameraTrans.position - Vector3.zero;
-        v.y = 0;
-        v.Normalize();
+        Vector3 lookDirection = cameraTrans.position - Vector3.zero;
+        lookDirection.y = 0;
+        lookDirection.Normalize();
 
         Camera.main.transform.position = cameraTrans.position;
-        Camera.main.transform.rotation = Quaternion.LookRotation(v);
+        Camera.main.transform.rotation = Quaternion.LookRotation(lookDirection);
 
         EnableUserAura(false);
     }
@@ -212,14 +212,14 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// The avatar is created once and reused; later calls only swap mesh, materials and weapon.
     /// </summary>
-    public void CreateUserAvatar(string s)
+    public void CreateUserAvatar(string skinName)
     {
         if (userActor == null)
         {
             userActor = Instantiate(userCharacterPrefab, currentStage.startSpot);
         }
 
-        SkinData skin = gameData.GetSkin(s);
+        SkinData skin = gameData.GetSkin(skinName);
 
         SkinnedMeshRenderer meshRenderer = userActor.transform.Find("mesh").GetComponent<SkinnedMeshRenderer>();
         meshRenderer.sharedMesh = skin.SkinMesh;
@@ -876,19 +876,19 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public void SetBasePlayerWeapon(string s)
+    public void SetBasePlayerWeapon(string weaponName)
     {
-        WeaponManager.Instance.SetWeaponData( gameData.GetWeapon(s) );
+        WeaponManager.Instance.SetWeaponData( gameData.GetWeapon(weaponName) );
         WeaponManager.Instance.CreateWeaponObject(UserActor);
         WeaponManager.Instance.SetShowWeapon(true);
     }
 
-    public void BasePlayerDanceAnimation(string s)
+    public void BasePlayerDanceAnimation(string danceName)
     {
         Animator ani = userActor.GetComponent<Animator>();
         if (ani != null)
         {
-            ani.Play(s);
+            ani.Play(danceName);
         }
         WeaponManager.Instance.SetShowWeapon(false);
     }
