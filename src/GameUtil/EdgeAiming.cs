@@ -149,9 +149,9 @@ namespace GameUtil
             {
                 // Lifts the bottom arrow above the ad banner and safe area. For example, banner
                 // 150, screen height 1200, device height 2400 gives 75 + safeArea.yMin.
-                float scale = AdMobService.Instance.GetBannerHeight() * Screen.height / ServiceManager.GetDeviceHieght() + Screen.safeArea.yMin;
+                float bottomY = AdMobService.Instance.GetBannerHeight() * Screen.height / ServiceManager.GetDeviceHieght() + Screen.safeArea.yMin;
 
-                bottomPosition.Set(imageEdge[3].rectTransform.position.x, scale, imageEdge[3].rectTransform.position.z);
+                bottomPosition.Set(imageEdge[3].rectTransform.position.x, bottomY, imageEdge[3].rectTransform.position.z);
 
                 imageEdge[3].rectTransform.position = bottomPosition;
             }
