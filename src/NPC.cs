@@ -36,8 +36,8 @@ public class NPC : Actor
     {
       // The offset scales with field of view over FovBase. For example, fov 30 against a base of
       // 60 halves it. This needs a head bone.
-      var fov = (Camera.main.fieldOfView / GameManager.Instance.gameController.FovBase);
-      Vector3 offset = headMessageCanvasEffectOffset * fov;
+      var fovScale = (Camera.main.fieldOfView / GameManager.Instance.gameController.FovBase);
+      Vector3 offset = headMessageCanvasEffectOffset * fovScale;
       headMessageCanvasEffectInst.GetComponent<RectTransform>().position = Camera.main.WorldToScreenPoint(head.position + offset);
     }
   }
