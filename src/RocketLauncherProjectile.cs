@@ -43,19 +43,19 @@ public class RocketLauncherProjectile : ProjectileBase
             targetPos = target.position;
         }
 
-        var targetDir = Quaternion.LookRotation(targetPos - transform.position);
+        var targetRotation = Quaternion.LookRotation(targetPos - transform.position);
 
         // turn is in degrees per physics step. For example, 10 at a 50 Hz physics rate turns at
         // most 500° per second.
-        rb.MoveRotation(Quaternion.RotateTowards(transform.rotation, targetDir, turn));
+        rb.MoveRotation(Quaternion.RotateTowards(transform.rotation, targetRotation, turn));
     }
 
     protected override void OnCollisionEnter(Collision collision)
     {
         base.OnCollisionEnter(collision);
 
-        var e = Instantiate(explosion);
-        e.transform.position = collision.contacts[0].point;
+        var explosionInst = Instantiate(explosion);
+        explosionInst.transform.position = collision.contacts[0].point;
 
         // A new shake starts only when none is playing, so overlapping explosions do not stack.
         if (EvnoraFunc.cameraTweener == null || !EvnoraFunc.cameraTweener.IsPlaying())
