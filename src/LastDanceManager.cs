@@ -65,9 +65,9 @@ public class LastDanceManager : MonoBehaviour
         if (target == null)
             yield break;
 
-        Transform cameraPos = GameManager.Instance.currentStage.lastDanceCameraTrans;
+        Transform cameraTrans = GameManager.Instance.currentStage.lastDanceCameraTrans;
         Vector3 startCameraPosition = activeCamera.transform.position;
-        Vector3 destCameraPosition = cameraPos.position;
+        Vector3 destCameraPosition = cameraTrans.position;
         activeCamera.transform.DOMove(destCameraPosition, cameraMoveTime);
 
         // Waits the full move time before turning the character.
@@ -93,7 +93,7 @@ public class LastDanceManager : MonoBehaviour
         }
 
         // The camera rotation starts together with the turn animation.
-        activeCamera.transform.DORotateQuaternion(cameraPos.rotation, 0.25f);
+        activeCamera.transform.DORotateQuaternion(cameraTrans.rotation, 0.25f);
         if (animator)
         {
             animator.CrossFade("Quick180Turn", 0.05f);
