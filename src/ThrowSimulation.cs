@@ -18,10 +18,10 @@ public class ThrowSimulation : MonoBehaviour {
 
         // Solves R = v²·sin(2θ)/g for v², so this holds the squared speed. At 45° with g 9.8, 10
         // units gives 98, a speed near 9.9.
-        float projectile_Velocity = target_Dist / (Mathf.Sin(2 * firingAngle * Mathf.Deg2Rad) / gravity);
+        float velocitySquared = target_Dist / (Mathf.Sin(2 * firingAngle * Mathf.Deg2Rad) / gravity);
 
-        float Vx = Mathf.Sqrt(projectile_Velocity) * Mathf.Cos(firingAngle * Mathf.Deg2Rad);
-        float Vy = Mathf.Sqrt(projectile_Velocity) * Mathf.Sin(firingAngle * Mathf.Deg2Rad);
+        float Vx = Mathf.Sqrt(velocitySquared) * Mathf.Cos(firingAngle * Mathf.Deg2Rad);
+        float Vy = Mathf.Sqrt(velocitySquared) * Mathf.Sin(firingAngle * Mathf.Deg2Rad);
 
         // Horizontal speed is constant, so flight time is distance divided by Vx.
         float flightDuration = target_Dist / Vx;
