@@ -173,13 +173,13 @@ public class RouletteStage : MonoBehaviour
 		GameObject obj = Instantiate(GameManager.Instance.UI.getCoinsPrefab, GameManager.Instance.UI.canvas);
 		if (obj != null)
 		{
-			Vector3 sp = Camera.main.WorldToScreenPoint(this.transform.position);
+			Vector3 screenPosition = Camera.main.WorldToScreenPoint(this.transform.position);
 
 			Vector3 emblemPosition = rouletteGoldUI.transform.position;
 
 			// The flying coins start at the stage's screen position and end at the gold emblem,
 			// then call AddRouletteCoins.
-			obj.GetComponent<GetCoins>().Force(sp, emblemPosition, point, new DelegateFunc.callParam02(AddRouletteCoins));
+			obj.GetComponent<GetCoins>().Force(screenPosition, emblemPosition, point, new DelegateFunc.callParam02(AddRouletteCoins));
 		}
 	}
 
