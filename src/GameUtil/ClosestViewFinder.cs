@@ -44,9 +44,9 @@ namespace GameUtil
 
             for (int i = 0; i < views.Length; i++)
             {
-                float recentDelta = func(current, result.x);
+                float resultDelta = func(current, result.x);
                 float currentDelta = func(current, views[i].x);
-                if (recentDelta > currentDelta)
+                if (resultDelta > currentDelta)
                 {
                     result = views[i];
                 }
