@@ -151,10 +151,10 @@ public class WeaponManager : MonoBehaviour
         }
     }
 
-    public void SetWeaponData(WeaponData w)
+    public void SetWeaponData(WeaponData weaponData)
     {
         // Writes the main slot only, whatever slot is selected.
-        GameManager.Instance.currentStage.weaponData = w;
+        GameManager.Instance.currentStage.weaponData = weaponData;
     }
 
     public void SetWeaponSlot(WEAPON_SLOT slot)
