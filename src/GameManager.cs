@@ -178,13 +178,13 @@ public class GameManager : MonoBehaviour
 
     void Actor_Initialized()
     {
-        GameObject[] enemyObjs = GameObject.FindGameObjectsWithTag("Actor");
-        for (int i = 0; i < enemyObjs.Length; i++)
+        GameObject[] actorObjs = GameObject.FindGameObjectsWithTag("Actor");
+        for (int i = 0; i < actorObjs.Length; i++)
         {
-            Enemy enemy = enemyObjs[i].GetComponent<Enemy>();
+            Enemy enemy = actorObjs[i].GetComponent<Enemy>();
             if (enemy != null) enemys.Add(enemy);
 
-            Actor actor = enemyObjs[i].GetComponent<Actor>();
+            Actor actor = actorObjs[i].GetComponent<Actor>();
             actors.Add(actor);
             if (!actor.ImmediatelyStart)
             {
