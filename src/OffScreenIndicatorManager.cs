@@ -32,7 +32,7 @@ public class OffScreenIndicatorManager : MonoBehaviour {
         clone.GetComponent<TargetIndicator>().Show(target);
     }
 
-    GameObject GetTarget(GameObject target) {
+    GameObject GetIndicator(GameObject target) {
         for(int k=0; k<transform.childCount; k++) {
             // Returns the first child whose indicator tracks this target, or null if there is
             // none.
@@ -46,9 +46,9 @@ public class OffScreenIndicatorManager : MonoBehaviour {
 
     public void Remove(GameObject target) {
         if (listTargets.Contains(target)) {
-            var result = GetTarget(target);
-            if (result) {
-                Destroy(result);
+            var indicator = GetIndicator(target);
+            if (indicator) {
+                Destroy(indicator);
             }
             listTargets.Remove(target);
         }
@@ -57,9 +57,9 @@ public class OffScreenIndicatorManager : MonoBehaviour {
     public void Clear() {
         // Walks backwards so removing entries does not skip the next one.
         for(int k = listTargets.Count-1; k>=0; k--) {
-            var result = GetTarget(listTargets[k]);
-            if (result) {
-                Destroy(result);
+            var indicator = GetIndicator(listTargets[k]);
+            if (indicator) {
+                Destroy(indicator);
             }
             listTargets.Remove(listTargets[k]);
         }
