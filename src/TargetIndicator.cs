@@ -110,11 +110,11 @@ public class TargetIndicator : MonoBehaviour {
     /// </summary>
     public static float GetAngleFromVectorFloat(Vector3 dir) {
         dir = dir.normalized;
-        float n = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
-        if (n < 0)
-            n += 360;
+        float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+        if (angle < 0)
+            angle += 360;
 
-        return n;
+        return angle;
     }
 
 
@@ -130,19 +130,19 @@ public class TargetIndicator : MonoBehaviour {
     /// when none is found, so the arrow tracks the object's position.
     /// </summary>
     protected float GetObjectHeight(GameObject meshObject) {
-        SkinnedMeshRenderer component = meshObject.GetComponentInChildren<SkinnedMeshRenderer>();
-        if (component != null) {
-            return component.bounds.extents.y * 2f; //get height
+        SkinnedMeshRenderer skinnedMesh = meshObject.GetComponentInChildren<SkinnedMeshRenderer>();
+        if (skinnedMesh != null) {
+            return skinnedMesh.bounds.extents.y * 2f; //get height
         }
 
-        MeshRenderer component2 = meshObject.GetComponentInChildren<MeshRenderer>();
-        if (component2 != null) {
-            return component2.bounds.extents.y * 2f; //get height
+        MeshRenderer meshRenderer = meshObject.GetComponentInChildren<MeshRenderer>();
+        if (meshRenderer != null) {
+            return meshRenderer.bounds.extents.y * 2f; //get height
         }
 
-        BoxCollider component3 = meshObject.GetComponentInChildren<BoxCollider>();
-        if (component3 != null) {
-            return component3.bounds.extents.y * 2f; //get height
+        BoxCollider boxCollider = meshObject.GetComponentInChildren<BoxCollider>();
+        if (boxCollider != null) {
+            return boxCollider.bounds.extents.y * 2f; //get height
         }
 
         return 0f;
