@@ -41,8 +41,8 @@ public class TargetIndicatorRadial : TargetIndicator {
         float distance = fromOriginToObject.magnitude;
 
 
-        bool isOutXRange = isBehind || distance > scopeRadius;
-        if (isOutXRange) {
+        bool isOutOfRadius = isBehind || distance > scopeRadius;
+        if (isOutOfRadius) {
             // Moves the point onto the scope circle, keeping its direction.
             fromOriginToObject = fromOriginToObject * scopeRadius / distance;
         }
@@ -58,7 +58,7 @@ public class TargetIndicatorRadial : TargetIndicator {
         }
 
 
-        bool isOffScreen = isOutXRange || isOutYRange;
+        bool isOffScreen = isOutOfRadius || isOutYRange;
 
         screenPoint = screenCenter + fromOriginToObject;
         SwitchOffScreen(isOffScreen, screenPoint);
