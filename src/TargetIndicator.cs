@@ -152,9 +152,7 @@ public class TargetIndicator : MonoBehaviour {
         // For example, fieldOfView 60 gives an offset of 0.6, so a 2-unit-tall object is raised
         // 3.2 units.
         float offset = Camera.main.fieldOfView * 0.01f;
-        float result = heightOffset * (1 + offset);
-
-        return result;
+        return heightOffset * (1 + offset);
     }
 
     protected Coroutine routine;
