@@ -91,8 +91,7 @@ public class HitEffectText : MonoBehaviour
         RectTransform cloneTextRt = cloneText.GetComponent<RectTransform>();
         // Needs a camera tagged MainCamera; the screen point is assigned as position, which suits
         // a screen space overlay canvas.
-        Vector3 worldToScreenPointResult = Camera.main.WorldToScreenPoint(hitPos);
-        cloneTextRt.position = worldToScreenPointResult;
+        cloneTextRt.position = Camera.main.WorldToScreenPoint(hitPos);
 
         cloneTextRt.localScale = Vector3.one * 0.5f;
 
@@ -137,8 +136,7 @@ public class HitEffectText : MonoBehaviour
         ChangeAlpha(cloneText, 1);
 
         RectTransform cloneTextRt = cloneText.GetComponent<RectTransform>();
-        Vector3 worldToScreenPointResult = Camera.main.WorldToScreenPoint(hitPos);
-        cloneTextRt.position = worldToScreenPointResult;
+        cloneTextRt.position = Camera.main.WorldToScreenPoint(hitPos);
 
         // Random size, drift and duration keep repeated damage numbers from stacking exactly on
         // top of each other.
