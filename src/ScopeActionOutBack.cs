@@ -215,42 +215,42 @@ public class ScopeActionOutBack : ScopeActionBase {
         // scopeRecoil packs three values: x is the size multiplier, y is the expand duration, z is
         // the return duration.
         float scale  = WeaponManager.Instance.WeaponData.scopeRecoil.x;
-        float time   = WeaponManager.Instance.WeaponData.scopeRecoil.y;
-        float time2  = WeaponManager.Instance.WeaponData.scopeRecoil.z;
+        float expandTime = WeaponManager.Instance.WeaponData.scopeRecoil.y;
+        float returnTime = WeaponManager.Instance.WeaponData.scopeRecoil.z;
 
         scopeUnmask.rectTransform
-            .DOSizeDelta( scopeUnmaskSize * scale, time )
+            .DOSizeDelta( scopeUnmaskSize * scale, expandTime )
             .SetUpdate( UpdateType.Late, true );
 
         scopeEffect.rectTransform
-            .DOSizeDelta( scopeEffectSize * scale, time )
+            .DOSizeDelta( scopeEffectSize * scale, expandTime )
             .SetUpdate( UpdateType.Late, true );
 
         scope.rectTransform
-            .DOSizeDelta( scopeSize * scale, time )
+            .DOSizeDelta( scopeSize * scale, expandTime )
             .SetUpdate( UpdateType.Late, true );
 
         // Recoil is not stopped by StopTween bookkeeping or a stored coroutine; rapid shots
         // overlap, and each new size tween on a rect replaces nothing, it just runs alongside.
-        yield return new WaitForSecondsRealtime( time );
+        yield return new WaitForSecondsRealtime( expandTime );
 
         //元サイズに戻す
         scopeUnmask.rectTransform
-            .DOSizeDelta( scopeUnmaskSize, time2 )
+            .DOSizeDelta( scopeUnmaskSize, returnTime )
             .SetEase( Ease.OutBack )
             .SetUpdate( UpdateType.Late, true );
 
         scopeEffect.rectTransform
-            .DOSizeDelta( scopeEffectSize, time2 )
+            .DOSizeDelta( scopeEffectSize, returnTime )
             .SetEase( Ease.OutBack )
             .SetUpdate( UpdateType.Late, true );
 
         scope.rectTransform
-            .DOSizeDelta( scopeSize, time2 )
+            .DOSizeDelta( scopeSize, returnTime )
             .SetEase( Ease.OutBack )
             .SetUpdate( UpdateType.Late, true );
 
-        yield return new WaitForSecondsRealtime( time2 );
+        yield return new WaitForSecondsRealtime( returnTime );
     }
 
     //回転動作
