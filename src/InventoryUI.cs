@@ -201,20 +201,20 @@ public class InventoryUI : MonoBehaviour
         }
         item.Selected();
 
-        string s = item.data.name;
+        string itemName = item.data.name;
         switch (tab)
         {
             case TabType.Skin:
-                LocalFile.Instance.inventorySaveData.selectSkin = s;
-                GameManager.Instance.CreateUserAvatar(s);
+                LocalFile.Instance.inventorySaveData.selectSkin = itemName;
+                GameManager.Instance.CreateUserAvatar(itemName);
                 break;
             case TabType.Dance:
-                LocalFile.Instance.inventorySaveData.selectDance = s;
+                LocalFile.Instance.inventorySaveData.selectDance = itemName;
                 GameManager.Instance.BasePlayerDanceAnimation(((DanceData)item.data).DanceAnimationName);
                 break;
             case TabType.Weapon:
-                LocalFile.Instance.inventorySaveData.selectWeapon = s;
-                GameManager.Instance.SetBasePlayerWeapon(s);
+                LocalFile.Instance.inventorySaveData.selectWeapon = itemName;
+                GameManager.Instance.SetBasePlayerWeapon(itemName);
                 break;
         }
 
