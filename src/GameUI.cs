@@ -427,9 +427,9 @@ public class GameUI : MonoBehaviour
         {
             // Converts the world position to screen space so the coins fly from the hit point to
             // the gold label.
-            Vector3 s = Camera.main.WorldToScreenPoint(startpos);
-            Vector3 g = goldText.GetComponent<RectTransform>().position;
-            obj.GetComponent<GetCoins>().Force(s, g, gold, GameManager.Instance.UI.AddCoins);
+            Vector3 screenStart = Camera.main.WorldToScreenPoint(startpos);
+            Vector3 goldPosition = goldText.GetComponent<RectTransform>().position;
+            obj.GetComponent<GetCoins>().Force(screenStart, goldPosition, gold, GameManager.Instance.UI.AddCoins);
         }
     }
     public void SetCoins(int gold)
