@@ -252,8 +252,8 @@ public class TargetProgress : MonoBehaviour
 
         // Duration scales with the missing part so the speed stays constant: fill 0.25 and delay 2
         // gives 1.5 s to reach full.
-        float delta = (1f - gaugeTarget.fillAmount) * delay;
-        gaugeTarget.DOFillAmount(1, delta).SetEase(DG.Tweening.Ease.InQuad);
+        float duration = (1f - gaugeTarget.fillAmount) * delay;
+        gaugeTarget.DOFillAmount(1, duration).SetEase(DG.Tweening.Ease.InQuad);
         gaugeTarget.color = targetInColor;
     }
     void DecTargetGaugeFillAmount(float delay)
@@ -263,8 +263,8 @@ public class TargetProgress : MonoBehaviour
         gaugeTargetHead.gameObject.SetActive(true);
 
         // Same scaling when draining: fill 0.6 and delay 1 gives 0.6 s down to 0.
-        float delta = gaugeTarget.fillAmount * delay;
-        gaugeTarget.DOFillAmount(0, delta).SetEase(DG.Tweening.Ease.OutQuad);
+        float duration = gaugeTarget.fillAmount * delay;
+        gaugeTarget.DOFillAmount(0, duration).SetEase(DG.Tweening.Ease.OutQuad);
         gaugeTarget.color = targetOutColor;
     }
     void StopTargetGaugeFillAmount()
