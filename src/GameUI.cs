@@ -493,7 +493,7 @@ public class GameUI : MonoBehaviour
     public void UpdateFeverText(int headShotCount)
     {
         // Ratio of headshots to the fever threshold, e.g. 3 of 5 gives 0.6, shown as 60%.
-        float val = (float)headShotCount / (float)GameManager.Instance.feverTimeCount;
+        float val = (float)headShotCount / GameManager.Instance.feverTimeCount;
         // Each call at or past the threshold starts fever again and replays its sound and tween.
         if(val >= 1)
         {

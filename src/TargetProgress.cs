@@ -427,6 +427,6 @@ public class TargetProgress : MonoBehaviour
     
     void PlaySoundReload()
 	{
-		if( (bool)WeaponManager.Instance.WeaponSound) WeaponManager.Instance.WeaponSound.PlaySoundReload();
+		if( WeaponManager.Instance.WeaponSound) WeaponManager.Instance.WeaponSound.PlaySoundReload();
 	}
 }

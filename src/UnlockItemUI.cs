@@ -52,7 +52,7 @@ public class UnlockItemUI : MonoBehaviour
         currentData = data;
 
         // Example: current 30 of max 100 starts the fill at 0.3 and the label at "30%".
-        fill.fillAmount = (float)currentValue / (float)maxValue;
+        fill.fillAmount = (float)currentValue / maxValue;
         percentText.text = string.Format("{0}%", (int)(fill.fillAmount * 100));
 
         updateValue = targetValue;
@@ -69,7 +69,7 @@ public class UnlockItemUI : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         PlaySoundGaugeFill(1);
-        fill.DOFillAmount((float)targetValue / (float)maxValue, 1).SetEase(Ease.Linear);
+        fill.DOFillAmount((float)targetValue / maxValue, 1).SetEase(Ease.Linear);
 
         // The label follows fill.fillAmount, not cValue, so the text always matches the tweened
         // bar.
@@ -100,8 +100,8 @@ public class UnlockItemUI : MonoBehaviour
     {
         // The count runs for 2 seconds: step = (target - current) / 2 per second.
         float time = 2;
-        float cValue = (float)currentValue;
-        float offset = (float)(targetValue - cValue) / time;
+        float cValue = currentValue;
+        float offset = (targetValue - cValue) / time;
         // If target is not above current, the loop never runs and the coroutine ends at once.
         while (cValue < targetValue)
         {
