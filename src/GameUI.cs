@@ -41,7 +41,7 @@ public class GameUI : MonoBehaviour
     public Image bulletInfinity;
     // Popup Damage
     public GameObject popupDamageUI;
-    // Boss HP Bar
+    // HP Box Bar
     public GameObject hpboxBarPrefab;
     // VIP
     public GameObject vipPopup;

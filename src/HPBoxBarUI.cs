@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Thin wrapper for the boss HP slider; the value uses the slider's own range.
+/// Thin wrapper for an HP box's health slider; the value uses the slider's own range.
 /// </summary>
 public class HPBoxBarUI : MonoBehaviour
 {
