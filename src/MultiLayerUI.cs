@@ -12,38 +12,38 @@ public class MultiLayerUI : MonoBehaviour {
 	}
 
 	public void Layer1(bool value){
-		LayerMask m = EasyTouch.Get3DPickableLayer();
+		LayerMask mask = EasyTouch.Get3DPickableLayer();
 		if (value) {
 			// Adds layer 8 to the layers that touch picking can hit.
-			m = m | ( 1 << 8);
+			mask = mask | ( 1 << 8);
 		} else {
-			m = ~m;
-			// These two negations clear the bit: ~(~m | bit) equals m & ~bit, which removes layer
+			mask = ~mask;
+			// These two negations clear the bit: ~(~mask | bit) equals mask & ~bit, which removes layer
 			// 8 from the mask.
-			m = ~(m | ( 1 << 8));			
+			mask = ~(mask | ( 1 << 8));			
 		}
-		EasyTouch.Set3DPickableLayer(m);
+		EasyTouch.Set3DPickableLayer(mask);
 	}
 
 	public void Layer2(bool value){
-		LayerMask m = EasyTouch.Get3DPickableLayer();
+		LayerMask mask = EasyTouch.Get3DPickableLayer();
 		if (value) {
-			m = m | ( 1 << 9);
+			mask = mask | ( 1 << 9);
 		} else {
-			m = ~m;
-			m = ~(m | ( 1 << 9));			
+			mask = ~mask;
+			mask = ~(mask | ( 1 << 9));			
 		}
-		EasyTouch.Set3DPickableLayer(m);
+		EasyTouch.Set3DPickableLayer(mask);
 	}
 
 	public void Layer3(bool value){
-		LayerMask m = EasyTouch.Get3DPickableLayer();
+		LayerMask mask = EasyTouch.Get3DPickableLayer();
 		if (value) {
-			m = m | ( 1 << 10);
+			mask = mask | ( 1 << 10);
 		} else {
-			m = ~m;
-			m = ~(m | ( 1 << 10));			
+			mask = ~mask;
+			mask = ~(mask | ( 1 << 10));			
 		}
-		EasyTouch.Set3DPickableLayer(m);
+		EasyTouch.Set3DPickableLayer(mask);
 	}
 }
