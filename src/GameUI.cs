@@ -41,7 +41,7 @@ public class GameUI : MonoBehaviour
     public Image bulletInfinity;
     // Popup Damage
     public GameObject popupDamageUI;
-    // Boss HP Bar
+    // HP Box Bar
     public GameObject hpboxBarPrefab;
     // VIP
     public GameObject vipPopup;
@@ -427,9 +427,9 @@ public class GameUI : MonoBehaviour
         {
             // Converts the world position to screen space so the coins fly from the hit point to
             // the gold label.
-            Vector3 s = Camera.main.WorldToScreenPoint(startpos);
-            Vector3 g = goldText.GetComponent<RectTransform>().position;
-            obj.GetComponent<GetCoins>().Force(s, g, gold, GameManager.Instance.UI.AddCoins);
+            Vector3 screenStart = Camera.main.WorldToScreenPoint(startpos);
+            Vector3 goldPosition = goldText.GetComponent<RectTransform>().position;
+            obj.GetComponent<GetCoins>().Force(screenStart, goldPosition, gold, GameManager.Instance.UI.AddCoins);
         }
     }
     public void SetCoins(int gold)
@@ -493,7 +493,7 @@ public class GameUI : MonoBehaviour
     public void UpdateFeverText(int headShotCount)
     {
         // Ratio of headshots to the fever threshold, e.g. 3 of 5 gives 0.6, shown as 60%.
-        float val = (float)headShotCount / (float)GameManager.Instance.feverTimeCount;
+        float val = (float)headShotCount / GameManager.Instance.feverTimeCount;
         // Each call at or past the threshold starts fever again and replays its sound and tween.
         if(val >= 1)
         {
