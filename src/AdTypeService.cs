@@ -124,24 +124,24 @@ public class AdTypeService
 
 	public string GetUnlockPlacementKey(ItemData data)
 	{
-		string text = string.Empty;
+		string placementKey = string.Empty;
 		if (data != null)
 		{
 			// Exact type match, so subclasses get no key; null or other types return an empty
 			// string.
 			if (((object)data).GetType() == typeof(SkinData))
 			{
-				text = "skin_unlock";
+				placementKey = "skin_unlock";
 			}
 			else if (((object)data).GetType() == typeof(DanceData))
 			{
-				text = "dance_unlock";
+				placementKey = "dance_unlock";
 			}
 			else if (((object)data).GetType() == typeof(WeaponData))
 			{
-				text = "weapon_unlock";
+				placementKey = "weapon_unlock";
 			}
 		}
-		return text;
+		return placementKey;
 	}
 }

@@ -60,10 +60,10 @@ public class EsiRewardVideoWorkflow : Workflow
     /// </summary>
     private void ExitEsiRewardVideoWorkflow(bool reward = false)
     {
-        var r = reward ? AdTypeService.RewardReaction.RewardReaction_Rewarded : AdTypeService.RewardReaction.RewardReaction_Finished;
+        var reaction = reward ? AdTypeService.RewardReaction.RewardReaction_Rewarded : AdTypeService.RewardReaction.RewardReaction_Finished;
         if (call != null)
         {
-            call(r);
+            call(reaction);
         }
         ZaldetroAdService.Instance.SetShowRewardVideoCallback(null, null);
         WorkflowManager.Instance.Exit();

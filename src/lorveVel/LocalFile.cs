@@ -237,17 +237,17 @@ namespace lorveVel
 		}
 
 		//存储RankStage
-		public void UpdateRankStage(int i)
+		public void UpdateRankStage(int stage)
 		{
-			StageSaveData.rankStage = i;
+			StageSaveData.rankStage = stage;
 
 				StageSaveDataSave();
 		}
 
 		//存储SceneStage
-		public void UpdateSceneStage(int i)
+		public void UpdateSceneStage(int stage)
 		{
-			StageSaveData.sceneStage = i;
+			StageSaveData.sceneStage = stage;
 
 				StageSaveDataSave();
 		}

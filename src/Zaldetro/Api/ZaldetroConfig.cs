@@ -52,9 +52,9 @@ namespace Zaldetro.Api
         public static string getGameConfig(string key) 
         {      
             Debug.Log("Zaldetro: getGameConfig " + key);
-            using (AndroidJavaClass gameObject1 = new AndroidJavaClass("com.zaldetro.common.PropertiesUtils"))
+            using (AndroidJavaClass propertiesUtils = new AndroidJavaClass("com.zaldetro.common.PropertiesUtils"))
             {
-                return gameObject1.CallStatic<string>("getBasicConfigValueFromAssets", key);
+                return propertiesUtils.CallStatic<string>("getBasicConfigValueFromAssets", key);
             }
         }
     }

@@ -27,8 +27,8 @@ namespace Zaldetro.Platform
 
         private ZaldetroAnalyticsForAndroid()
         {
-            AndroidJavaClass gameObject = new AndroidJavaClass("com.zaldetro.common.BrabevoGamingSDKBridge");
-            javaObject = gameObject.CallStatic<AndroidJavaObject>("getInstance", new object[] { });
+            AndroidJavaClass bridgeClass = new AndroidJavaClass("com.zaldetro.common.BrabevoGamingSDKBridge");
+            javaObject = bridgeClass.CallStatic<AndroidJavaObject>("getInstance", new object[] { });
         }
 
 
@@ -111,8 +111,8 @@ namespace Zaldetro.Platform
         {
             // Called on the Java class and not on the cached instance, so this works without going
             // through the bridge singleton.
-            AndroidJavaClass gameObject = new AndroidJavaClass("com.zaldetro.common.BrabevoGamingSDKBridge");
-            gameObject.CallStatic("setLogEnabled", value);
+            AndroidJavaClass bridgeClass = new AndroidJavaClass("com.zaldetro.common.BrabevoGamingSDKBridge");
+            bridgeClass.CallStatic("setLogEnabled", value);
         }
 
 

@@ -31,8 +31,8 @@ namespace Zaldetro.Platform
 
         private ZaldetroForAndroid()
         {
-            AndroidJavaClass gameObject = new AndroidJavaClass("com.zaldetro.common.BrabevoGamingSDKBridge");
-            javaObject = gameObject.CallStatic<AndroidJavaObject>("getInstance", new object[] { });
+            AndroidJavaClass bridgeClass = new AndroidJavaClass("com.zaldetro.common.BrabevoGamingSDKBridge");
+            javaObject = bridgeClass.CallStatic<AndroidJavaObject>("getInstance", new object[] { });
         }
 
         public void initAdVert()
