@@ -129,15 +129,15 @@ public class AdTypeService
 		{
 			// Exact type match, so subclasses get no key; null or other types return an empty
 			// string.
-			if (((object)data).GetType() == typeof(SkinData))
+			if (data.GetType() == typeof(SkinData))
 			{
 				placementKey = "skin_unlock";
 			}
-			else if (((object)data).GetType() == typeof(DanceData))
+			else if (data.GetType() == typeof(DanceData))
 			{
 				placementKey = "dance_unlock";
 			}
-			else if (((object)data).GetType() == typeof(WeaponData))
+			else if (data.GetType() == typeof(WeaponData))
 			{
 				placementKey = "weapon_unlock";
 			}

@@ -67,8 +67,8 @@ public class ServiceManager : MonoBehaviour
         if (fixResolution && Screen.width > resolutionWidth)
         {
             deviceHeight = Screen.height;   // 원해상도의 높이 백업
-            float ratio = (float)Screen.width / (float)resolutionWidth;
-            float height = (float)Screen.height / ratio;
+            float ratio = (float)Screen.width / resolutionWidth;
+            float height = Screen.height / ratio;
             Screen.SetResolution(resolutionWidth, (int)height, true);
         }
 
@@ -92,7 +92,7 @@ public class ServiceManager : MonoBehaviour
         {
             return deviceHeight;
         }
-        return (float)Screen.height;
+        return Screen.height;
     }
 
 } // end class ServiceManager
