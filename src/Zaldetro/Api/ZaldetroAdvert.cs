@@ -67,7 +67,7 @@ namespace Zaldetro.Api
                 // The placement key sent is always empty.
                 ZaldetroForAndroid.getInstance().showInterstitialAd("");
             } else {
-                ZaldetroAdvertDelegate.Callback(1002, 5);
+                ZaldetroAdvertDelegate.Callback(ZaldetroAdvertDelegate.ZaldetroSDK_ResulType_Interstitial, 5);
             }
         }
 
