@@ -1,6 +1,6 @@
 using UnityEngine;
 /// <summary>
-/// Workflow step that shows one rewarded video and reports Rewarded or NotRewrded to the caller,
+/// Workflow step that shows one rewarded video and reports Rewarded or Finished to the caller,
 /// then exits.
 /// </summary>
 public class EsiRewardVideoWorkflow : Workflow
