@@ -8,7 +8,6 @@ public class ScopeAction01 : ScopeActionBase
 {
     public Image fade;
     public Image scope;
-    Coroutine scopeCoroutine;
 
     private void Init()
     {
@@ -22,7 +21,7 @@ public class ScopeAction01 : ScopeActionBase
         base.Open();
         Init();
         // A close still running would hide the scope and deactivate it after this open.
-        if (scopeCoroutine != null) StopCoroutine(scopeCoroutine);
+        StopCoroutine();
         scopeCoroutine = StartCoroutine(RunOpen());
     }
 

@@ -9,7 +9,6 @@ public class ScopeAction02 : ScopeActionBase
     public Image fade;
     public Image scope;
     public Image alphaBack;
-    Coroutine scopeCoroutine;
 
     private void Init()
     {
@@ -25,7 +24,7 @@ public class ScopeAction02 : ScopeActionBase
         base.Open();
         Init();
         // A close still running would hide the scope and deactivate it after this open.
-        if (scopeCoroutine != null) StopCoroutine(scopeCoroutine);
+        StopCoroutine();
         scopeCoroutine = StartCoroutine(RunOpen());
     }
 

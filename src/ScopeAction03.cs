@@ -9,7 +9,6 @@ public class ScopeAction03: ScopeActionBase
     public Image fade;
     public Image scope;
     public Image alphaBack;
-    Coroutine scopeCoroutine;
 
     private void Init()
     {
@@ -25,7 +24,7 @@ public class ScopeAction03: ScopeActionBase
         base.Open();
         Init();
         // A close still running would move, hide and deactivate the scope after this open.
-        if (scopeCoroutine != null) StopCoroutine(scopeCoroutine);
+        StopCoroutine();
         scope.rectTransform.DOKill();
         scopeCoroutine = StartCoroutine(RunOpen());
     }

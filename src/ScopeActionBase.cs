@@ -5,6 +5,8 @@ public class ScopeActionBase : MonoBehaviour
 {
     private bool isRunning;
 
+    protected Coroutine scopeCoroutine;           //コルーチン保存用変数
+
     public bool IsRunning
     {
         get
@@ -31,6 +33,13 @@ public class ScopeActionBase : MonoBehaviour
     public virtual void Close()
     {
         this.gameObject.SetActive(false);
+    }
+
+    //開く、閉じるのコルーチンを停止
+    protected void StopCoroutine() {
+        if( scopeCoroutine != null )
+            StopCoroutine( scopeCoroutine );
+
     }
 
     public void CloseImmediate()

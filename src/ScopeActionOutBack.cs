@@ -23,8 +23,6 @@ public class ScopeActionOutBack : ScopeActionBase {
     Vector2     scopeEffectSize;
     Vector2     scopeUnmaskSize;
 
-    Coroutine scopeCoroutine;           //コルーチン保存用変数
-
     float opentime  = 0.4f;            //開く時間
     float closetime = 0.15f;            //閉じる時間
 
@@ -176,13 +174,6 @@ public class ScopeActionOutBack : ScopeActionBase {
         base.Close();
     }
 
-
-    //開く、閉じるのコルーチンを停止
-    void StopCoroutine() {
-        if( scopeCoroutine != null )
-            StopCoroutine( scopeCoroutine );
-
-    }
 
     //スコープを開く関連のTweenを停止
     void StopTween() {
